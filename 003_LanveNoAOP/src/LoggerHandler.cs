@@ -1,6 +1,7 @@
 using System;
 using Microsoft.Practices.Unity.InterceptionExtension;
 using Microsoft.Practices.EnterpriseLibrary.Common.Configuration;
+using Microsoft.Practices.EnterpriseLibrary.PolicyInjection.Configuration;
 using System.Diagnostics;
 
 namespace LanveNo.AOP

@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using LanveNo.Model.Resources;
 
 namespace LanveNo.Protocol
 {

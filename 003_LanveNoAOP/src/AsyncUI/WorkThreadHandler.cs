@@ -2,6 +2,7 @@ using System;
 using Microsoft.Practices.Unity.InterceptionExtension;
 using System.ComponentModel;
 using Microsoft.Practices.EnterpriseLibrary.Common.Configuration;
+using Microsoft.Practices.EnterpriseLibrary.PolicyInjection.Configuration;
 using System.Threading;
 
 namespace LanveNo.AOP.AsyncUI

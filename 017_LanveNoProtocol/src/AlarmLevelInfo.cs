@@ -1,0 +1,9 @@
+namespace LanveNo.Protocol
+{
+    /// <summary>
+    /// 报警级别查询条件
+    /// </summary>
+    public class AlarmLevelInfo
+    {
+    }
+}

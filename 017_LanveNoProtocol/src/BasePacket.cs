@@ -1,0 +1,9 @@
+namespace LanveNo.Protocol
+{
+    /// <summary>
+    /// 报文基类
+    /// </summary>
+    public class BasePacket
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace LanveNo.Protocol
+{
+    /// <summary>
+    /// 信号查询条件
+    /// </summary>
+    public class SignalInfo
+    {
+    }
+}

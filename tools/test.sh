@@ -1,0 +1,38 @@
+#!/usr/bin/env bash
+# Builds LanveNo.sln and runs every test assembly under Mono; ends with "N passed, N failed".
+# On a fresh Debian machine it first installs what is missing.
+set -uo pipefail
+cd "$(dirname "$0")/.."
+ROOT=$(pwd)
+
+need=()
+command -v mono >/dev/null || need+=(mono-complete)
+command -v python3 >/dev/null || need+=(python3)
+if [ ${#need[@]} -gt 0 ]; then
+  echo "installing: ${need[*]}"
+  apt-get update -qq && DEBIAN_FRONTEND=noninteractive apt-get install -y -qq "${need[@]}" >/dev/null || exit 1
+fi
+
+dotnet build LanveNo.sln -nologo -v quiet -clp:ErrorsOnly || { echo "0 passed, 1 failed"; exit 1; }
+
+export MONO_IOMAP=all
+RUNNER=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
+OUT=$(mktemp -d)
+status=0
+for dll in tests/*/bin/Debug/net48/*.Tests.dll; do
+  name=$(basename "$dll" .dll)
+  (cd "$(dirname "$dll")" && rm -rf Log && timeout 1200 mono "$RUNNER" "$name.dll" -noshadow -xml "$OUT/$name.xml") || status=1
+done
+
+python3 - "$OUT" "$status" <<'PY'
+import glob, sys, xml.etree.ElementTree as ET
+passed = failed = skipped = 0
+for f in glob.glob(sys.argv[1] + '/*.xml'):
+    for a in ET.parse(f).getroot().iter('assembly'):
+        passed += int(a.get('passed', 0)); failed += int(a.get('failed', 0)) + int(a.get('errors', 0))
+        skipped += int(a.get('skipped', 0))
+if sys.argv[2] != '0' and failed == 0:
+    failed = 1
+print('%d passed, %d failed' % (passed, failed) + (', %d skipped' % skipped if skipped else ''))
+sys.exit(1 if failed else 0)
+PY
