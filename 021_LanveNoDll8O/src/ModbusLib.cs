@@ -1,5 +1,6 @@
 using System;
 using System.Text;
+using LanveNo.DllBase;
 
 namespace LanveNo.Dll8O
 {
