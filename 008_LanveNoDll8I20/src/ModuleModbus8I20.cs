@@ -131,7 +131,7 @@ namespace LanveNo.Dll8I20
                 {
                     // Each value is a big-endian 16-bit register read from offset 3 onward, just
                     // after the address, function and count bytes.
-                    for (int i = 0; i < 15; i++)
+                    for (int i = 0; i < 12; i++)
                         m_Values[i] = GetInt(data, 3 + i * 2, 2).ToString();
                 }
                 else
@@ -357,12 +357,12 @@ namespace LanveNo.Dll8I20
             if (buffer[1] != function)
                 return false;
 
-            // Both fields are read as unsigned big-endian numbers and compared with the signed
-            // 16-bit values set above.
+            // Both fields are read as big-endian numbers; the value is taken as signed 16-bit like
+            // the values set above.
             if (GetInt(buffer, 2, 2) != address)
                 return false;
 
-            if (GetInt(buffer, 4, 2) != quantity)
+            if ((Int16)GetInt(buffer, 4, 2) != quantity)
                 return false;
 
             // The CRC covers the first 6 bytes and must arrive high byte first.
@@ -386,10 +386,10 @@ namespace LanveNo.Dll8I20
         {
             int Len = 2;
             int Count = 0;
-            Count = 13;
+            Count = 12;
 
             // The result is address, function, count and 2 CRC bytes plus 2 bytes per register: 5
-            // + 13 * 2 = 31.
+            // + 12 * 2 = 29.
             return 5 + Count * Len;
         }
         #endregion

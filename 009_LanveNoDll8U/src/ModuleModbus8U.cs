@@ -76,11 +76,9 @@ namespace LanveNo.Dll8U
                     // This value is overwritten straight away by the first float in the loop
                     // below.
                     m_Values[0] = GetInt(data, 3, 2).ToString();
-                    // The floats start at offset 4 + i * 4, because GetFloat adds 3 for the reply
-                    // header. 24 floats use 96 of the 56 data bytes the reply is checked for, so
-                    // the later indexes run past the checked length.
-                    for (int i = 0; i < 24; i++)
-                        m_Values[i] = GetFloat(data, 1 + i * 4).ToString();
+                    // The 56 data bytes after the 3 header bytes hold 14 big-endian floats.
+                    for (int i = 0; i < 14; i++)
+                        m_Values[i] = GetFloat(data, 3 + i * 4).ToString();
                 }
                 else
                 {
@@ -236,7 +234,7 @@ namespace LanveNo.Dll8U
             if (buffer[0] != m_Address) return false;
             if (buffer[1] != deviceCode) return false;
             if (GetInt(buffer, 2, 2) != re_addr) return false;
-            if (GetInt(buffer, 4, 2) != re_value) return false;
+            if ((short)GetInt(buffer, 4, 2) != re_value) return false;
             UInt16 crc16 = CheckCodeLib.GetCrc16(buffer, 6);
             if ((buffer[6] != (byte)(crc16 >> 8)) || buffer[7] != (byte)crc16) return false;
             return true;
@@ -281,7 +279,7 @@ namespace LanveNo.Dll8U
 
         /// <summary>
         /// The four bytes are reversed before BitConverter, which assumes a little-endian host. The
-        /// float is read big-endian from data[3 + offset].
+        /// float is read big-endian from data[offset] to data[offset + 3].
         /// </summary>
         private float GetFloat(byte[] data, int offset)
         {

@@ -41,9 +41,7 @@ namespace LanveNo.DllElectric
         /// <returns></returns>
         public int GetGatherDataCount()
         {
-            // Only packet 0 is ever requested, so channels 20-23 stay null unless a caller asks
-            // for index 1 directly.
-            return 1;
+            return 2;
         }
 
         /// <summary>
@@ -200,10 +198,7 @@ namespace LanveNo.DllElectric
                 length2 = 3;
                 decimal flag;
                 if (!decimal.TryParse(value, out flag)) return false;
-                // The value is truncated here but rounded when the command is built, so a
-                // fractional value such as 2.6 is sent as 3 yet compared as 2, and the reply check
-                // fails.
-                data = (int)flag;
+                data = (int)decimal.Round(flag);
             }
             // The device echoes an 8-byte reply: address, function, a byte equal to 3, the 3-byte
             // value and a 2-byte CRC over the first 6 bytes.

@@ -310,10 +310,9 @@ namespace LanveNo.Dll16I
             if (length < 8) return false;
             if (buffer[0] != m_Address) return false;
             if (buffer[1] != Function) return false;
-            // GetInt returns the 16-bit field unsigned (0..65535) while Data is a signed short, so
-            // a negative setpoint such as -1 is echoed as 65535 and is not equal.
+            // The value is compared as a signed short, so an echoed FF FF matches -1.
             if (GetInt(buffer, 2, 2) != Location) return false;
-            if (GetInt(buffer, 4, 2) != Data) return false;
+            if ((short)GetInt(buffer, 4, 2) != Data) return false;
             ushort crc = LanveNo.DllBase.CheckCodeLib.GetCrc16(buffer, 6);
             if (buffer[6] != (byte)(crc >> 8) || buffer[7] != (byte)crc) return false; //CRC校验错误
             else return true;
