@@ -1,6 +1,7 @@
 #!/usr/bin/env bash
-# Builds LanveNo.sln and runs every test assembly under Mono; ends with "N passed, N failed".
-# On a fresh Debian machine it first installs what is missing.
+# Builds LanveNo.sln, starts a private MariaDB with the schema (tools/db.sh) and runs every test
+# assembly under Mono; ends with "N passed, N failed". On a fresh Debian machine it first installs
+# what is missing.
 set -uo pipefail
 cd "$(dirname "$0")/.."
 ROOT=$(pwd)
@@ -8,12 +9,17 @@ ROOT=$(pwd)
 need=()
 command -v mono >/dev/null || need+=(mono-complete)
 command -v python3 >/dev/null || need+=(python3)
+command -v mariadbd >/dev/null || need+=(mariadb-server)
 if [ ${#need[@]} -gt 0 ]; then
   echo "installing: ${need[*]}"
   apt-get update -qq && DEBIAN_FRONTEND=noninteractive apt-get install -y -qq "${need[@]}" >/dev/null || exit 1
 fi
 
 dotnet build LanveNo.sln -nologo -v quiet -clp:ErrorsOnly || { echo "0 passed, 1 failed"; exit 1; }
+
+source tools/db.sh
+trap db_stop EXIT
+db_start && db_load db/LanveNo_System.sql || { echo "0 passed, 1 failed"; exit 1; }
 
 export MONO_IOMAP=all
 RUNNER=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)

@@ -247,7 +247,7 @@ namespace LanveNo.IOServerDll
             packetEx.Packet = packet;
 
             SysLogger.Info("Control enqueen:" + packet.SignalId);
-            // Dispatch can file a reply synchronously, such as EquipmentNotExist, so the first
+            // Dispatch can file a reply synchronously, such as EquipmentNotExists, so the first
             // poll below may return at once.
             DispatchControl(packetEx);
             SysLogger.Info("Control enqueen end");
@@ -288,7 +288,7 @@ namespace LanveNo.IOServerDll
             if (commResourceId == null || !m_PollHandlers.ContainsKey(commResourceId))
             {
                 ReplyPacket replyPacket = new ReplyPacket();
-                replyPacket.ErrorCode = (int)SysErrorCode.EquipmentNotExist;
+                replyPacket.ErrorCode = (int)SysErrorCode.EquipmentNotExists;
                 Put(packetEx.Index, replyPacket);
                 return;
             }

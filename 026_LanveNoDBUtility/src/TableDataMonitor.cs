@@ -20,7 +20,7 @@ namespace LanveNo.DBUtility
         private readonly string keyColumn;
         private readonly string versionColumn;
         private readonly int period;
-        private Timer timer;
+        private ManualResetEvent stopped;
         private Dictionary<string, string> snapshot;
 
         public TableDataMonitor(string tableName, string keyColumn, string versionColumn, int period)
@@ -35,21 +35,28 @@ namespace LanveNo.DBUtility
 
         public event OnTableDataChanged TableDataChanged;
 
+        /// <summary>
+        /// 在自己的线程上轮询，直到Stop
+        /// </summary>
         public void Start()
         {
             snapshot = null;
-            timer = new Timer(Poll, null, 0, Timeout.Infinite);
+            ManualResetEvent stop = stopped = new ManualResetEvent(false);
+            new Thread(() =>
+            {
+                do
+                    Poll();
+                while (!stop.WaitOne(period));
+            }) { IsBackground = true }.Start();
         }
 
         public void Stop()
         {
-            Timer t = timer;
-            timer = null;
-            if (t != null)
-                t.Dispose();
+            if (stopped != null)
+                stopped.Set();
         }
 
-        private void Poll(object state)
+        private void Poll()
         {
             try
             {
@@ -79,15 +86,6 @@ namespace LanveNo.DBUtility
             catch (Exception)
             {
                 // 数据库暂不可用时保留上次结果，下个周期再查
-            }
-            try
-            {
-                Timer t = timer;
-                if (t != null)
-                    t.Change(period, Timeout.Infinite);
-            }
-            catch (ObjectDisposedException)
-            {
             }
         }
 

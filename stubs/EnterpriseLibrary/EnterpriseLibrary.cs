@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Remoting;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
 using Microsoft.Practices.Unity;
@@ -70,15 +71,18 @@ namespace Microsoft.Practices.EnterpriseLibrary.PolicyInjection
 
             public InterceptingProxy(Type type, MarshalByRefObject target) : base(type)
             {
-                this.target = target;
+                // An object wrapped again keeps one proxy: its handlers run once around the call.
+                InterceptingProxy inner = RemotingServices.IsTransparentProxy(target) ? RemotingServices.GetRealProxy(target) as InterceptingProxy : null;
+                this.target = inner != null ? inner.target : target;
             }
 
             public override IMessage Invoke(IMessage msg)
             {
                 IMethodCallMessage call = (IMethodCallMessage)msg;
                 object[] args = call.Args;
-                MethodInvocation input = new MethodInvocation(call.MethodBase, target, args);
-                List<ICallHandler> handlers = Handlers(call.MethodBase);
+                MethodBase method = Closed(call.MethodBase, target.GetType());
+                MethodInvocation input = new MethodInvocation(method, target, args);
+                List<ICallHandler> handlers = Handlers(method);
                 int next = 0;
                 GetNextHandlerDelegate getNext = null;
                 getNext = () =>
@@ -91,6 +95,20 @@ namespace Microsoft.Practices.EnterpriseLibrary.PolicyInjection
                 if (result.Exception != null)
                     return new ReturnMessage(result.Exception, call);
                 return new ReturnMessage(result.ReturnValue, args, args.Length, call.LogicalCallContext, call);
+            }
+
+            /// <summary>
+            /// A method of a generic base class can arrive as its open definition (Mono does so);
+            /// it is taken from the closed base class of the target's type.
+            /// </summary>
+            private static MethodBase Closed(MethodBase method, Type type)
+            {
+                if (!method.DeclaringType.ContainsGenericParameters)
+                    return method;
+                for (; type != null; type = type.BaseType)
+                    if (type.IsGenericType && type.GetGenericTypeDefinition() == method.DeclaringType)
+                        return MethodBase.GetMethodFromHandle(method.MethodHandle, type.TypeHandle);
+                return method;
             }
 
             private List<ICallHandler> Handlers(MethodBase method)

@@ -17,7 +17,7 @@ namespace LanveNo.Tests
         private static byte[] Reply(byte address)
         {
             float[] values = { 230f, -12f, 0f, 0f, 0f, 0f, 0f, 12.5f, 0f, 0f, 0f, 0f, 0f, 1024f };
-            return WithCrc(new byte[] { address, 0x03, 0x38 }.Concat(values.SelectMany(v => BitConverter.GetBytes(v).Reverse())).ToArray());
+            return WithCrc(new byte[] { address, 0x03, 0x38 }.Concat(values.SelectMany(v => Enumerable.Reverse(BitConverter.GetBytes(v)))).ToArray());
         }
 
         private static ModuleModbus8U Module()

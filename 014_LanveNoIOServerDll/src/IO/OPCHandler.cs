@@ -136,13 +136,13 @@ namespace LanveNo.IOServerDll.IO
                 }
                 catch
                 {
-                    SendReplyPacket(packetEx.Index, SysErrorCode.ERR_LUA_CONTROL);
+                    SendReplyPacket(packetEx.Index, SysErrorCode.ControlCommandError);
                     return;
                 }
             }
             if (value == null)
             {
-                SendReplyPacket(packetEx.Index, SysErrorCode.ERR_CONTROL_GENERATE);
+                SendReplyPacket(packetEx.Index, SysErrorCode.InvalidValue);
                 return;
             }
             Opc.Da.SubscriptionState subscriptionState = new Opc.Da.SubscriptionState();
@@ -179,13 +179,13 @@ namespace LanveNo.IOServerDll.IO
                 Opc.IdentifiedResult[] itemResults = subscription.Write(itemValues);
                 // One item is written, so only the first result decides success.
                 if (itemResults[0].ResultID == Opc.ResultID.S_OK)
-                    SendReplyPacket(packetEx.Index, SysErrorCode.ERR_SUCCESS);
+                    SendReplyPacket(packetEx.Index, SysErrorCode.NoError);
                 else
-                    SendReplyPacket(packetEx.Index, SysErrorCode.ERR_OPC_CONTROL);
+                    SendReplyPacket(packetEx.Index, SysErrorCode.OPCWriteError);
             }
             catch
             {
-                SendReplyPacket(packetEx.Index, SysErrorCode.ERR_OPC_CONTROL_EXCEPTION);
+                SendReplyPacket(packetEx.Index, SysErrorCode.OPCWriteError);
             }
             finally
             {

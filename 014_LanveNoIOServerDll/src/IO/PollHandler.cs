@@ -128,12 +128,12 @@ namespace LanveNo.IOServerDll.IO
             Signal signal = Repository.Instance.GetSignal(packetEx.Packet.EquipmentId, packetEx.Packet.SignalId);
             if (signal == null)
             {
-                SendReplyPacket(packetEx.Index, SysErrorCode.ERR_SIGNAL_NOT_FOUND);
+                SendReplyPacket(packetEx.Index, SysErrorCode.SignalNotExists);
                 return;
             }
             if (!signal.Writeable)
             {
-                SendReplyPacket(packetEx.Index, SysErrorCode.ERR_CANNOT_WRITE);
+                SendReplyPacket(packetEx.Index, SysErrorCode.SignalDenyWrite);
                 return;
             }
             IDll dll;
@@ -141,7 +141,7 @@ namespace LanveNo.IOServerDll.IO
             // reported as a send error.
             if (!m_EquipmentId_Dll.TryGetValue(packetEx.Packet.EquipmentId, out dll))
             {
-                SendReplyPacket(packetEx.Index, SysErrorCode.ERR_SEND);
+                SendReplyPacket(packetEx.Index, SysErrorCode.SendRequestError);
                 return;
             }
             Control(dll, packetEx, signal);

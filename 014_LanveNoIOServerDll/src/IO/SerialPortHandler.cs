@@ -142,11 +142,11 @@ namespace LanveNo.IOServerDll.IO
                     m_LuaLib.DoString(signal.Id, signal.ControlCommand);
                     value = m_LuaLib.GetValue();
                 }
-                catch { SendReplyPacket(packetEx.Index, SysErrorCode.CC_ControlWriteProgramError); return; }
+                catch { SendReplyPacket(packetEx.Index, SysErrorCode.ControlCommandError); return; }
             }
             if (value == null)
             {
-                SendReplyPacket(packetEx.Index, SysErrorCode.CC_ControlProgramRetNull);
+                SendReplyPacket(packetEx.Index, SysErrorCode.InvalidValue);
                 return;
             }
 
@@ -157,14 +157,14 @@ namespace LanveNo.IOServerDll.IO
             var data = modbusDll.GetControlData(signal.ChannelNo, packetEx.Packet.Value);
             if (data == null)//生成控制数据失败，返回控制失败包
             {
-                SendReplyPacket(packetEx.Index, SysErrorCode.CC_InvalidControl);
+                SendReplyPacket(packetEx.Index, SysErrorCode.InvalidValue);
                 return;
             }
 
             //向串口发送数据，向串口发送数据成功返回true，否则false
             if (!Send(data, 0, data.Length))
             {
-                SendReplyPacket(packetEx.Index, SysErrorCode.CC_InvalidControl);
+                SendReplyPacket(packetEx.Index, SysErrorCode.InvalidValue);
                 return;
             }
 
@@ -178,13 +178,13 @@ namespace LanveNo.IOServerDll.IO
             if (actual <= 0)//串口接收数据失败
             {
                 //返回控制失败包
-                SendReplyPacket(packetEx.Index, SysErrorCode.CC_InvalidControl);
+                SendReplyPacket(packetEx.Index, SysErrorCode.InvalidValue);
                 return;
             }
 
             else if (modbusDll.Control(m_Buffer, actual, signal.ChannelNo, packetEx.Packet.Value))//控制成功
             {
-                SendReplyPacket(packetEx.Index, SysErrorCode.CC_Success);
+                SendReplyPacket(packetEx.Index, SysErrorCode.NoError);
                 return;
             }
 
@@ -192,7 +192,7 @@ namespace LanveNo.IOServerDll.IO
             if (!signal.Readable)
             {
                 //返回控制失败包
-                SendReplyPacket(packetEx.Index, SysErrorCode.WC_ValueWriteFailed);
+                SendReplyPacket(packetEx.Index, SysErrorCode.ControlFailed);
                 return;
             }
 
@@ -207,13 +207,13 @@ namespace LanveNo.IOServerDll.IO
                 //检查采集来的值是否和控制所需的值相等，如果相等则返回控制成功
                 if (IsValueEqual(Repository.Instance.GetData(signal.EquipmentId, signal.Id), packetEx.Packet.Value))
                 {
-                    SendReplyPacket(packetEx.Index, SysErrorCode.CC_Success);
+                    SendReplyPacket(packetEx.Index, SysErrorCode.NoError);
                     return;
                 }
             }
 
             //返回控制失败包
-            SendReplyPacket(packetEx.Index, SysErrorCode.WC_ValueWriteFailed);
+            SendReplyPacket(packetEx.Index, SysErrorCode.ControlFailed);
         }
 
         protected override void Gather(IDll dll, Equipment equipment)

@@ -119,7 +119,7 @@ namespace LanveNo.IOServerDll.IO
             SysLogger.Info("Control commond arrived");
             var value = packetEx.Packet.Value;
             //发送控制指令返回成功
-            SendReplyPacket(packetEx.Index, SysErrorCode.CC_Success);
+            SendReplyPacket(packetEx.Index, SysErrorCode.NoError);
             if (!string.IsNullOrEmpty(signal.ControlCommand))
             {
                 try
@@ -129,11 +129,11 @@ namespace LanveNo.IOServerDll.IO
                     m_LuaLib.DoString(signal.Id, signal.ControlCommand);
                     value = m_LuaLib.GetValue();
                 }
-                catch { SendReplyPacket(packetEx.Index, SysErrorCode.CC_ControlWriteProgramError); return; }
+                catch { SendReplyPacket(packetEx.Index, SysErrorCode.ControlCommandError); return; }
             }
             if (value == null)
             {
-                SendReplyPacket(packetEx.Index, SysErrorCode.CC_ControlProgramRetNull);
+                SendReplyPacket(packetEx.Index, SysErrorCode.InvalidValue);
                 return;
             }
 
@@ -145,7 +145,7 @@ namespace LanveNo.IOServerDll.IO
             SysLogger.Info("Control get control data end");
             if (data == null)
             {
-                SendReplyPacket(packetEx.Index, SysErrorCode.CC_InvalidControl);
+                SendReplyPacket(packetEx.Index, SysErrorCode.InvalidValue);
                 return;
             }
 
@@ -182,13 +182,13 @@ namespace LanveNo.IOServerDll.IO
                         // value as both value and raw value, since no read-back happens here.
                         Repository.Instance.SetData(packetEx.Packet.EquipmentId, packetEx.Packet.SignalId, packetEx.Packet.Value);
                         SendDataPacket(packetEx.Packet.EquipmentId, packetEx.Packet.SignalId, packetEx.Packet.Value, packetEx.Packet.Value);
-                        SendReplyPacket(packetEx.Index, SysErrorCode.CC_Success);
+                        SendReplyPacket(packetEx.Index, SysErrorCode.NoError);
                         return;
                     }
                 }
                 trySendControlTimes++;
             }
-            SendReplyPacket(packetEx.Index, SysErrorCode.WC_ValueWriteFailed);
+            SendReplyPacket(packetEx.Index, SysErrorCode.ControlFailed);
         }
 
         protected override void Gather(IDll dll, Equipment equipment)

@@ -88,14 +88,14 @@ namespace LanveNo.IOServerDll.IO
                 }
                 catch
                 {
-                    SendReplyPacket(packetEx.Index, SysErrorCode.控制表达式语法错误);
+                    SendReplyPacket(packetEx.Index, SysErrorCode.ControlCommandError);
                     return;
                 }
             }
 
             if (text == null)
             {
-                SendReplyPacket(packetEx.Index, SysErrorCode.返回值为空);
+                SendReplyPacket(packetEx.Index, SysErrorCode.InvalidValue);
                 return;
             }
 
@@ -103,12 +103,12 @@ namespace LanveNo.IOServerDll.IO
             byte[] buffer = modbusDll.GetControlData(signal.ChannelNo, packetEx.Packet.Value);
             if (buffer == null)
             {
-                SendReplyPacket(packetEx.Index, SysErrorCode.通讯失败);
+                SendReplyPacket(packetEx.Index, SysErrorCode.SendRequestError);
                 return;
             }
             if (!Send(buffer, 0, buffer.Length))
             {
-                SendReplyPacket(packetEx.Index, SysErrorCode.通讯失败);
+                SendReplyPacket(packetEx.Index, SysErrorCode.SendRequestError);
                 return;
             }
 
@@ -118,15 +118,15 @@ namespace LanveNo.IOServerDll.IO
             int recSize = Receive(m_Buffer, 0, m_Buffer.Length);
             if (recSize <= 0)
             {
-                SendReplyPacket(packetEx.Index, SysErrorCode.通讯失败);
+                SendReplyPacket(packetEx.Index, SysErrorCode.SendRequestError);
             }
             else if (modbusDll.Control(m_Buffer, recSize, signal.ChannelNo, packetEx.Packet.Value))
             {
-                SendReplyPacket(packetEx.Index, SysErrorCode.正常);
+                SendReplyPacket(packetEx.Index, SysErrorCode.NoError);
             }
             else if (!signal.Readable)
             {
-                SendReplyPacket(packetEx.Index, SysErrorCode.控制失败);
+                SendReplyPacket(packetEx.Index, SysErrorCode.ControlFailed);
             }
             else
             {
@@ -138,12 +138,12 @@ namespace LanveNo.IOServerDll.IO
                     Gather(dll, equipment);
                     if (IsValueEqual(Repository.Instance.GetData(signal.EquipmentId, signal.Id), packetEx.Packet.Value))
                     {
-                        SendReplyPacket(packetEx.Index, SysErrorCode.正常);
+                        SendReplyPacket(packetEx.Index, SysErrorCode.NoError);
                         return;
                     }
                 }
 
-                SendReplyPacket(packetEx.Index, SysErrorCode.控制失败);
+                SendReplyPacket(packetEx.Index, SysErrorCode.ControlFailed);
             }
         }
 
