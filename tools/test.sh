@@ -10,6 +10,8 @@ need=()
 command -v mono >/dev/null || need+=(mono-complete)
 command -v python3 >/dev/null || need+=(python3)
 command -v mariadbd >/dev/null || need+=(mariadb-server)
+command -v socat >/dev/null || need+=(socat)
+command -v gcc >/dev/null || need+=(gcc)
 if [ ${#need[@]} -gt 0 ]; then
   echo "installing: ${need[*]}"
   apt-get update -qq && DEBIAN_FRONTEND=noninteractive apt-get install -y -qq "${need[@]}" >/dev/null || exit 1
@@ -21,6 +23,9 @@ source tools/db.sh
 trap db_stop EXIT
 db_start && db_load db/LanveNo_System.sql || { echo "0 passed, 1 failed"; exit 1; }
 
+# serial links run on pty pairs made by socat; the shim lets Mono's SerialPort open a pty
+gcc -shared -fPIC -O2 -o stubs/SerialPty/libptyioctl.so stubs/SerialPty/ptyioctl.c -ldl || exit 1
+export LD_PRELOAD=$ROOT/stubs/SerialPty/libptyioctl.so
 export MONO_IOMAP=all
 RUNNER=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 OUT=$(mktemp -d)

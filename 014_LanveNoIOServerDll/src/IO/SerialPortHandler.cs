@@ -152,9 +152,7 @@ namespace LanveNo.IOServerDll.IO
 
             //获取相应通道的控制数据
             var modbusDll = dll as IModbusDll;
-            // The frame is built from the original packet value, not from the script result; the
-            // script result is only checked for null.
-            var data = modbusDll.GetControlData(signal.ChannelNo, packetEx.Packet.Value);
+            var data = modbusDll.GetControlData(signal.ChannelNo, value);
             if (data == null)//生成控制数据失败，返回控制失败包
             {
                 SendReplyPacket(packetEx.Index, SysErrorCode.InvalidValue);
@@ -182,7 +180,7 @@ namespace LanveNo.IOServerDll.IO
                 return;
             }
 
-            else if (modbusDll.Control(m_Buffer, actual, signal.ChannelNo, packetEx.Packet.Value))//控制成功
+            else if (modbusDll.Control(m_Buffer, actual, signal.ChannelNo, value))//控制成功
             {
                 SendReplyPacket(packetEx.Index, SysErrorCode.NoError);
                 return;

@@ -118,8 +118,6 @@ namespace LanveNo.IOServerDll.IO
         {
             SysLogger.Info("Control commond arrived");
             var value = packetEx.Packet.Value;
-            //发送控制指令返回成功
-            SendReplyPacket(packetEx.Index, SysErrorCode.NoError);
             if (!string.IsNullOrEmpty(signal.ControlCommand))
             {
                 try
@@ -140,7 +138,6 @@ namespace LanveNo.IOServerDll.IO
             //获取相应通道的控制数据
             var modbusDll = dll as IModbusDll;
             SysLogger.Info("Control get control data");
-            // Unlike the other handlers, the frame is built from the script result.
             var data = modbusDll.GetControlData(signal.ChannelNo, value);
             SysLogger.Info("Control get control data end");
             if (data == null)
@@ -176,7 +173,7 @@ namespace LanveNo.IOServerDll.IO
                     {
                         Thread.Sleep(m_PollTime);
                     }
-                    else if (modbusDll.Control(m_Buffer, actual, signal.ChannelNo, packetEx.Packet.Value))//判断控制是否成功
+                    else if (modbusDll.Control(m_Buffer, actual, signal.ChannelNo, value))//判断控制是否成功
                     {
                         // A confirmed write is stored and forwarded at once, with the requested
                         // value as both value and raw value, since no read-back happens here.

@@ -82,8 +82,6 @@ namespace LanveNo.IOServerDll.IO
                     m_LuaLib.SetEquipmentId(signal.EquipmentId);
                     m_LuaLib.SetValue(text);
                     m_LuaLib.DoString(signal.Id, signal.ControlCommand);
-                    // The script's result is only checked for null here; the driver below is given
-                    // the raw packet value, not text.
                     text = m_LuaLib.GetValue();
                 }
                 catch
@@ -100,7 +98,7 @@ namespace LanveNo.IOServerDll.IO
             }
 
             IModbusDll modbusDll = (IModbusDll)dll;
-            byte[] buffer = modbusDll.GetControlData(signal.ChannelNo, packetEx.Packet.Value);
+            byte[] buffer = modbusDll.GetControlData(signal.ChannelNo, text);
             if (buffer == null)
             {
                 SendReplyPacket(packetEx.Index, SysErrorCode.SendRequestError);
@@ -120,7 +118,7 @@ namespace LanveNo.IOServerDll.IO
             {
                 SendReplyPacket(packetEx.Index, SysErrorCode.SendRequestError);
             }
-            else if (modbusDll.Control(m_Buffer, recSize, signal.ChannelNo, packetEx.Packet.Value))
+            else if (modbusDll.Control(m_Buffer, recSize, signal.ChannelNo, text))
             {
                 SendReplyPacket(packetEx.Index, SysErrorCode.NoError);
             }
