@@ -40,3 +40,8 @@ VALUES ('8a1f0c6e-0000-4000-8000-000000000104', '8a1f0c6e-0000-4000-8000-0000000
        ('8a1f0c6e-0000-4000-8000-000000000108', '8a1f0c6e-0000-4000-8000-000000000016', '电压', 2, '0', 1, 0, 1, 0),
        ('8a1f0c6e-0000-4000-8000-000000000109', '8a1f0c6e-0000-4000-8000-000000000017', '电流1', 2, '0', 1, 0, 1, 0),
        ('8a1f0c6e-0000-4000-8000-000000000110', '8a1f0c6e-0000-4000-8000-000000000018', '设定温度1', 2, '2', 1, 1, 1, 0);
+
+-- Lua read programs: a value scaled by its script, and a virtual signal computed from two others.
+INSERT INTO [Signal] (Id, EquipmentId, Name, ValueType, ChannelNo, Readable, Writeable, Enable, Virtual, ReadProgram)
+VALUES ('8a1f0c6e-0000-4000-8000-000000000111', '8a1f0c6e-0000-4000-8000-000000000011', '温度', 2, '4', 1, 0, 1, 0, 'value = tostring(value / 10)'),
+       ('8a1f0c6e-0000-4000-8000-000000000112', '8a1f0c6e-0000-4000-8000-000000000011', '合计', 2, NULL, 1, 0, 1, 1, 'value = tostring(getsignalvalue(''寄存器0'') + getsignalvalue(''寄存器1''))');

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Collections;
 using System.Collections.Generic;
 using System.Text;
@@ -318,8 +319,8 @@ namespace LanveNo.IOServerDll
         /// </summary>
         public void DestroyEquipmentsByID(string EquipmentIDs)
         {
-            BLL.Equipment bIOEquipment = new BLL.Equipment();
-            List<Model.Equipment> IOEquipments = bIOEquipment.GetModelList(" ID IN('" + EquipmentIDs.Replace("'", "''").Replace(",", "','") + "') ");
+            // The rows are already deleted from the database, so they are taken from memory.
+            List<Model.Equipment> IOEquipments = EquipmentIDs.Split(',').Where(m_Equipments.ContainsKey).Select(id => m_Equipments[id]).ToList();
             foreach (Model.Equipment IOEquipment in IOEquipments)
             {
                 m_Equipments.Remove(IOEquipment.Id);
@@ -348,8 +349,8 @@ namespace LanveNo.IOServerDll
         /// </summary>
         public void DestroySignalByIDs(string SignalIDs)
         {
-            BLL.Signal bIOSingal = new BLL.Signal();
-            List<Model.Signal> IOSignals = bIOSingal.GetModelList(" no in(" + ToNumberList(SignalIDs) + ") ");
+            string[] nos = ToNumberList(SignalIDs).Replace(" ", "").Split(',');
+            List<Model.Signal> IOSignals = m_Signals.Values.SelectMany(signals => signals.Values).Where(signal => nos.Contains(signal.No.ToString())).ToList();
             foreach (Model.Signal IOSignal in IOSignals)
             {
                 // Assumes the equipment's signal maps exist; otherwise KeyNotFoundException is

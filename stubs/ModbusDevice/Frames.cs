@@ -49,6 +49,11 @@ namespace ModbusDevice
         public static string AlarmEvent { get; set; } = "P01 ARMED 000";
 
         /// <summary>
+        /// Slave addresses that answer nothing, as a device that stopped answering.
+        /// </summary>
+        public static readonly HashSet<byte> Silent = new HashSet<byte>();
+
+        /// <summary>
         /// The reply to one request frame, or null when the frame is not (yet) complete or not
         /// understood.
         /// </summary>
@@ -56,6 +61,9 @@ namespace ModbusDevice
         {
             if (frame == null || length <= 0 || length > frame.Length)
                 return null;
+            lock (Silent)
+                if (Silent.Contains(frame[0]))
+                    return null;
             if (length <= getRun.Length && Same(frame, getRun, length))
                 return length == getRun.Length ? Encoding.ASCII.GetBytes(AlarmEvent) : null;
             lock (sync)

@@ -22,7 +22,7 @@ namespace LanveNo.Tests
     /// device stand-in, its packets collected from App's three events.
     /// </summary>
     [Collection("Database")]
-    public class IOServerTests
+    public partial class IOServerTests
     {
         private readonly List<object> packets = new List<object>();
 
@@ -50,7 +50,7 @@ namespace LanveNo.Tests
             return app;
         }
 
-        public T WaitFor<T>(Func<T, bool> match, int seconds = 15) where T : class
+        public T WaitFor<T>(Func<T, bool> match, int seconds = 15, [System.Runtime.CompilerServices.CallerLineNumber] int line = 0) where T : class
         {
             for (int i = 0; i < seconds * 10; i++)
             {
@@ -62,7 +62,7 @@ namespace LanveNo.Tests
                 }
                 Thread.Sleep(100);
             }
-            throw new TimeoutException("no " + typeof(T).Name + " as expected arrived");
+            throw new TimeoutException("no " + typeof(T).Name + " as expected at line " + line);
         }
 
         /// <summary>
@@ -237,11 +237,11 @@ namespace LanveNo.Tests
     {
         private readonly List<Action> cleanup = new List<Action>();
 
-        public LanveNo.Model.CommResource Link(LanveNo.Model.CommResource link)
+        public LanveNo.Model.CommResource Link(LanveNo.Model.CommResource link, bool enable = true)
         {
             link.Id = Guid.NewGuid().ToString();
             link.Name = "link";
-            link.Enable = true;
+            link.Enable = enable;
             link.GatherTime = 1;
             link.CommDelay = 2;
             new LanveNo.BLL.CommResource().Add(link);
@@ -249,17 +249,17 @@ namespace LanveNo.Tests
             return link;
         }
 
-        public LanveNo.Model.Equipment Device(LanveNo.Model.CommResource link, string dll, string address)
+        public LanveNo.Model.Equipment Device(LanveNo.Model.CommResource link, string dll, string address, bool enable = true)
         {
-            var device = new LanveNo.Model.Equipment { Id = Guid.NewGuid().ToString(), CommResourceId = link.Id, Name = "device", Enable = true, Dll = dll, Address = address, CommDelay = 2 };
+            var device = new LanveNo.Model.Equipment { Id = Guid.NewGuid().ToString(), CommResourceId = link.Id, Name = "device", Enable = enable, Dll = dll, Address = address, CommDelay = 2 };
             new LanveNo.BLL.Equipment().Add(device);
             cleanup.Add(() => new LanveNo.BLL.Equipment().Delete(device.Id));
             return device;
         }
 
-        public LanveNo.Model.Signal Signal(LanveNo.Model.Equipment device, string channel, bool writeable, string controlCommand = null)
+        public LanveNo.Model.Signal Signal(LanveNo.Model.Equipment device, string channel, bool writeable, string controlCommand = null, string readProgram = null, bool isVirtual = false, bool enable = true)
         {
-            var signal = new LanveNo.Model.Signal { Id = Guid.NewGuid().ToString(), EquipmentId = device.Id, Name = "s" + channel, ValueType = 2, ChannelNo = channel, Readable = true, Writeable = writeable, Enable = true, ControlCommand = controlCommand };
+            var signal = new LanveNo.Model.Signal { Id = Guid.NewGuid().ToString(), EquipmentId = device.Id, Name = "s" + channel, ValueType = 2, ChannelNo = channel, Readable = true, Writeable = writeable, Enable = enable, ControlCommand = controlCommand, ReadProgram = readProgram, Virtual = isVirtual };
             signal.No = new LanveNo.BLL.Signal().Add(signal);
             cleanup.Add(() => new LanveNo.BLL.Signal().Delete(signal.No));
             return signal;

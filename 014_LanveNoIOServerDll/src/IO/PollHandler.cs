@@ -155,12 +155,45 @@ namespace LanveNo.IOServerDll.IO
         }
 
         public virtual void UpdateDLL(string EquipmentID)
-        { 
+        {
+
+            var equipment = Repository.Instance.GetEquipment(EquipmentID);
+            // Existing equipment gets a fresh driver instance. Disabled or deleted equipment keeps
+            // its old driver here.
+            if (m_EquipmentId_Dll.ContainsKey(EquipmentID))
+            {
+                if (equipment != null && equipment.Enable)
+                {
+                    // A null driver from CreateDll is not checked here, unlike AddDLL, and would
+                    // throw at SetAddress.
+                    var modbusDll = (IModbusDll)DllLoader.Instance.CreateDll(equipment.Dll);
+                    modbusDll.SetAddress(equipment.Address);
+                    m_EquipmentId_Dll[EquipmentID] = modbusDll;
+                }
+            }
+            else
+            {
+                if (equipment != null && equipment.Enable)
+                    AddDLL(EquipmentID);
+            }
         }
 
         public virtual void AddDLL(string EquipmentID)
-        { 
+        {
+            var equipment = Repository.Instance.GetEquipment(EquipmentID);
+            if (equipment != null && equipment.Enable)
+            {
+                var modbusDll = (IModbusDll)DllLoader.Instance.CreateDll(equipment.Dll);
+                if (modbusDll != null)
+                {
+                    modbusDll.SetAddress(equipment.Address);
+                    // Dictionary.Add throws for an id that is already present; UpdateDLL only
+                    // calls this for new ids.
+                    m_EquipmentId_Dll.Add(EquipmentID, modbusDll);
+                }
+            }
         }
+
         protected virtual void Gather(IDll dll, Equipment equipment)
         {
         }
@@ -405,11 +438,9 @@ namespace LanveNo.IOServerDll.IO
                         commState.FailedTime = null;
                         commState.SendTime = time;
                         SendCommunicationPacket(equipment.Id, false, commState.IsFirst, false);
-                        // Unlike the comm resource case, the null values for the equipment's
-                        // signals are sent only on the first reported failure.
+                        SendEquipmentFailed(equipment.Id);
                         if (commState.IsFirst)
                         {
-                            SendEquipmentFailed(equipment.Id);
                             commState.IsFirst = false;
                         }
                         Repository.Instance.SetEquipmentCommState(equipment.Id, commState);

@@ -344,46 +344,6 @@ namespace LanveNo.IOServerDll.IO
             SysLogger.Info("Gather do linkage end " + equipment.Id);
         }
 
-        public override void UpdateDLL(string EquipmentID)
-        {
-
-            var equipment = Repository.Instance.GetEquipment(EquipmentID);
-            // Existing equipment gets a fresh driver instance. Disabled or deleted equipment keeps
-            // its old driver here.
-            if (m_EquipmentId_Dll.ContainsKey(EquipmentID))
-            {
-                if (equipment != null && equipment.Enable)
-                {
-                    // A null driver from CreateDll is not checked here, unlike AddDLL, and would
-                    // throw at SetAddress.
-                    var modbusDll = (IModbusDll)DllLoader.Instance.CreateDll(equipment.Dll);
-                    modbusDll.SetAddress(equipment.Address);
-                    m_EquipmentId_Dll[EquipmentID] = modbusDll;
-                }
-            }
-            else
-            {
-                if (equipment != null && equipment.Enable)
-                    AddDLL(EquipmentID);
-            }
-        }
-
-        public override void AddDLL(string EquipmentID)
-        {
-            var equipment = Repository.Instance.GetEquipment(EquipmentID);
-            if (equipment != null && equipment.Enable)
-            {
-                var modbusDll = (IModbusDll)DllLoader.Instance.CreateDll(equipment.Dll);
-                if (modbusDll != null)
-                {
-                    modbusDll.SetAddress(equipment.Address);
-                    // Dictionary.Add throws for an id that is already present; UpdateDLL only
-                    // calls this for new ids.
-                    m_EquipmentId_Dll.Add(EquipmentID, modbusDll);
-                }
-            }
-        }
-
         private void GatherFailed(IModbusDll modbusDll, int index)
         {
             modbusDll.Gather(null, 0, index);
