@@ -11,12 +11,17 @@ namespace LanveNo.AreaService
     /// </summary>
     public class Program
     {
+        /// <summary>
+        /// 运行中的IO服务，联动方法经由它读写信号
+        /// </summary>
+        public static App App;
+
         public static void Main(string[] args)
         {
             log4net.Config.XmlConfigurator.Configure(new FileInfo(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "log4net.config")));
             LoggerProvider.StartPerformance();
 
-            App app = new App();
+            App app = App = new App();
             app.DataReceived += packet => Write(packet);
             app.CommunicationReceived += packet => Write(packet);
             app.CommResourceReceived += packet => Write(packet);
