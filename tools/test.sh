@@ -12,6 +12,7 @@ command -v python3 >/dev/null || need+=(python3)
 command -v mariadbd >/dev/null || need+=(mariadb-server)
 command -v socat >/dev/null || need+=(socat)
 command -v gcc >/dev/null || need+=(gcc)
+command -v 7z >/dev/null || need+=(p7zip-full)
 if [ ${#need[@]} -gt 0 ]; then
   echo "installing: ${need[*]}"
   apt-get update -qq && DEBIAN_FRONTEND=noninteractive apt-get install -y -qq "${need[@]}" >/dev/null || exit 1
