@@ -7,6 +7,8 @@ namespace LanveNo.Examples
     /// <summary>
     /// mono Examples.exe common FOLDER PASSWORD — compresses FOLDER into a password-protected 7z
     /// archive and restores it into FOLDER.restored.
+    /// mono Examples.exe wcf PORT — starts the central server's stand-in on 127.0.0.1:PORT, signs in
+    /// through WCFBaseClient and calls GetModuleByName through WCFCustomMethod.
     /// </summary>
     public static class Program
     {
@@ -21,8 +23,20 @@ namespace LanveNo.Examples
                     foreach (string file in Directory.GetFiles(args[1] + ".restored", "*", SearchOption.AllDirectories))
                         Console.WriteLine("restored {0} ({1} bytes)", file, new FileInfo(file).Length);
                     return 0;
+                case "wcf":
+                    string address = "http://127.0.0.1:" + args[1] + "/LanveNo";
+                    CenterServer.CenterServer server;
+                    using (System.ServiceModel.ServiceHost host = CenterServer.CenterServer.Open(address, out server))
+                    using (WCFShare.WCFBaseClient client = new WCFShare.WCFBaseClient(address))
+                    {
+                        server.SetReply("GetModuleByName", new Model.Module { ModuleName = "地图" });
+                        Console.WriteLine("signed in, token {0}", client.Login("admin", "admin").TokenID);
+                        Model.Module module = new WCFShare.WCFCustomMethod(client).GetModuleByName("地图");
+                        Console.WriteLine("GetModuleByName -> {0}", Utils.Json.ObjToJsonString(module));
+                    }
+                    return 0;
                 default:
-                    Console.Error.WriteLine("usage: Examples.exe common FOLDER PASSWORD");
+                    Console.Error.WriteLine("usage: Examples.exe common FOLDER PASSWORD | wcf PORT");
                     return 2;
             }
         }

@@ -8,5 +8,13 @@ namespace LanveNo.Protocol
     [DataContract]
     public class BaseResponseMessage : BaseMessage
     {
+        /// <summary>
+        /// 错误码(SysErrorCode)，0为无错误
+        /// </summary>
+        [DataMember]
+        public int ErrorCode { get; set; }
+
+        [DataMember]
+        public string ErrorMessage { get; set; }
     }
 }

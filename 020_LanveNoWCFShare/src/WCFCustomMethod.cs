@@ -1911,7 +1911,7 @@ namespace LanveNo.WCFShare
             return wcfClient.Custom<int>("GetDutyDataCount", info);
         }
 
-        public bool AddDutyTable(DutySchedule info)
+        public bool AddDutyTable(lanveNo.Model.DutySchedule info)
         {
             return wcfClient.Custom<bool>("AddDutyTable", info);
         }
