@@ -8,7 +8,7 @@ command -v mono >/dev/null || need+=(mono-complete)
 command -v socat >/dev/null || need+=(socat)
 command -v gcc >/dev/null || need+=(gcc)
 [ ${#need[@]} -eq 0 ] || { apt-get update -qq && DEBIAN_FRONTEND=noninteractive apt-get install -y -qq "${need[@]}" >/dev/null; } || exit 1
-dotnet build LanveNo.sln -nologo -v quiet -clp:ErrorsOnly || exit 1
+dotnet build LanveNo.sln -nologo -v quiet -clp:ErrorsOnly -nodeReuse:false || exit 1
 
 source tools/db.sh
 db_start && db_load db/LanveNo_System.sql db/sample.sql || exit 1

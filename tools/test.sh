@@ -13,12 +13,14 @@ command -v mariadbd >/dev/null || need+=(mariadb-server)
 command -v socat >/dev/null || need+=(socat)
 command -v gcc >/dev/null || need+=(gcc)
 command -v 7z >/dev/null || need+=(p7zip-full)
+command -v Xvfb >/dev/null || need+=(xvfb)
+command -v ip >/dev/null || need+=(iproute2)
 if [ ${#need[@]} -gt 0 ]; then
   echo "installing: ${need[*]}"
   apt-get update -qq && DEBIAN_FRONTEND=noninteractive apt-get install -y -qq "${need[@]}" >/dev/null || exit 1
 fi
 
-dotnet build LanveNo.sln -nologo -v quiet -clp:ErrorsOnly || { echo "0 passed, 1 failed"; exit 1; }
+dotnet build LanveNo.sln -nologo -v quiet -clp:ErrorsOnly -nodeReuse:false || { echo "0 passed, 1 failed"; exit 1; }
 
 source tools/db.sh
 trap db_stop EXIT
@@ -33,7 +35,13 @@ OUT=$(mktemp -d)
 status=0
 for dll in tests/*/bin/Debug/net48/*.Tests.dll; do
   name=$(basename "$dll" .dll)
-  (cd "$(dirname "$dll")" && rm -rf Log && timeout 1200 mono "$RUNNER" "$name.dll" -noshadow -xml "$OUT/$name.xml") || status=1
+  run="timeout 1200 mono $RUNNER $name.dll -noshadow -xml $OUT/$name.xml"
+  if [[ $name == *Camera* ]]; then
+    # the camera viewer listens on the first IPv4 address: in a network namespace of its own with
+    # only loopback up that is 127.0.0.1; it draws on an Xvfb display
+    run="unshare -n bash -c 'ip link set lo up; Xvfb :93 -screen 0 1024x768x24 >/dev/null 2>&1 & sleep 1; DISPLAY=:93 $run; s=\$?; kill %1; exit \$s'"
+  fi
+  (cd "$(dirname "$dll")" && rm -rf Log && eval "$run") || status=1
 done
 
 python3 - "$OUT" "$status" <<'PY'
