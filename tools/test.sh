@@ -36,8 +36,8 @@ status=0
 for dll in tests/*/bin/Debug/net48/*.Tests.dll; do
   name=$(basename "$dll" .dll)
   run="timeout 1200 mono $RUNNER $name.dll -noshadow -xml $OUT/$name.xml"
-  if [[ $name == *Camera* ]]; then
-    # the camera viewer listens on the first IPv4 address: in a network namespace of its own with
+  if [[ $name == *WinForms* ]]; then
+    # the WinForms programs: the camera viewer listens on the first IPv4 address: in a network namespace of its own with
     # only loopback up that is 127.0.0.1; it draws on an Xvfb display
     run="unshare -n bash -c 'ip link set lo up; Xvfb :93 -screen 0 1024x768x24 >/dev/null 2>&1 & sleep 1; DISPLAY=:93 $run; s=\$?; kill %1; exit \$s'"
   fi

@@ -10,7 +10,7 @@ using CmdGetProsess;
 using NVRCsharpDemo;
 using Xunit;
 
-namespace LanveNo.Camera.Tests
+namespace LanveNo.WinForms.Tests
 {
     /// <summary>
     /// Form_main as its users run it: messages "ip port user password channel" sent to UDP 8100 of
