@@ -91,3 +91,70 @@ CREATE TABLE AlarmGroup (
   Code3_1 INT, Code3_2 VARCHAR(50), Code3_2_1 VARCHAR(50),
   CreateTime DATETIME DEFAULT CURRENT_TIMESTAMP
 );
+
+-- B9: modules, menus, resource files and templates (DAL.Module, ModuleLang, ModuleMenu, ResourceFile, Template).
+
+CREATE TABLE Module (
+  ModuleName VARCHAR(100) NOT NULL PRIMARY KEY,
+  ModuleType INT NOT NULL DEFAULT 0,
+  Enabled BOOLEAN NOT NULL DEFAULT 0,
+  ShowIndex INT NOT NULL DEFAULT 0,
+  ViewModelType VARCHAR(200),
+  ViewType VARCHAR(200),
+  WinSmallIcon LONGBLOB, WinLargeIcon LONGBLOB,
+  WinBackground VARCHAR(50),
+  IPadSmallIcon LONGBLOB, IPadLargeIcon LONGBLOB,
+  CreateDate DATETIME,
+  IconSize INT
+);
+
+CREATE TABLE ModuleLang (
+  ModuleName VARCHAR(100) NOT NULL,
+  Language VARCHAR(20) NOT NULL,
+  ModuleCaption VARCHAR(100),
+  PRIMARY KEY (ModuleName, Language)
+);
+
+-- MenuParentID is text ('' or NULL for a root menu); ProjectMenuID, CityID (nearest project/city menu,
+-- the menu itself included) are kept by DAL.ModuleMenu; AreaID is a project's area (ProjectArea).
+CREATE TABLE ModuleMenu (
+  MenuID CHAR(36) NOT NULL PRIMARY KEY,
+  MenuParentID VARCHAR(50),
+  MenuName VARCHAR(100),
+  ModuleName VARCHAR(100),
+  MapResourceID CHAR(36), ResourceID CHAR(36), ThumbnailResID CHAR(36), TemplateID CHAR(36),
+  LogicEquipID VARCHAR(50),
+  IsControlZoom BOOLEAN NOT NULL DEFAULT 0,
+  Remark VARCHAR(500),
+  CreateDate DATETIME,
+  ProjectCode VARCHAR(50),
+  NodeType INT NOT NULL DEFAULT 0,
+  ProjectUserID CHAR(36),
+  ProjectMenuID CHAR(36),
+  CityID CHAR(36),
+  AreaID CHAR(36)
+);
+
+CREATE TABLE ResourceFile (
+  ResourceID CHAR(36) NOT NULL PRIMARY KEY,
+  ResourceName VARCHAR(200),
+  ResourceType INT NOT NULL DEFAULT 0,
+  ResourcePath VARCHAR(500),
+  ResourceContent LONGBLOB,
+  IsZip BOOLEAN NOT NULL DEFAULT 0,
+  MaximalZoom DECIMAL(18,4),
+  LastUpdateTime DATETIME,
+  Remark VARCHAR(500),
+  CreateDate DATETIME
+);
+
+CREATE TABLE Template (
+  TemplateID CHAR(36) NOT NULL PRIMARY KEY,
+  TemplateName VARCHAR(100),
+  MapResourceID CHAR(36),
+  ResourceID CHAR(36),
+  ThumbnailResID CHAR(36),
+  IsControlZoom BOOLEAN NOT NULL DEFAULT 0,
+  Remark VARCHAR(500),
+  CreateDate DATETIME
+);

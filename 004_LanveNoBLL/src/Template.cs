@@ -53,9 +53,8 @@ namespace LanveNo.BLL
 			// The record is loaded first because the delete also needs its ResourceID and
 			// ThumbnailResID to remove the linked resources.
 			var model = this.GetModel(TemplateID);
-			// ThumbnailResID is nullable; .Value throws InvalidOperationException when a template
-			// has no thumbnail id, so this delete never runs for such a row.
-			if (model != null) return dal.Delete(TemplateID, model.ResourceID, model.ThumbnailResID.Value);
+			// ThumbnailResID is nullable; a template without a thumbnail passes Guid.Empty.
+			if (model != null) return dal.Delete(TemplateID, model.ResourceID, model.ThumbnailResID ?? Guid.Empty);
 			// An unknown TemplateID returns false without touching the data layer.
 			return false;
 		}
@@ -153,7 +152,7 @@ namespace LanveNo.BLL
         /// <param name="ctrlFile">控制文件</param>
         /// <param name="thumbnailFile">缩略图</param>
         /// <returns>新增巡线模板信息</returns>
-        public Guid SaveTemplateAndResoures(LanveNo.Model.Template template, ResourceFile ctrlFile, ResourceFile thumbnailFile)
+        public Guid SaveTemplateAndResoures(LanveNo.Model.Template template, Model.ResourceFile ctrlFile, Model.ResourceFile thumbnailFile)
         {
             // The template, its control file and its thumbnail go to the data layer together in
             // one call; the returned Guid comes from there.
