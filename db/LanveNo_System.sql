@@ -22,6 +22,7 @@ CREATE TABLE CommResource (
   CustomPluginName VARCHAR(200),
   CustomArgument VARCHAR(1000),
   IsSyncData BOOLEAN NOT NULL DEFAULT 0,
+  IOServerNo INT NOT NULL DEFAULT 0, -- the IO server that polls the link (0: this database's own)
   RowVersion TIMESTAMP(6) NOT NULL DEFAULT CURRENT_TIMESTAMP(6) ON UPDATE CURRENT_TIMESTAMP(6)
 );
 

@@ -89,6 +89,16 @@ namespace LanveNo.BLL
 			return GetModelList("CommResourceId='" + CommResourceId.Replace("'", "''") + "'");
 		}
 		/// <summary>
+		/// 某采集服务下的设备
+		/// </summary>
+		public List<LanveNo.Model.Equipment> GetModelListByIOServer(int IOServerNo)
+		{
+			List<LanveNo.Model.Equipment> modelList = new List<LanveNo.Model.Equipment>();
+			foreach (DataRow row in dal.GetListByIOServer(IOServerNo).Tables[0].Rows)
+				modelList.Add(dal.DataRowToModel(row));
+			return modelList;
+		}
+		/// <summary>
 		/// 获得数据列表
 		/// </summary>
 		public List<LanveNo.Model.Equipment> GetModelList(string strWhere)

@@ -25,6 +25,13 @@ namespace LanveNo.BLL
 			return dal.Update(model);
 		}
 		/// <summary>
+		/// 删除一条数据
+		/// </summary>
+		public bool Delete(string Dll)
+		{
+			return dal.Delete(Dll);
+		}
+		/// <summary>
 		/// 得到一个对象实体
 		/// </summary>
 		public LanveNo.Model.EquipmentType GetModel(string Dll)

@@ -23,6 +23,20 @@ namespace LanveNo.BLL
 			return dal.Update(model);
 		}
 		/// <summary>
+		/// 删除一条数据
+		/// </summary>
+		public bool Delete(int No)
+		{
+			return dal.Delete(No);
+		}
+		/// <summary>
+		/// 获得数据列表
+		/// </summary>
+		public System.Data.DataSet GetList(string strWhere)
+		{
+			return dal.GetList(strWhere);
+		}
+		/// <summary>
 		/// 得到一个对象实体
 		/// </summary>
 		public LanveNo.Model.Linkage GetModel(int No)

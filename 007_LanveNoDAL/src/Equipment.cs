@@ -39,6 +39,14 @@ namespace LanveNo.DAL
 				new SqlParameter("@CommResourceId", SqlDbType.NVarChar, 50) { Value = CommResourceId });
 		}
 		/// <summary>
+		/// 某采集服务（通信资源的IOServerNo）下的设备列表
+		/// </summary>
+		public DataSet GetListByIOServer(int IOServerNo)
+		{
+			return DbHelperSQL.Query("select e.Id,e.CommResourceId,e.Name,e.Enable,e.Dll,e.Address,e.CommDelay from [Equipment] e inner join [CommResource] c on c.Id=e.CommResourceId where c.IOServerNo=@IOServerNo order by e.Name",
+				new SqlParameter("@IOServerNo", SqlDbType.Int, 4) { Value = IOServerNo });
+		}
+		/// <summary>
 		/// 通信资源下的设备个数
 		/// </summary>
 		public int GetCountByCommResource(string CommResourceId)

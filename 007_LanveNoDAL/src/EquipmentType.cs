@@ -25,6 +25,13 @@ namespace LanveNo.DAL
 			return DbHelperSQL.ExecuteSql("update EquipmentType set Name=@Name,Template=@Template where Dll=@Dll", Parameters(model)) > 0;
 		}
 		/// <summary>
+		/// 删除一条数据
+		/// </summary>
+		public bool Delete(string Dll)
+		{
+			return DbHelperSQL.ExecuteSql("delete from EquipmentType where Dll=@Dll", new SqlParameter("@Dll", SqlDbType.NVarChar, 200) { Value = Dll }) > 0;
+		}
+		/// <summary>
 		/// 得到一个对象实体
 		/// </summary>
 		public LanveNo.Model.EquipmentType GetModel(string Dll)

@@ -27,6 +27,23 @@ namespace LanveNo.DAL
 			return DbHelperSQL.ExecuteSql("update Linkage set LinkageName=@LinkageName,LinkageType=@LinkageType,Script=@Script,CreateDate=@CreateDate where No=@No", Parameters(model)) > 0;
 		}
 		/// <summary>
+		/// 删除一条数据
+		/// </summary>
+		public bool Delete(int No)
+		{
+			return DbHelperSQL.ExecuteSql("delete from Linkage where No=@No", new SqlParameter("@No", SqlDbType.Int, 4) { Value = No }) > 0;
+		}
+		/// <summary>
+		/// 获得数据列表(按编号排序)
+		/// </summary>
+		public DataSet GetList(string strWhere)
+		{
+			string strSql = "select No,LinkageName,LinkageType,Script,CreateDate from Linkage ";
+			if (strWhere.Trim() != "")
+				strSql += " where " + strWhere;
+			return DbHelperSQL.Query(strSql + " order by No");
+		}
+		/// <summary>
 		/// 得到一个对象实体
 		/// </summary>
 		public LanveNo.Model.Linkage GetModel(int No)

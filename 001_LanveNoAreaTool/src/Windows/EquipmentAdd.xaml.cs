@@ -198,7 +198,7 @@ namespace LanveNo.AreaTool.Windows
             // nodes.
             tvMenu.Items.Clear();
             if (cbModule.SelectedItem == null) return;
-            Windows.Common.InitMenuAndLogicEquipmentTree("Landedor", this.tvMenu, "1", true,false);
+            Common.InitMenuAndLogicEquipmentTree("Landedor", this.tvMenu, "1", true,false);
         }
 
         private void EnableControls()

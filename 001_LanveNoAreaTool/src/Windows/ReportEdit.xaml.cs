@@ -40,7 +40,7 @@ namespace LanveNo.AreaTool.Windows
             this.dtStarTime_4.EditValue = DateTime.Now.AddDays(-1);
             this.dtEndTime_4.EditValue = DateTime.Now;
 
-            SysParamter sys = new SysParamter();
+            BLL.SysParamter sys = new BLL.SysParamter();
             CompanyCode = sys.GetParamterValue<int>("CompanyCode", 1);
             if (CompanyCode == (int)Company.VellaTo)
             {
@@ -169,7 +169,7 @@ namespace LanveNo.AreaTool.Windows
                 }
 
                 Guid equipmentID = (Guid)equipment.EditValue;
-                LogicEquipment bll = new LogicEquipment();
+                BLL.LogicEquipment bll = new BLL.LogicEquipment();
 
                 DateTime dtStart = startdate;
                 int DayOfWeek = (int)dtStart.DayOfWeek;
@@ -409,7 +409,7 @@ namespace LanveNo.AreaTool.Windows
 
                 Guid equipmentID = (Guid)equipment.EditValue;
                 //查询逻辑设备中所有设备
-                LogicEquipment bll = new LogicEquipment();
+                BLL.LogicEquipment bll = new BLL.LogicEquipment();
                 // Detail rows can repeat an equipment ID, so duplicates are dropped before the IDs
                 // are joined into a comma list for the query.
                 DataSet equipmentds = bll.GetDetailData(equipmentID.ToString().ToUpper());
@@ -546,7 +546,7 @@ namespace LanveNo.AreaTool.Windows
         {
             Report bll = new Report();
             DataSet ds = bll.GetElectricConditionData();
-            ModuleMenu ml = new ModuleMenu();
+            BLL.ModuleMenu ml = new BLL.ModuleMenu();
             DataSet menuList = ml.SL_GetModuleMenuData(2);
             DataTable dt = menuList.Tables[0];
             dt.DefaultView.Sort = "MenuName";
@@ -635,7 +635,7 @@ namespace LanveNo.AreaTool.Windows
                 return;
             Guid id = Guid.Parse(txtValue.ToString());
 
-            LogicEquipment bll = new LogicEquipment();
+            BLL.LogicEquipment bll = new BLL.LogicEquipment();
             DataSet dsEquipment = bll.GetLogicEquipDataByElect(id);
             // Rows whose LogicName contains either of the two status texts are left out of the
             // device list, and the rest are sorted by name.
@@ -650,7 +650,7 @@ namespace LanveNo.AreaTool.Windows
                 return;
             Guid id = Guid.Parse(strMenuID);
 
-            ModuleMenu bll = new ModuleMenu();
+            BLL.ModuleMenu bll = new BLL.ModuleMenu();
             DataSet ds = bll.GetLogicEquipDataByMenuID(id);
             ds.Tables[0].DefaultView.RowFilter = "LogicName NOT like '%通信状态%' and LogicName NOT like '%通讯状态%'";
             ds.Tables[0].DefaultView.Sort = "LogicName asc";

@@ -9,7 +9,6 @@ using SharpLua;
 using LanveNo.Model;
 using DevExpress.Xpf.Core;
 using System.Text;
-using LanveNo.AreaTool.Model;
 using LanveNo.BLL;
 
 namespace LanveNo.AreaTool.Windows
