@@ -142,13 +142,13 @@ namespace LanveNo.AreaTool.Controls
                                     sw.WriteLine(strLine);
                                 }
                             }
+                            DXMessageBox.Show("导出完毕！", "提示");
                         }
-                        catch (Exception)
+                        catch (Exception ex)
                         {
-
+                            DXMessageBox.Show("导出失败！" + ex.Message, "提示");
                         }
                     }
-                    DXMessageBox.Show("导出完毕！", "提示");
 
                 }
                 else
@@ -454,11 +454,11 @@ namespace LanveNo.AreaTool.Controls
         private void btnSignalEdit_Click(object sender, RoutedEventArgs e)
         {
             System.Windows.Controls.Button btn = (System.Windows.Controls.Button)sender;
-            // Signals are identified by Name together with the viewed device id. The Tag is bound
-            // to Name, not to an Id.
-            string signalName = (string)btn.Tag;
+            // Signals are identified by their Id (the row button's Tag) together with the viewed
+            // device id.
+            string signalId = (string)btn.Tag;
 
-            LanveNo.AreaTool.Windows.SignalEdit SignalEdit = new LanveNo.AreaTool.Windows.SignalEdit(m_EquipmentId, signalName);
+            LanveNo.AreaTool.Windows.SignalEdit SignalEdit = new LanveNo.AreaTool.Windows.SignalEdit(m_EquipmentId, signalId);
             SignalEdit.Owner = System.Windows.Application.Current.MainWindow;
 
             if (SignalEdit.ShowDialog() == true)
@@ -472,11 +472,11 @@ namespace LanveNo.AreaTool.Controls
             if (System.Windows.MessageBox.Show("确定删除", "提示", System.Windows.MessageBoxButton.OKCancel) == System.Windows.MessageBoxResult.OK)
             {
                 System.Windows.Controls.Button btn = (System.Windows.Controls.Button)sender;
-                string signalName = (string)btn.Tag;
+                string signalId = (string)btn.Tag;
 
                 LanveNo.BLL.Signal objSignal = new LanveNo.BLL.Signal();
 
-                objSignal.Delete(signalName, m_EquipmentId);
+                objSignal.Delete(signalId, m_EquipmentId);
 
                 RefreshSignal();
             }

@@ -87,9 +87,9 @@ namespace LanveNo.AreaTool.Controls
             {
                 Windows.ReportEdit win = new Windows.ReportEdit();
                 win.Owner = Application.Current.MainWindow;
-                // The stored ReportCode must be one of the names registered for this CompanyCode;
-                // a report saved under another variant makes this lookup throw.
-                string file = filelist[mod.ReportCode];
+                // ReportEdit stores the tab header as ReportCode (WeekElectric, DayElectric,
+                // PeriodReport, DayReport); its report type must be registered for this CompanyCode.
+                string file = filelist[mod.ReportCode.Contains("Electric") ? "电力运行报表" : "水泵运行报表"];
                 win.ConfigFile = AppDomain.CurrentDomain.BaseDirectory + "reports\\" + file;
                 win.ReportModel = mod;
                 if (win.ShowDialog() == true)

@@ -38,15 +38,10 @@ namespace LanveNo.AreaTool.Windows
             //从模版中获取参数
             ComboBoxItem cbi = (ComboBoxItem)cbTypeName.SelectedItem;
             EquipmentType type = (EquipmentType)(cbi.Tag);
-            EquipmentTemplate template;
-            try
-            {
-                // Any deserialization failure aborts before anything is saved, so no half-added
-                // device is left behind.
-                template = EquipmentTemplateHelper.Deserialize(type.Template);
-                
-            }
-            catch
+            // Deserialize returns null for a missing or unreadable template; that aborts before
+            // anything is saved, so no half-added device is left behind.
+            EquipmentTemplate template = EquipmentTemplateHelper.Deserialize(type.Template);
+            if (template == null || template.Equipment == null || template.Signals == null)
             {
                 MessageBox.Show("设备类型对应的模版有误，添加失败！");
                 return;

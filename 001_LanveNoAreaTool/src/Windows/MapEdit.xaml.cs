@@ -79,11 +79,10 @@ namespace LanveNo.AreaTool.Windows
             backCxt.Content = null;
             if (id != Guid.Empty)
             {
-                // The table row index is used as the grid index, so this expects the view to keep
-                // the table's row order.
+                // The row is selected by its view item, so a sorted grid selects the right map.
                 DataRow[] dr = ResourceTable.Select("ResourceID='" + id.ToString() + "'");
                 if (dr.Length > 0)
-                    dgFile.SelectedIndex = ResourceTable.Rows.IndexOf(dr[0]);
+                    dgFile.SelectedItem = dgFile.Items.Cast<DataRowView>().First(v => v.Row == dr[0]);
             }
         }
 
@@ -210,8 +209,7 @@ namespace LanveNo.AreaTool.Windows
         {
             if (dgFile.SelectedIndex < 0)
                 return;
-            // The grid index is used directly as the table row index.
-            DataRow row = ResourceTable.Rows[dgFile.SelectedIndex];
+            DataRow row = ((DataRowView)dgFile.SelectedItem).Row;
             if (row != null)
             {
                 LanveNo.Model.ResourceFile file = new LanveNo.BLL.ResourceFile().GetModel(new Guid(row["ResourceID"].ToString()));
@@ -254,14 +252,10 @@ namespace LanveNo.AreaTool.Windows
             //使backCanvas能够进行缩放和平移
             SetHandler(backCanvas);
 
-            // Fit scale that is not capped at 1, so small maps are enlarged. A 2000x1000 canvas in
-            // an 800x600 viewer gives min(0.6, 0.4) = 0.4.
-            double heightScale = backCxt.ActualHeight / backCanvas.Height;
-            double widthScale = backCxt.ActualWidth / backCanvas.Width;
-
             //根据Canvas的大小和用户定义的数据调整图片的大小
             Size size = new Size(backCanvas.Width, backCanvas.Height);
-            // For the same example: min(597/1000, 797/2000, 1) = 0.3985.
+            // Capped at 1, so small maps are not enlarged. A 2000x1000 canvas in an 800x600 viewer
+            // gives min(597/1000, 797/2000, 1) = 0.3985.
             double reSize = Math.Max(0.001, Math.Min(Math.Min((backCxt.ActualHeight - 3) / size.Height, ((backCxt.ActualWidth - 3) / size.Width)), 1.0)); //计算要缩放的大小，最大为1
             Size maxSize = new Size(size.Width * reSize, size.Height * reSize);
 
@@ -275,8 +269,8 @@ namespace LanveNo.AreaTool.Windows
             double xx = (backCxt.ActualWidth - maxSize.Width) / 2;
             double yy = (backCxt.ActualHeight - maxSize.Height) / 2;
 
-            //以矩阵来改变图片中心位置
-            MatrixChange(xx, yy, Math.Min(heightScale, widthScale));
+            //以矩阵来改变图片中心位置（与居中所用的同一比例）
+            MatrixChange(xx, yy, reSize);
         }
 
         #endregion

@@ -130,9 +130,9 @@ namespace LanveNo.AreaTool.Windows
 
                 }
                 else if (tabControl1.SelectedIndex == 2)
-                    Create(txtEquipmentId_3, txtMenuID_3);
+                    Create(txtEquipmentId_3, txtMenuID_3, (DateTime)dtStarTime.EditValue, (DateTime)dtEndTime.EditValue);
                 else if (tabControl1.SelectedIndex == 3)
-                    Create(txtEquipmentId_4, txtMenuID_4);
+                    Create(txtEquipmentId_4, txtMenuID_4, (DateTime)dtStarTime_4.EditValue, (DateTime)dtEndTime_4.EditValue);
                 this.Cursor = System.Windows.Input.Cursors.Arrow;
             }
         }
@@ -342,8 +342,8 @@ namespace LanveNo.AreaTool.Windows
                     }
                     ReportModel.ReportFile = tempReportBytes;
                     ReportModel.Paramters = sb.ToString();
-                    // The tab header doubles as the report code. Window_Loaded matches tabs
-                    // against the config file name, so renaming a header changes both.
+                    // The tab header is the report code; ReportList finds the config file by it
+                    // (codes with "Electric" are 电力运行报表, the others 水泵运行报表).
                     ReportModel.ReportCode = (tabControl1.SelectedItem as System.Windows.Controls.TabItem).Header.ToString();
                     ReportModel.ReportName = Path.GetFileName(newRepx);
                     ReportModel.MenuID = (Guid)menu.EditValue;
@@ -388,7 +388,7 @@ namespace LanveNo.AreaTool.Windows
             
         }
 
-        private void Create(DevExpress.Xpf.Editors.ComboBoxEdit equipment, DevExpress.Xpf.Editors.ComboBoxEdit menu)
+        private void Create(DevExpress.Xpf.Editors.ComboBoxEdit equipment, DevExpress.Xpf.Editors.ComboBoxEdit menu, DateTime startdate1, DateTime endtime)
         {
             if (string.IsNullOrEmpty(menu.Text))
             {
@@ -421,21 +421,6 @@ namespace LanveNo.AreaTool.Windows
                         retvalue.Add(itemValue);
                 }
                 string quipmentIDs = string.Join(",", retvalue);
-
-                DateTime dtStart = dpkTime.SelectedDate.Value;
-                int DayOfWeek = (int)dtStart.DayOfWeek;
-                if (DayOfWeek == 0)
-                {
-                    dtStart = dtStart.AddDays(-1);
-                    DayOfWeek = 6;
-                }
-                // Same Monday-to-Sunday rule as in CreateElectric, but the date always comes from
-                // dpkTime on the first tab, whichever tab called this method.
-                DateTime startdate1 = dtStart.AddDays(-DayOfWeek + 1);
-                DateTime Enddate = dtStart.AddDays(7 - DayOfWeek);
-                Enddate = Enddate.AddHours(23);
-                Enddate = Enddate.AddMinutes(59);
-                DateTime endtime = Enddate.AddSeconds(59);
 
                 Report reportBll = new Report();
 
@@ -555,20 +540,17 @@ namespace LanveNo.AreaTool.Windows
             txtMenuID_3.ItemsSource = dt.DefaultView;
             txtMenuID_4.ItemsSource = dt.DefaultView;
             FileInfo fileInfo = new FileInfo(ConfigFile);
-            // The report code is the config file name without its extension. Only tabs whose
-            // header appears in that name stay enabled. Every match is selected in turn, so the
-            // last match wins.
+            // The config file name without its extension (e.g. "电力运行报表xh") holds the report
+            // name (ReportList's key) that the tabs carry as Tag; only those tabs stay enabled.
+            // The first visible one is selected, or the one whose header is the saved ReportCode.
             string reportCode = fileInfo.Name.Replace(fileInfo.Extension, "");
+            bool selected = false;
             foreach (System.Windows.Controls.TabItem tabItem in tabControl1.Items)
             {
-                if (reportCode.Contains(tabItem.Header.ToString()))
-                {
-                    tabItem.IsSelected = true;
-                }
-                else
-                {
+                if (!reportCode.Contains(tabItem.Tag.ToString()))
                     tabItem.IsEnabled = false;
-                }
+                else if (!selected && tabItem.Visibility == Visibility.Visible || ReportModel != null && ReportModel.ReportCode == tabItem.Header.ToString())
+                    selected = tabItem.IsSelected = true;
             }
             if (ReportModel == null)
             {

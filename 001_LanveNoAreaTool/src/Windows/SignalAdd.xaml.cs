@@ -415,7 +415,7 @@ namespace LanveNo.AreaTool.Windows
                     this.m_Signal.MaxLimit = null;
                     this.m_Signal.MinLimit = null;
 
-                    this.m_Signal.MinValue2 = Validator.GetTextBoxDecimalNullable(this.tbMinValue2);
+                    this.m_Signal.MinValue2 = null;
                     this.m_Signal.MinAlarmLevel2 = null;
                     this.m_Signal.MinAlarmContent2 = null;
                     this.m_Signal.MinReleaseContent2 = null;

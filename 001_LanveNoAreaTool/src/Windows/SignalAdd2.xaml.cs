@@ -136,7 +136,7 @@ namespace LanveNo.AreaTool.Windows
                     sendTypeList.Add(int.Parse(item));
             }
             // The checked combo expects a list of ValueMember ids as its EditValue, so the ints
-            // must match the Id values in SendTypeItem.GetALL().
+            // must match the ID values in SendTypeItem.GetALL().
             this.cmbSendType.EditValue = sendTypeList;
             // This runs last so the enabled state of the controls matches the values just loaded.
             EnableControls();
@@ -306,7 +306,7 @@ namespace LanveNo.AreaTool.Windows
                     m_Signal.MaxLimit = null;
                     m_Signal.MinLimit = null;
 
-                    m_Signal.MinValue2 = Validator.GetTextBoxDecimalNullable(tbMinValue2);
+                    m_Signal.MinValue2 = null;
                     m_Signal.MinAlarmLevel2 = null;
                     m_Signal.MinAlarmContent2 = null;
                     m_Signal.MinReleaseContent2 = null;

@@ -278,17 +278,15 @@ namespace LanveNo.AreaTool.Windows
                 this.m_Signal.ChangeFactor = null;
                 this.m_Signal.MaxLimit = null;
                 this.m_Signal.MinLimit = null;
-                this.m_Signal.MinValue2 = Validator.GetTextBoxDecimalNullable(this.tbMinValue2);
+                this.m_Signal.MinValue2 = null;
                 this.m_Signal.MinAlarmLevel2 = null;
                 this.m_Signal.MinAlarmContent2 = null;
                 this.m_Signal.MinReleaseContent2 = null;
                 this.m_Signal.MinValue = Validator.GetTextBoxDecimalNullable(this.tbMinValue);
                 try
                 {
-                    // For switch signals, emptiness is judged by SelectedItem rather than by the
-                    // combo value. The blank first item is still a selected item, so it goes on to
-                    // int.Parse, and any failure is swallowed by the catch below.
-                    if (this.cbMinAlarmLevel.SelectedItem == null)
+                    // The blank first item has no value, so choosing it stores no level.
+                    if (string.IsNullOrEmpty(Validator.GetComboBoxValue(cbMinAlarmLevel)))
                         this.m_Signal.MinAlarmLevel = null;
                     else
                         this.m_Signal.MinAlarmLevel = int.Parse(Validator.GetComboBoxValue(cbMinAlarmLevel));
@@ -301,7 +299,7 @@ namespace LanveNo.AreaTool.Windows
                 this.m_Signal.MaxValue = Validator.GetTextBoxDecimalNullable(this.tbMaxValue);
                 try
                 {
-                    if (this.cbMaxAlarmLevel.SelectedItem == null)
+                    if (string.IsNullOrEmpty(Validator.GetComboBoxValue(cbMaxAlarmLevel)))
                         this.m_Signal.MaxAlarmLevel = null;
                     else
                         this.m_Signal.MaxAlarmLevel = int.Parse(Validator.GetComboBoxValue(cbMaxAlarmLevel));
@@ -411,7 +409,7 @@ namespace LanveNo.AreaTool.Windows
                 
             }
             //保存发送方式
-            var list = (System.Collections.Generic.List<object>)cmbSendType.EditValue;
+            var list = cmbSendType.EditValue as System.Collections.IEnumerable ?? new object[0];
             StringBuilder result = new StringBuilder();
 
             foreach (var item in list)

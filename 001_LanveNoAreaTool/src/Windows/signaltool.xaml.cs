@@ -82,10 +82,9 @@ namespace LanveNo.AreaTool.Windows
             item = (ComboBoxItem)cbSignal.SelectedItem;
             string signalID = (string)item.Tag;
 
-            // Builds the script call text the user copies. For example equipment "E1" and signal
-            // "S2" give getsignalvalue("E1","S2"). Both Tags must be strings or the casts above
-            // throw.
-            tbOutput.Text = string.Format("getsignalvalue(\"{0}\",\"{1}\")", equipmentID, signalID);
+            // Builds the script call text the user copies: the IO server's getsignalvalue2 reads a
+            // signal by equipment and signal Id, e.g. getsignalvalue2("E1","S2").
+            tbOutput.Text = string.Format("getsignalvalue2(\"{0}\",\"{1}\")", equipmentID, signalID);
         }
     }
 }

@@ -56,11 +56,9 @@ namespace LanveNo.AreaTool.Windows.Controls
 
                     if (sb.Length > 0)
                         sb.Append(';');
-                    // Result is the checked No values joined by ';' in table order. For example,
-                    // with groups 1 and 3 checked it returns "1;3", and with none checked it
-                    // returns "".
-                    int no = (int)row["No"];
-                    sb.Append(no);
+                    // Result is the checked No values (Guids) joined by ';' in table order, and ""
+                    // with none checked.
+                    sb.Append(row["No"]);
                 }
                 return sb.ToString();
             }
@@ -68,13 +66,13 @@ namespace LanveNo.AreaTool.Windows.Controls
             {
                 // A null value throws here.
                 string[] no = value.Split(';');
-                var checkNo = new HashSet<int>();
+                var checkNo = new HashSet<Guid>();
                 foreach (string n in no)
                 {
-                    int index;
+                    Guid index;
                     // Entries that do not parse, such as the empty piece from "" or a trailing
                     // ';', are skipped. Repeated numbers collapse in the HashSet.
-                    if (!int.TryParse(n, out index))
+                    if (!Guid.TryParse(n, out index))
                         continue;
 
                     checkNo.Add(index);
@@ -84,7 +82,7 @@ namespace LanveNo.AreaTool.Windows.Controls
                 // this after ShowAlarmGroup, or there are no rows to mark.
                 foreach (DataRow row in m_DataTable.Rows)
                 {
-                    int index = (int)row["No"];
+                    Guid index = new Guid(row["No"].ToString());
                     row["Checked"] = checkNo.Contains(index);
                 }
             }
