@@ -104,20 +104,14 @@ namespace LanveNo.DAL
 		/// </summary>
 		public int GetRecordCount(string strWhere)
 		{
-			string strSql = "select count(1) from LogicEquipment";
-			if (strWhere.Trim() != "")
-				strSql += " where " + strWhere;
-			return Convert.ToInt32(DbHelperSQL.GetSingle(strSql));
+			return new LogicEquipment().GetRecordCount(strWhere);
 		}
 		/// <summary>
 		/// 分页获取数据列表
 		/// </summary>
 		public DataSet GetListByPage(string strWhere, string orderby, int startIndex, int endIndex)
 		{
-			string strSql = "select * from (select ROW_NUMBER() OVER (order by T." + (orderby.Trim() != "" ? orderby : "LogicEquipID desc") + ") as Row, T.* from LogicEquipment T";
-			if (strWhere.Trim() != "")
-				strSql += " where " + strWhere;
-			return DbHelperSQL.Query(strSql + string.Format(") TT where TT.Row between {0} and {1}", startIndex, endIndex));
+			return new LogicEquipment().GetListByPage(strWhere, orderby, startIndex, endIndex);
 		}
 		/// <summary>
 		/// 增加设备档案：设备及其参数

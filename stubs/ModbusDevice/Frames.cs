@@ -9,8 +9,7 @@
 //      9 bytes    the power meter's 24-bit layout (Electric): 03/04 AA fc aH aL q2 q1 q0 CRC ->
 //                 AA fc 3q <q x u24> CRC, value k of a read from a being register a + 3k;
 //                 06 AA 06 aH aL v2 v1 v0 CRC sets register a -> AA 06 03 v2 v1 v0 CRC.
-//    A complete frame with another function gets exception 01, a bad quantity 03, registers
-//    beyond the store 02.
+//    A frame with another function, a bad quantity or registers beyond the store gets no answer.
 //  - VRV air conditioning (DllVRV), per 16-bit address two units (status = mode | power << 3 |
 //    code << 4, code 0-7 = 23-30 C; default cooling, on, 26 C) and a public-area temperature
 //    (default 24.5 C). Sums: s = ~(bytes 1..8) or ~(bytes 1..6), 16-bit, high byte first.
@@ -91,13 +90,6 @@ namespace ModbusDevice
                 VrvAt(address).Units[unit] = (byte)((mode & 7) | (power & 1) << 3 | (celsius - 23) << 4);
         }
 
-        /// <summary>Sets the public-area temperature of a VRV address (tenths are kept).</summary>
-        public static void SetVrvAreaTemperature(int address, decimal celsius)
-        {
-            lock (sync)
-                VrvAt(address).AreaTenths = (int)Math.Round(celsius * 10);
-        }
-
         private static byte[] AnswerModbus(byte[] f, int length)
         {
             if (length < 8)
@@ -116,9 +108,9 @@ namespace ModbusDevice
                 case 0x03:
                 case 0x04:
                     if (field < 1 || field * width > 250)
-                        return Exception(f, 3);
+                        return null;
                     if (start + (field - 1) * step >= RegisterCount)
-                        return Exception(f, 2);
+                        return null;
                     byte[] reply = new byte[3 + field * width];
                     reply[0] = address;
                     reply[1] = f[1];
@@ -129,20 +121,20 @@ namespace ModbusDevice
                     return WithCrc(reply);
                 case 0x06:
                     if (start >= RegisterCount)
-                        return Exception(f, 2);
+                        return null;
                     Write(address, start, field);
                     return WithCrc(wide ? new[] { address, f[1], (byte)3, f[4], f[5], f[6] } : Head(f, 6));
                 case 0x10:
                     int count = f[4] << 8 | f[5];
                     if (count * 2 != f[6])
-                        return Exception(f, 3);
+                        return null;
                     if (start + count > RegisterCount)
-                        return Exception(f, 2);
+                        return null;
                     for (int i = 0; i < count; i++)
                         Write(address, start + i, f[7 + i * 2] << 8 | f[8 + i * 2]);
                     return WithCrc(Head(f, 6));
             }
-            return Exception(f, 1);
+            return null;
         }
 
         private static byte[] AnswerVrv(byte[] f, int length)
@@ -261,11 +253,6 @@ namespace ModbusDevice
                     plain.Add((byte)(data[i] ^ 0x20));
             }
             return plain.ToArray();
-        }
-
-        private static byte[] Exception(byte[] f, byte code)
-        {
-            return WithCrc(new[] { f[0], (byte)(f[1] | 0x80), code });
         }
 
         private static bool Same(byte[] a, byte[] b, int length)

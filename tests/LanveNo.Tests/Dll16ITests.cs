@@ -1,31 +1,19 @@
 using System.Linq;
-using LanveNo.DllBase;
 using LanveNo.Dll16I;
 using Xunit;
+using static LanveNo.Tests.ModbusFrames;
 
 namespace LanveNo.Tests
 {
     public class Dll16ITests
     {
-        private static byte[] WithCrc(params byte[] body)
-        {
-            var frame = new byte[body.Length + 2];
-            body.CopyTo(frame, 0);
-            ushort crc = CheckCodeLib.GetCrc16(body, body.Length);
-            frame[body.Length] = (byte)(crc >> 8);
-            frame[body.Length + 1] = (byte)crc;
-            return frame;
-        }
-
         // 17 registers from 0x0200: register n = n, except 0 = 0x0102 and 16 = 0xFFFF.
         private static byte[] Reply(byte address)
         {
-            var body = new byte[3 + 34];
-            body[0] = address; body[1] = 0x03; body[2] = 34;
-            for (int i = 0; i < 17; i++) body[4 + 2 * i] = (byte)i;
-            body[3] = 0x01; body[4] = 0x02;
-            body[35] = 0xFF; body[36] = 0xFF;
-            return WithCrc(body);
+            ushort[] registers = Enumerable.Range(0, 17).Select(i => (ushort)i).ToArray();
+            registers[0] = 0x0102;
+            registers[16] = 0xFFFF;
+            return ReadReply(address, registers);
         }
 
         private static ModuleModbus16I Module()

@@ -1,22 +1,16 @@
 using System.Linq;
 using LanveNo.Dll8I20;
-using LanveNo.DllBase;
 using Xunit;
+using static LanveNo.Tests.ModbusFrames;
 
 namespace LanveNo.Tests
 {
     public class Dll8I20Tests
     {
-        private static byte[] WithCrc(params byte[] data)
-        {
-            ushort crc = CheckCodeLib.GetCrc16(data, data.Length);
-            return data.Concat(new[] { (byte)(crc >> 8), (byte)crc }).ToArray();
-        }
-
         private static byte[] Reply(byte address)
         {
             ushort[] registers = { 1200, 20000, 0, 65535, 5, 6, 7, 8, 9, 10, 11, 4000 };
-            return WithCrc(new byte[] { address, 0x03, 0x18 }.Concat(registers.SelectMany(r => new[] { (byte)(r >> 8), (byte)r })).ToArray());
+            return ReadReply(address, registers);
         }
 
         private static ModuleModbus8I20 Module()

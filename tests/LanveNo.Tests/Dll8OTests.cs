@@ -1,30 +1,19 @@
-using LanveNo.DllBase;
+using System.Linq;
 using LanveNo.Dll8O;
 using Xunit;
+using static LanveNo.Tests.ModbusFrames;
 
 namespace LanveNo.Tests
 {
     public class Dll8OTests
     {
-        private static byte[] WithCrc(params byte[] body)
-        {
-            var frame = new byte[body.Length + 2];
-            body.CopyTo(frame, 0);
-            ushort crc = CheckCodeLib.GetCrc16(body, body.Length);
-            frame[body.Length] = (byte)(crc >> 8);
-            frame[body.Length + 1] = (byte)crc;
-            return frame;
-        }
-
         // 24 registers from 0x0400: register n = n, except 0 = 0x0102 and 23 = 0xFFFF.
         private static byte[] Reply(byte address)
         {
-            var body = new byte[3 + 48];
-            body[0] = address; body[1] = 0x03; body[2] = 48;
-            for (int i = 0; i < 24; i++) body[4 + 2 * i] = (byte)i;
-            body[3] = 0x01; body[4] = 0x02;
-            body[49] = 0xFF; body[50] = 0xFF;
-            return WithCrc(body);
+            ushort[] registers = Enumerable.Range(0, 24).Select(i => (ushort)i).ToArray();
+            registers[0] = 0x0102;
+            registers[23] = 0xFFFF;
+            return ReadReply(address, registers);
         }
 
         private static ModuleModbus8O Module()

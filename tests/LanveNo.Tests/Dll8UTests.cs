@@ -1,19 +1,13 @@
 using System;
 using System.Linq;
 using LanveNo.Dll8U;
-using LanveNo.DllBase;
 using Xunit;
+using static LanveNo.Tests.ModbusFrames;
 
 namespace LanveNo.Tests
 {
     public class Dll8UTests
     {
-        private static byte[] WithCrc(params byte[] data)
-        {
-            ushort crc = CheckCodeLib.GetCrc16(data, data.Length);
-            return data.Concat(new[] { (byte)(crc >> 8), (byte)crc }).ToArray();
-        }
-
         private static byte[] Reply(byte address)
         {
             float[] values = { 230f, -12f, 0f, 0f, 0f, 0f, 0f, 12.5f, 0f, 0f, 0f, 0f, 0f, 1024f };

@@ -1,25 +1,18 @@
 using System.Collections.Generic;
-using LanveNo.DllBase;
 using LanveNo.DllElectric;
 using Xunit;
+using static LanveNo.Tests.ModbusFrames;
 
 namespace LanveNo.Tests
 {
     public class DllElectricTests
     {
-        private static byte[] Crc(params byte[] body)
-        {
-            ushort crc = CheckCodeLib.GetCrc16(body, body.Length);
-            var frame = new List<byte>(body) { (byte)(crc >> 8), (byte)crc };
-            return frame.ToArray();
-        }
-
         private static byte[] Reply(byte address, byte function, params int[] values)
         {
             var body = new List<byte> { address, function, (byte)(values.Length * 3) };
             foreach (int v in values)
                 body.AddRange(new[] { (byte)(v >> 16), (byte)(v >> 8), (byte)v });
-            return Crc(body.ToArray());
+            return WithCrc(body.ToArray());
         }
 
         private static ModuleModbusElectric Polled()
@@ -58,7 +51,7 @@ namespace LanveNo.Tests
             Assert.Equal("12.3", dll.GetValue("23"));
 
             Assert.Equal(new byte[] { 0x01, 0x06, 0x00, 0x3C, 0x00, 0x00, 0x03, 0x47, 0xF7 }, dll.GetControlData("20", "2.6"));
-            byte[] echo = Crc(0x01, 0x06, 0x03, 0x00, 0x00, 0x03);
+            byte[] echo = WithCrc(0x01, 0x06, 0x03, 0x00, 0x00, 0x03);
             Assert.True(dll.Control(echo, echo.Length, "20", "2.6"));
         }
 
@@ -91,7 +84,7 @@ namespace LanveNo.Tests
             Assert.Null(dll.GetControlData("5", "1"));
             Assert.Null(dll.GetControlData("20", "abc"));
 
-            byte[] echo = Crc(0x01, 0x06, 0x03, 0x00, 0x00, 0x03);
+            byte[] echo = WithCrc(0x01, 0x06, 0x03, 0x00, 0x00, 0x03);
             Assert.False(dll.Control(echo, echo.Length, "20", "4"));
             echo[7] ^= 0xFF;
             Assert.False(dll.Control(echo, echo.Length, "20", "3"));
