@@ -86,7 +86,10 @@ namespace LanveNo.BLL
 		/// </summary>
 		public List<LanveNo.Model.Equipment> GetModelListByCommResource(string CommResourceId)
 		{
-			return GetModelList("CommResourceId='" + CommResourceId.Replace("'", "''") + "'");
+			List<LanveNo.Model.Equipment> modelList = new List<LanveNo.Model.Equipment>();
+			foreach (DataRow row in dal.GetListByCommResource(CommResourceId).Tables[0].Rows)
+				modelList.Add(dal.DataRowToModel(row));
+			return modelList;
 		}
 		/// <summary>
 		/// 某采集服务下的设备

@@ -28,11 +28,12 @@ namespace LanveNo.DAL
 			return DbHelperSQL.ExecuteSql(strSql, Parameters(model)) > 0;
 		}
 		/// <summary>
-		/// 删除一条数据
+		/// 删除一条数据，连同其下的设备和信号
 		/// </summary>
 		public bool Delete(string Id)
 		{
-			return DbHelperSQL.ExecuteSql("delete from [CommResource] where Id=@Id", new SqlParameter("@Id", SqlDbType.NVarChar, 50) { Value = Id }) > 0;
+			return DbHelperSQL.ExecuteSql("delete from [Signal] where EquipmentId in (select Id from [Equipment] where CommResourceId=@Id);"
+				+ "delete from [Equipment] where CommResourceId=@Id;delete from [CommResource] where Id=@Id", new SqlParameter("@Id", SqlDbType.NVarChar, 50) { Value = Id }) > 0;
 		}
 		/// <summary>
 		/// 得到一个对象实体

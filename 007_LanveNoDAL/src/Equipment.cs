@@ -71,11 +71,11 @@ namespace LanveNo.DAL
 			return DbHelperSQL.ExecuteSql(strSql, Parameters(model)) > 0;
 		}
 		/// <summary>
-		/// 删除一条数据
+		/// 删除一条数据，连同设备下的信号
 		/// </summary>
 		public bool Delete(string Id)
 		{
-			return DbHelperSQL.ExecuteSql("delete from [Equipment] where Id=@Id", new SqlParameter("@Id", SqlDbType.NVarChar, 50) { Value = Id }) > 0;
+			return DbHelperSQL.ExecuteSql("delete from [Signal] where EquipmentId=@Id;delete from [Equipment] where Id=@Id", new SqlParameter("@Id", SqlDbType.NVarChar, 50) { Value = Id }) > 0;
 		}
 		/// <summary>
 		/// 得到一个对象实体

@@ -98,8 +98,8 @@ namespace LanveNo.DAL
 				strSql += " where " + strWhere;
 			strSql += ") TT";
 			if (Top > 0)
-				strSql += " where TT.RowNumber <= " + Top;
-			return DbHelperSQL.Query(strSql + " order by TT.RowNumber");
+				strSql += " where TT.RowNumber <= @Top";
+			return DbHelperSQL.Query(strSql + " order by TT.RowNumber", new SqlParameter("@Top", SqlDbType.Int, 4) { Value = Top });
 		}
 		/// <summary>
 		/// 某类型的模块

@@ -74,8 +74,8 @@ namespace LanveNo.DAL
 				strSql += " where " + strWhere;
 			strSql += ") TT";
 			if (Top > 0)
-				strSql += " where TT.RowNumber <= " + Top;
-			return DbHelperSQL.Query(strSql + " order by TT.RowNumber");
+				strSql += " where TT.RowNumber <= @Top";
+			return DbHelperSQL.Query(strSql + " order by TT.RowNumber", new SqlParameter("@Top", SqlDbType.Int, 4) { Value = Top });
 		}
 		/// <summary>
 		/// 获取记录总数
@@ -95,7 +95,8 @@ namespace LanveNo.DAL
 			string strSql = "select * from (select ROW_NUMBER() OVER (order by T." + (orderby.Trim() != "" ? orderby : "ModuleName desc") + ") as Row, T.* from [ModuleLang] T";
 			if (strWhere.Trim() != "")
 				strSql += " where " + strWhere;
-			return DbHelperSQL.Query(strSql + string.Format(") TT where TT.Row between {0} and {1}", startIndex, endIndex));
+			return DbHelperSQL.Query(strSql + ") TT where TT.Row between @Start and @End",
+				new SqlParameter("@Start", SqlDbType.Int, 4) { Value = startIndex }, new SqlParameter("@End", SqlDbType.Int, 4) { Value = endIndex });
 		}
 		/// <summary>
 		/// 得到一个对象实体

@@ -109,8 +109,8 @@ namespace LanveNo.DAL
 				strSql += " where " + strWhere;
 			strSql += ") TT";
 			if (Top > 0)
-				strSql += " where TT.RowNumber <= " + Top;
-			return DbHelperSQL.Query(strSql + " order by TT.RowNumber");
+				strSql += " where TT.RowNumber <= @Top";
+			return DbHelperSQL.Query(strSql + " order by TT.RowNumber", new SqlParameter("@Top", SqlDbType.Int, 4) { Value = Top });
 		}
 		/// <summary>
 		/// 几个模块（按模块名称）的菜单
@@ -142,7 +142,8 @@ namespace LanveNo.DAL
 			string strSql = "select * from (select ROW_NUMBER() OVER (order by T." + (orderby.Trim() != "" ? orderby : "MenuID desc") + ") as Row, T.* from [ModuleMenu] T";
 			if (strWhere.Trim() != "")
 				strSql += " where " + strWhere;
-			return DbHelperSQL.Query(strSql + string.Format(") TT where TT.Row between {0} and {1}", startIndex, endIndex));
+			return DbHelperSQL.Query(strSql + ") TT where TT.Row between @Start and @End",
+				new SqlParameter("@Start", SqlDbType.Int, 4) { Value = startIndex }, new SqlParameter("@End", SqlDbType.Int, 4) { Value = endIndex });
 		}
 		/// <summary>
 		/// 保存菜单及其页面、缩略图资源文件（为null的不动）；MenuID为空或不存在时新增，返回MenuID

@@ -236,7 +236,7 @@ namespace LanveNo.DAL
 				strSql.Append("select ROW_NUMBER() OVER (order by " + filedOrder + ") AS RowNo, T.* from [Signal] T ");
 				if (strWhere.Trim() != "")
 					strSql.Append(" where " + strWhere);
-				strSql.Append(") TT where TT.RowNo <= " + Top.ToString() + " order by TT.RowNo");
+				strSql.Append(") TT where TT.RowNo <= @Top order by TT.RowNo");
 			}
 			else
 			{
@@ -245,7 +245,7 @@ namespace LanveNo.DAL
 					strSql.Append(" where " + strWhere);
 				strSql.Append(" order by " + filedOrder);
 			}
-			return DbHelperSQL.Query(strSql.ToString());
+			return DbHelperSQL.Query(strSql.ToString(), new SqlParameter("@Top", SqlDbType.Int, 4) { Value = Top });
 		}
 		public int GetRecordCount(string strWhere)
 		{
@@ -272,8 +272,8 @@ namespace LanveNo.DAL
 			if (!string.IsNullOrEmpty(strWhere.Trim()))
 				strSql.Append(" WHERE " + strWhere);
 			strSql.Append(" ) TT");
-			strSql.AppendFormat(" WHERE TT.Row between {0} and {1}", startIndex, endIndex);
-			return DbHelperSQL.Query(strSql.ToString());
+			strSql.Append(" WHERE TT.Row between @Start and @End");
+			return DbHelperSQL.Query(strSql.ToString(), new SqlParameter("@Start", SqlDbType.Int, 4) { Value = startIndex }, new SqlParameter("@End", SqlDbType.Int, 4) { Value = endIndex });
 		}
 		#endregion  BasicMethod
 		#region  ExtensionMethod

@@ -67,8 +67,7 @@ namespace LanveNo.DAL
 		/// </summary>
 		public bool UpdateStop(UpdateStop info)
 		{
-			return DbHelperSQL.ExecuteSql("update [User] set IsStop=@IsStop where UserID in (" + IdList(info.ID) + ")",
-				new SqlParameter("@IsStop", SqlDbType.Bit, 1) { Value = info.IsStop != 0 }) > 0;
+			return UpdateStop("User", "UserID", info) > 0;
 		}
 		/// <summary>
 		/// 重置密码
@@ -149,8 +148,8 @@ namespace LanveNo.DAL
 				strSql += " where " + strWhere;
 			strSql += ") TT";
 			if (Top > 0)
-				strSql += " where TT.RowNumber <= " + Top;
-			return DbHelperSQL.Query(strSql + " order by TT.RowNumber");
+				strSql += " where TT.RowNumber <= @Top";
+			return DbHelperSQL.Query(strSql + " order by TT.RowNumber", new SqlParameter("@Top", SqlDbType.Int, 4) { Value = Top });
 		}
 		/// <summary>
 		/// 获取记录总数
@@ -170,7 +169,8 @@ namespace LanveNo.DAL
 			string strSql = "select * from (select ROW_NUMBER() OVER (order by T." + (orderby.Trim() != "" ? orderby : "UserID desc") + ") as Row, T.* from [User] T";
 			if (strWhere.Trim() != "")
 				strSql += " where " + strWhere;
-			return DbHelperSQL.Query(strSql + string.Format(") TT where TT.Row between {0} and {1}", startIndex, endIndex));
+			return DbHelperSQL.Query(strSql + ") TT where TT.Row between @Start and @End",
+				new SqlParameter("@Start", SqlDbType.Int, 4) { Value = startIndex }, new SqlParameter("@End", SqlDbType.Int, 4) { Value = endIndex });
 		}
 		/// <summary>
 		/// 按条件分页获取用户（PageIndex从0开始，PageSize为0时不分页），带用户组名和角色名
@@ -385,11 +385,14 @@ namespace LanveNo.DAL
 			return new SqlParameter(name, SqlDbType.NVarChar, 200) { Value = value };
 		}
 		/// <summary>
-		/// 一个Guid加引号，其他按ID列表原样拼接
+		/// 更新表的停用状态：一个Guid作参数，其他按现成的ID列表原样拼接
 		/// </summary>
-		private static string IdList(object id)
+		internal static int UpdateStop(string table, string idColumn, UpdateStop info)
 		{
-			return id is Guid ? "'" + id + "'" : id.ToString();
+			SqlParameter isStop = new SqlParameter("@IsStop", SqlDbType.Bit, 1) { Value = info.IsStop != 0 };
+			if (info.ID is Guid)
+				return DbHelperSQL.ExecuteSql("update [" + table + "] set IsStop=@IsStop where " + idColumn + "=@ID", isStop, Id("@ID", (Guid)info.ID));
+			return DbHelperSQL.ExecuteSql("update [" + table + "] set IsStop=@IsStop where " + idColumn + " in (" + info.ID + ")", isStop);
 		}
 		private static SqlParameter[] Parameters(LanveNo.Model.User model)
 		{

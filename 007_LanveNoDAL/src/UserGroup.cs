@@ -63,8 +63,7 @@ namespace LanveNo.DAL
 		/// </summary>
 		public bool UpdateStop(UpdateStop info)
 		{
-			return DbHelperSQL.ExecuteSql("update [UserGroup] set IsStop=@IsStop where GroupID in (" + (info.ID is Guid ? "'" + info.ID + "'" : info.ID.ToString()) + ")",
-				new SqlParameter("@IsStop", SqlDbType.Bit, 1) { Value = info.IsStop != 0 }) > 0;
+			return User.UpdateStop("UserGroup", "GroupID", info) > 0;
 		}
 		/// <summary>
 		/// 删除一条数据
@@ -108,8 +107,8 @@ namespace LanveNo.DAL
 				strSql += " where " + strWhere;
 			strSql += ") TT";
 			if (Top > 0)
-				strSql += " where TT.RowNumber <= " + Top;
-			return DbHelperSQL.Query(strSql + " order by TT.RowNumber");
+				strSql += " where TT.RowNumber <= @Top";
+			return DbHelperSQL.Query(strSql + " order by TT.RowNumber", new SqlParameter("@Top", SqlDbType.Int, 4) { Value = Top });
 		}
 		/// <summary>
 		/// 获取记录总数
@@ -129,7 +128,8 @@ namespace LanveNo.DAL
 			string strSql = "select * from (select ROW_NUMBER() OVER (order by T." + (orderby.Trim() != "" ? orderby : "GroupID desc") + ") as Row, T.* from [UserGroup] T";
 			if (strWhere.Trim() != "")
 				strSql += " where " + strWhere;
-			return DbHelperSQL.Query(strSql + string.Format(") TT where TT.Row between {0} and {1}", startIndex, endIndex));
+			return DbHelperSQL.Query(strSql + ") TT where TT.Row between @Start and @End",
+				new SqlParameter("@Start", SqlDbType.Int, 4) { Value = startIndex }, new SqlParameter("@End", SqlDbType.Int, 4) { Value = endIndex });
 		}
 		/// <summary>
 		/// 按条件分页获取用户组（PageIndex从0开始，PageSize为0时不分页）

@@ -52,7 +52,7 @@ namespace LanveNo.DAL
 				return false;
 			if (model.DeleteCheckList != null)
 				foreach (WorkOrderCheck check in model.DeleteCheckList)
-					DbHelperSQL.ExecuteSql("delete from WorkOrderChecker where OrderID=@OrderID and CheckUserID=@CheckUserID", G("@OrderID", model.OrderID), G("@CheckUserID", check.CheckUserID));
+					DbHelperSQL.ExecuteSql("delete from WorkOrderChecker where OrderID=@OrderID and CheckUserID=@CheckUserID", Id("@OrderID", model.OrderID), Id("@CheckUserID", check.CheckUserID));
 			AddCheckers(model.OrderID, model.CheckList);
 			return true;
 		}
@@ -61,7 +61,7 @@ namespace LanveNo.DAL
 		/// </summary>
 		public bool Delete(Guid OrderID)
 		{
-			return DeleteOrders("OrderID=@OrderID", G("@OrderID", OrderID));
+			return DeleteOrders("OrderID=@OrderID", Id("@OrderID", OrderID));
 		}
 		/// <summary>
 		/// 批量删除数据
@@ -75,14 +75,14 @@ namespace LanveNo.DAL
 		/// </summary>
 		public bool DeleteByLogicID(Guid LogicID)
 		{
-			return DeleteOrders("LogicEquipID=@LogicEquipID", G("@LogicEquipID", LogicID));
+			return DeleteOrders("LogicEquipID=@LogicEquipID", Id("@LogicEquipID", LogicID));
 		}
 		/// <summary>
 		/// 得到一个对象实体（含检查人）
 		/// </summary>
 		public SL_WorkOrder GetModel(Guid OrderID)
 		{
-			DataSet ds = DbHelperSQL.Query("select " + Columns + " from SL_WorkOrder where OrderID=@OrderID", G("@OrderID", OrderID));
+			DataSet ds = DbHelperSQL.Query("select " + Columns + " from SL_WorkOrder where OrderID=@OrderID", Id("@OrderID", OrderID));
 			if (ds.Tables[0].Rows.Count == 0)
 				return null;
 			SL_WorkOrder model = DataRowToModel(ds.Tables[0].Rows[0]);
@@ -111,8 +111,8 @@ namespace LanveNo.DAL
 				strSql += " where " + strWhere;
 			strSql += ") TT";
 			if (Top > 0)
-				strSql += " where TT.RowNumber <= " + Top;
-			return DbHelperSQL.Query(strSql + " order by TT.RowNumber");
+				strSql += " where TT.RowNumber <= @Top";
+			return DbHelperSQL.Query(strSql + " order by TT.RowNumber", new SqlParameter("@Top", SqlDbType.Int, 4) { Value = Top });
 		}
 		/// <summary>
 		/// 获取记录总数
@@ -132,7 +132,8 @@ namespace LanveNo.DAL
 			string strSql = "select * from (select ROW_NUMBER() OVER (order by T." + (orderby.Trim() != "" ? orderby : "OrderID desc") + ") as RowNumber, T.* from SL_WorkOrder T";
 			if (strWhere.Trim() != "")
 				strSql += " where " + strWhere;
-			return DbHelperSQL.Query(strSql + string.Format(") TT where TT.RowNumber between {0} and {1}", startIndex, endIndex));
+			return DbHelperSQL.Query(strSql + ") TT where TT.RowNumber between @Start and @End",
+				new SqlParameter("@Start", SqlDbType.Int, 4) { Value = startIndex }, new SqlParameter("@End", SqlDbType.Int, 4) { Value = endIndex });
 		}
 		/// <summary>
 		/// 得到一个对象实体
@@ -208,8 +209,8 @@ namespace LanveNo.DAL
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			string strSql = "select * from (select ROW_NUMBER() OVER (order by o.CreateTime desc, o.OrderID) as RowNumber," + ViewColumns + From + Where(info, ps) + ") TT where TT.RowNumber between @Start and @End order by TT.RowNumber";
-			ps.Add(I("@Start", (info.PageIndex - 1) * info.PageSize + 1));
-			ps.Add(I("@End", info.PageIndex * info.PageSize));
+			ps.Add(Number("@Start", (info.PageIndex - 1) * info.PageSize + 1));
+			ps.Add(Number("@End", info.PageIndex * info.PageSize));
 			return DbHelperSQL.Query(strSql, ps.ToArray());
 		}
 		/// <summary>
@@ -244,7 +245,7 @@ namespace LanveNo.DAL
 		/// </summary>
 		public DataSet GetWorkLogicEquipment(Guid LogicID)
 		{
-			return DbHelperSQL.Query("select e.LogicEquipID,e.LogicName,e.EquipCode,t.DictionaryName as EquipType,e.InstallSite,e.EquipTypeID from LogicEquipment e left join CustomDictionary t on t.DictionaryID=e.EquipTypeID where e.LogicEquipID=@LogicEquipID", G("@LogicEquipID", LogicID));
+			return DbHelperSQL.Query("select e.LogicEquipID,e.LogicName,e.EquipCode,t.DictionaryName as EquipType,e.InstallSite,e.EquipTypeID from LogicEquipment e left join CustomDictionary t on t.DictionaryID=e.EquipTypeID where e.LogicEquipID=@LogicEquipID", Id("@LogicEquipID", LogicID));
 		}
 		/// <summary>
 		/// 待受理工单
@@ -272,16 +273,16 @@ namespace LanveNo.DAL
 		/// </summary>
 		public DataSet GetCheckWorkOrder(WorkOrderCheckQuery query, double beforeday)
 		{
-			List<SqlParameter> ps = new List<SqlParameter> { D("@TimeOut", DateTime.Now.AddDays(-beforeday)) };
+			List<SqlParameter> ps = new List<SqlParameter> { Time("@TimeOut", DateTime.Now.AddDays(-beforeday)) };
 			string strSql = InfoColumns + ",case when o.CreateTime<@TimeOut then 1 else 0 end as IsTimeOut" + From + " left join CustomDictionary f on f.DictionaryID=o.FaultTypeID where o.State='4'";
 			if (query.CheckUserID.HasValue)
-				strSql += And(ps, " and exists (select 1 from WorkOrderChecker k where k.OrderID=o.OrderID and k.CheckUserID=@CheckUserID)", G("@CheckUserID", query.CheckUserID));
+				strSql += And(ps, " and exists (select 1 from WorkOrderChecker k where k.OrderID=o.OrderID and k.CheckUserID=@CheckUserID)", Id("@CheckUserID", query.CheckUserID));
 			else
 				strSql += " and exists (select 1 from WorkOrderChecker k where k.OrderID=o.OrderID)";
 			if (!string.IsNullOrEmpty(query.HandleUser))
-				strSql += And(ps, " and exists (select 1 from SL_WorkDetail a join [User] u on u.UserID=a.HandleUserID where a.OrderID=o.OrderID and a.State=1 and u.Name like @HandleUser)", S("@HandleUser", "%" + query.HandleUser + "%"));
+				strSql += And(ps, " and exists (select 1 from SL_WorkDetail a join [User] u on u.UserID=a.HandleUserID where a.OrderID=o.OrderID and a.State=1 and u.Name like @HandleUser)", Text("@HandleUser", "%" + query.HandleUser + "%"));
 			if (!string.IsNullOrEmpty(query.ProcjectName))
-				strSql += And(ps, " and p.MenuName like @ProjectName", S("@ProjectName", "%" + query.ProcjectName + "%"));
+				strSql += And(ps, " and p.MenuName like @ProjectName", Text("@ProjectName", "%" + query.ProcjectName + "%"));
 			return DbHelperSQL.Query(strSql + " order by o.CreateTime", ps.ToArray());
 		}
 		/// <summary>
@@ -291,14 +292,14 @@ namespace LanveNo.DAL
 		{
 			return DbHelperSQL.Query("select o.OrderID,o.OrderNumber,p.MenuName as ProcjectName,e.LogicName,e.InstallSite,f.DictionaryName as FaultTypeName,o.NoRepairPhoto,o.RepairPhoto,o.FaultDesc,d.HandleTime,d.HandleNote,d.Reason,o.CreateTime"
 				+ From + " left join CustomDictionary f on f.DictionaryID=o.FaultTypeID join SL_WorkDetail d on d.OrderID=o.OrderID and d.State=4 where o.LogicEquipID=@LogicEquipID and o.OrderTypeID=@OrderTypeID order by d.HandleTime desc",
-				G("@LogicEquipID", query.LogicEquipID), S("@OrderTypeID", query.OrderTypeID.ToString()));
+				Id("@LogicEquipID", query.LogicEquipID), Text("@OrderTypeID", query.OrderTypeID.ToString()));
 		}
 		/// <summary>
 		/// 超时工单：time之前创建仍未处理完的工单
 		/// </summary>
 		public DataSet GetWorkOrderOutTime(DateTime time)
 		{
-			return DbHelperSQL.Query("select " + ViewColumns + From + " where o.State in ('1','2','3') and o.CreateTime<@Time order by o.CreateTime", D("@Time", time));
+			return DbHelperSQL.Query("select " + ViewColumns + From + " where o.State in ('1','2','3') and o.CreateTime<@Time order by o.CreateTime", Time("@Time", time));
 		}
 		/// <summary>
 		/// 项目工单（MainWorkOrderInfo）
@@ -308,17 +309,17 @@ namespace LanveNo.DAL
 			List<SqlParameter> ps = new List<SqlParameter>();
 			string strSql = "select o.OrderID,o.LogicEquipID,e.LogicName,o.OrderNumber,o.OrderName,o.OrderTypeID,o.State,o.IsCheck,o.CheckResult,m.MenuName,c.MenuName as CityName,o.NoRepairPhoto,o.FaultDesc,o.CreateTime" + From + " where 1=1";
 			if (query.State.HasValue)
-				strSql += And(ps, " and o.State=@State", S("@State", query.State.ToString()));
+				strSql += And(ps, " and o.State=@State", Text("@State", query.State.ToString()));
 			if (!string.IsNullOrEmpty(query.ProcjectName))
-				strSql += And(ps, " and p.MenuName like @ProjectName", S("@ProjectName", "%" + query.ProcjectName + "%"));
+				strSql += And(ps, " and p.MenuName like @ProjectName", Text("@ProjectName", "%" + query.ProcjectName + "%"));
 			if (query.StartTime.HasValue)
-				strSql += And(ps, " and o.CreateTime>=@StartTime", D("@StartTime", query.StartTime));
+				strSql += And(ps, " and o.CreateTime>=@StartTime", Time("@StartTime", query.StartTime));
 			if (query.EndTime.HasValue)
-				strSql += And(ps, " and o.CreateTime<=@EndTime", D("@EndTime", query.EndTime));
+				strSql += And(ps, " and o.CreateTime<=@EndTime", Time("@EndTime", query.EndTime));
 			if (query.LogicEquipID.HasValue)
-				strSql += And(ps, " and o.LogicEquipID=@LogicEquipID", G("@LogicEquipID", query.LogicEquipID));
+				strSql += And(ps, " and o.LogicEquipID=@LogicEquipID", Id("@LogicEquipID", query.LogicEquipID));
 			if (query.OrderTypeID.HasValue)
-				strSql += And(ps, " and o.OrderTypeID=@OrderTypeID", S("@OrderTypeID", query.OrderTypeID.ToString()));
+				strSql += And(ps, " and o.OrderTypeID=@OrderTypeID", Text("@OrderTypeID", query.OrderTypeID.ToString()));
 			return DbHelperSQL.Query(strSql + " order by o.CreateTime desc", ps.ToArray());
 		}
 		/// <summary>
@@ -326,14 +327,14 @@ namespace LanveNo.DAL
 		/// </summary>
 		public DataSet GetActiveWorkOrderByMenuID(string MenuID)
 		{
-			return DbHelperSQL.Query("select " + ViewColumns + From + " where e.MenuID=@MenuID and o.State in ('0','1','2','3') order by o.CreateTime desc", S("@MenuID", MenuID));
+			return DbHelperSQL.Query("select " + ViewColumns + From + " where e.MenuID=@MenuID and o.State in ('0','1','2','3') order by o.CreateTime desc", Text("@MenuID", MenuID));
 		}
 		/// <summary>
 		/// 派给用户的未完成工单
 		/// </summary>
 		public DataSet GetAcitiveUserWorkOrderByUserID(Guid UserID)
 		{
-			return DbHelperSQL.Query("select " + ViewColumns + From + " where o.State in ('1','2','3') and exists (select 1 from SL_WorkDetail a where a.OrderID=o.OrderID and a.State=1 and a.HandleUserID=@UserID) order by o.CreateTime desc", G("@UserID", UserID));
+			return DbHelperSQL.Query("select " + ViewColumns + From + " where o.State in ('1','2','3') and exists (select 1 from SL_WorkDetail a where a.OrderID=o.OrderID and a.State=1 and a.HandleUserID=@UserID) order by o.CreateTime desc", Id("@UserID", UserID));
 		}
 		/// <summary>
 		/// 可自动分配的工单（待派单），带项目与设备类型
@@ -348,7 +349,7 @@ namespace LanveNo.DAL
 		public DataSet GetTimeOutCountData(int time)
 		{
 			return DbHelperSQL.Query("select d.HandleUserID,count(1) as TimeOutCount from SL_WorkOrder o join SL_WorkDetail d on d.OrderID=o.OrderID and d.State=1 where o.State='1' and d.HandleTime<@Time group by d.HandleUserID",
-				D("@Time", DateTime.Now.AddMinutes(-time)));
+				Time("@Time", DateTime.Now.AddMinutes(-time)));
 		}
 		/// <summary>
 		/// 已处理、需检查但未分配检查人的工单
@@ -362,7 +363,7 @@ namespace LanveNo.DAL
 		/// </summary>
 		public DataSet GetTimeoutCheckOrder(DateTime hour)
 		{
-			return DbHelperSQL.Query("select o.OrderID,k.CheckUserID,k.CreateTime from SL_WorkOrder o join WorkOrderChecker k on k.OrderID=o.OrderID where o.State='4' and o.CheckResult is null and k.CreateTime<@Time", D("@Time", hour));
+			return DbHelperSQL.Query("select o.OrderID,k.CheckUserID,k.CreateTime from SL_WorkOrder o join WorkOrderChecker k on k.OrderID=o.OrderID where o.State='4' and o.CheckResult is null and k.CreateTime<@Time", Time("@Time", hour));
 		}
 		#endregion
 
@@ -377,7 +378,7 @@ namespace LanveNo.DAL
 				result &= AddDetail(detail, 1) && SetState(detail.OrderID, "1", detail.AllotUserID);
 			List<WorkOrderCheck> checks = info.CheckList ?? new List<WorkOrderCheck>();
 			foreach (WorkOrderCheck check in checks)
-				DbHelperSQL.ExecuteSql("delete from WorkOrderChecker where OrderID=@OrderID", G("@OrderID", check.OrderID));
+				DbHelperSQL.ExecuteSql("delete from WorkOrderChecker where OrderID=@OrderID", Id("@OrderID", check.OrderID));
 			foreach (WorkOrderCheck check in checks)
 				result &= AddChecker(check);
 			return result;
@@ -404,7 +405,7 @@ namespace LanveNo.DAL
 			bool result = info.Count > 0;
 			foreach (SL_WorkDetailEx detail in info)
 				result &= AddDetail(detail, detail.State) && DbHelperSQL.ExecuteSql("update SL_WorkOrder set CheckResult=@CheckResult,State=@State,LastUpdateTime=@Now,LastUpdateUserID=@UserID where OrderID=@OrderID",
-					I("@CheckResult", CheckResult), S("@State", OrderState.ToString()), D("@Now", DateTime.Now), G("@UserID", detail.HandleUserID), G("@OrderID", detail.OrderID)) > 0;
+					Number("@CheckResult", CheckResult), Text("@State", OrderState.ToString()), Time("@Now", DateTime.Now), Id("@UserID", detail.HandleUserID), Id("@OrderID", detail.OrderID)) > 0;
 			return result;
 		}
 		/// <summary>
@@ -412,7 +413,7 @@ namespace LanveNo.DAL
 		/// </summary>
 		public bool WorkOrderCancel(Guid OrderID)
 		{
-			return DbHelperSQL.ExecuteSql("update SL_WorkOrder set State='7',LastUpdateTime=@Now where OrderID=@OrderID and State in ('0','1','2','3')", D("@Now", DateTime.Now), G("@OrderID", OrderID)) > 0;
+			return DbHelperSQL.ExecuteSql("update SL_WorkOrder set State='7',LastUpdateTime=@Now where OrderID=@OrderID and State in ('0','1','2','3')", Time("@Now", DateTime.Now), Id("@OrderID", OrderID)) > 0;
 		}
 		/// <summary>
 		/// 移交工单：原派单记录改为已移交，AllotUserID把工单派给HandleUserID，工单回到待受理
@@ -420,9 +421,9 @@ namespace LanveNo.DAL
 		public bool TransferOrder(OperateOrderInfoEx info)
 		{
 			if (DbHelperSQL.ExecuteSql("update SL_WorkOrder set State='1',LastUpdateTime=@Now,LastUpdateUserID=@UserID where OrderID=@OrderID and State in ('1','2','3')",
-				D("@Now", DateTime.Now), G("@UserID", info.AllotUserID), G("@OrderID", info.OrderID)) == 0)
+				Time("@Now", DateTime.Now), Id("@UserID", info.AllotUserID), Id("@OrderID", info.OrderID)) == 0)
 				return false;
-			DbHelperSQL.ExecuteSql("update SL_WorkDetail set State=8 where OrderID=@OrderID and State=1", G("@OrderID", info.OrderID));
+			DbHelperSQL.ExecuteSql("update SL_WorkDetail set State=8 where OrderID=@OrderID and State=1", Id("@OrderID", info.OrderID));
 			return AddDetail(new SL_WorkDetail { OrderID = info.OrderID, AllotUserID = info.AllotUserID, HandleUserID = info.HandleUserID, HandleNote = info.HandleNote, Reason = info.Reason }, 1);
 		}
 		/// <summary>
@@ -431,29 +432,29 @@ namespace LanveNo.DAL
 		public bool WordOrderVisitor(SL_WorkOrder info)
 		{
 			return DbHelperSQL.ExecuteSql("update SL_WorkOrder set State=COALESCE(@State,State),VisitType=@VisitType,Visitor=@Visitor,VisitorTime=@VisitorTime,VisitResult=@VisitResult,VisitRemark=@VisitRemark,LastUpdateTime=@Now,LastUpdateUserID=@UserID where OrderID=@OrderID and State in ('4','5')",
-				S("@State", info.State), I("@VisitType", info.VisitType), S("@Visitor", info.Visitor), D("@VisitorTime", info.VisitorTime), I("@VisitResult", info.VisitResult), S("@VisitRemark", info.VisitRemark),
-				D("@Now", DateTime.Now), G("@UserID", info.LastUpdateUserID), G("@OrderID", info.OrderID)) > 0;
+				Text("@State", info.State), Number("@VisitType", info.VisitType), Text("@Visitor", info.Visitor), Time("@VisitorTime", info.VisitorTime), Number("@VisitResult", info.VisitResult), Text("@VisitRemark", info.VisitRemark),
+				Time("@Now", DateTime.Now), Id("@UserID", info.LastUpdateUserID), Id("@OrderID", info.OrderID)) > 0;
 		}
 		/// <summary>
 		/// 工单是否有上访（回访类型已记）
 		/// </summary>
 		public bool IsVisitor(Guid OrderID)
 		{
-			return DbHelperSQL.Exists("select count(1) from SL_WorkOrder where OrderID=@OrderID and VisitType is not null", G("@OrderID", OrderID));
+			return DbHelperSQL.Exists("select count(1) from SL_WorkOrder where OrderID=@OrderID and VisitType is not null", Id("@OrderID", OrderID));
 		}
 		/// <summary>
 		/// 处理人的派单记录标为已读
 		/// </summary>
 		public bool UpdateIsRead(Guid HandleUserID)
 		{
-			return DbHelperSQL.ExecuteSql("update SL_WorkDetail set IsRead=1 where HandleUserID=@HandleUserID and State=1 and IsRead=0", G("@HandleUserID", HandleUserID)) > 0;
+			return DbHelperSQL.ExecuteSql("update SL_WorkDetail set IsRead=1 where HandleUserID=@HandleUserID and State=1 and IsRead=0", Id("@HandleUserID", HandleUserID)) > 0;
 		}
 		/// <summary>
 		/// 处理人的派单记录标为已查看
 		/// </summary>
 		public bool UpdateWorkDetailIsView(OperateOrderInfo OrderInfo)
 		{
-			return DbHelperSQL.ExecuteSql("update SL_WorkDetail set IsView=1 where OrderID=@OrderID and HandleUserID=@HandleUserID and State=1", G("@OrderID", OrderInfo.OrderID), G("@HandleUserID", OrderInfo.HandleUserID)) > 0;
+			return DbHelperSQL.ExecuteSql("update SL_WorkDetail set IsView=1 where OrderID=@OrderID and HandleUserID=@HandleUserID and State=1", Id("@OrderID", OrderInfo.OrderID), Id("@HandleUserID", OrderInfo.HandleUserID)) > 0;
 		}
 		#endregion
 
@@ -463,28 +464,28 @@ namespace LanveNo.DAL
 		/// </summary>
 		public DataSet GetWorkHandleData(Guid OrderID)
 		{
-			return DbHelperSQL.Query("select d.ID,d.OrderID,d.State,d.AllotUserID,d.HandleUserID,d.HandleTime,d.HandleNote,d.Reason,a.Name as AllotUserName,h.Name as HandleUserName,s.StateName from SL_WorkDetail d left join [User] a on a.UserID=d.AllotUserID left join [User] h on h.UserID=d.HandleUserID left join WorkOrderState s on s.State=d.State where d.OrderID=@OrderID order by d.HandleTime", G("@OrderID", OrderID));
+			return DbHelperSQL.Query("select d.ID,d.OrderID,d.State,d.AllotUserID,d.HandleUserID,d.HandleTime,d.HandleNote,d.Reason,a.Name as AllotUserName,h.Name as HandleUserName,s.StateName from SL_WorkDetail d left join [User] a on a.UserID=d.AllotUserID left join [User] h on h.UserID=d.HandleUserID left join WorkOrderState s on s.State=d.State where d.OrderID=@OrderID order by d.HandleTime", Id("@OrderID", OrderID));
 		}
 		/// <summary>
 		/// 工单轨迹（DetailOrderInfo）
 		/// </summary>
 		public DataSet GetOrderDetailData(Guid OrderID)
 		{
-			return DbHelperSQL.Query("select d.HandleTime,u.Name as HandleUser,d.State,d.HandleNote from SL_WorkDetail d left join [User] u on u.UserID=d.HandleUserID where d.OrderID=@OrderID order by d.HandleTime", G("@OrderID", OrderID));
+			return DbHelperSQL.Query("select d.HandleTime,u.Name as HandleUser,d.State,d.HandleNote from SL_WorkDetail d left join [User] u on u.UserID=d.HandleUserID where d.OrderID=@OrderID order by d.HandleTime", Id("@OrderID", OrderID));
 		}
 		/// <summary>
 		/// 工单的分配人
 		/// </summary>
 		public DataSet GetWordOrderAllotUserID(Guid orderID)
 		{
-			return DbHelperSQL.Query("select distinct AllotUserID from SL_WorkDetail where OrderID=@OrderID and State=1", G("@OrderID", orderID));
+			return DbHelperSQL.Query("select distinct AllotUserID from SL_WorkDetail where OrderID=@OrderID and State=1", Id("@OrderID", orderID));
 		}
 		/// <summary>
 		/// 工单的处理人
 		/// </summary>
 		public DataSet WorkOrderUserList(Guid WorkID)
 		{
-			return DbHelperSQL.Query("select distinct HandleUserID from SL_WorkDetail where OrderID=@OrderID and State=1", G("@OrderID", WorkID));
+			return DbHelperSQL.Query("select distinct HandleUserID from SL_WorkDetail where OrderID=@OrderID and State=1", Id("@OrderID", WorkID));
 		}
 		/// <summary>
 		/// 处理人在工单上状态属于States（如"2,4"）的处理记录
@@ -492,42 +493,42 @@ namespace LanveNo.DAL
 		public DataSet GetWorkOrderDetail(Guid OrderID, Guid HandleUserID, string States)
 		{
 			return DbHelperSQL.Query("select ID,OrderID,State,AllotUserID,HandleUserID,HandleTime,HandleNote,Reason from SL_WorkDetail where OrderID=@OrderID and HandleUserID=@HandleUserID and State in (" + States + ") order by HandleTime",
-				G("@OrderID", OrderID), G("@HandleUserID", HandleUserID));
+				Id("@OrderID", OrderID), Id("@HandleUserID", HandleUserID));
 		}
 		/// <summary>
 		/// 处理人在工单上是否有该状态的记录
 		/// </summary>
 		public bool GetStateIsExist(Guid OrderID, Guid HandleUserID, int state)
 		{
-			return DbHelperSQL.Exists("select count(1) from SL_WorkDetail where OrderID=@OrderID and HandleUserID=@HandleUserID and State=@State", G("@OrderID", OrderID), G("@HandleUserID", HandleUserID), I("@State", state));
+			return DbHelperSQL.Exists("select count(1) from SL_WorkDetail where OrderID=@OrderID and HandleUserID=@HandleUserID and State=@State", Id("@OrderID", OrderID), Id("@HandleUserID", HandleUserID), Number("@State", state));
 		}
 		/// <summary>
 		/// 工单的全部处理记录
 		/// </summary>
 		public DataSet GetWorkOrderDetailByOrderID(Guid OrderID)
 		{
-			return DbHelperSQL.Query("select ID,OrderID,State,AllotUserID,HandleUserID,HandleTime,HandleNote,Reason,IsRead,IsView from SL_WorkDetail where OrderID=@OrderID order by HandleTime", G("@OrderID", OrderID));
+			return DbHelperSQL.Query("select ID,OrderID,State,AllotUserID,HandleUserID,HandleTime,HandleNote,Reason,IsRead,IsView from SL_WorkDetail where OrderID=@OrderID order by HandleTime", Id("@OrderID", OrderID));
 		}
 		/// <summary>
 		/// 工单的派单记录数
 		/// </summary>
 		public DataSet GetWorkDetailByOrderID(Guid OrderID)
 		{
-			return DbHelperSQL.Query("select count(1) as DetailCount from SL_WorkDetail where OrderID=@OrderID and State=1", G("@OrderID", OrderID));
+			return DbHelperSQL.Query("select count(1) as DetailCount from SL_WorkDetail where OrderID=@OrderID and State=1", Id("@OrderID", OrderID));
 		}
 		/// <summary>
 		/// 工单的巡查计划编号与计划
 		/// </summary>
 		public DataSet GetOrderCheckData(Guid OrderID)
 		{
-			return DbHelperSQL.Query("select o.OrderID,o.ScheduleID,s.ScheduleName,s.Content from SL_WorkOrder o left join MaintainSchedule s on s.ScheduleID=o.ScheduleID where o.OrderID=@OrderID", G("@OrderID", OrderID));
+			return DbHelperSQL.Query("select o.OrderID,o.ScheduleID,s.ScheduleName,s.Content from SL_WorkOrder o left join MaintainSchedule s on s.ScheduleID=o.ScheduleID where o.OrderID=@OrderID", Id("@OrderID", OrderID));
 		}
 		/// <summary>
 		/// 工单所在项目的管理员ID，没有时为null
 		/// </summary>
 		public object GetProjectUserID(Guid orderID)
 		{
-			return DbHelperSQL.GetSingle("select p.ProjectUserID" + From + " where o.OrderID=@OrderID", G("@OrderID", orderID));
+			return DbHelperSQL.GetSingle("select p.ProjectUserID" + From + " where o.OrderID=@OrderID", Id("@OrderID", orderID));
 		}
 		/// <summary>
 		/// 是否为工单的检查人，工单是否已检查
@@ -536,8 +537,8 @@ namespace LanveNo.DAL
 		{
 			return new CheckRightResult
 			{
-				IsCheckRight = DbHelperSQL.Exists("select count(1) from WorkOrderChecker where OrderID=@OrderID and CheckUserID=@CheckUserID", G("@OrderID", info.OrderID), G("@CheckUserID", info.CheckUser)),
-				IsCheck = DbHelperSQL.Exists("select count(1) from SL_WorkOrder where OrderID=@OrderID and CheckResult is not null", G("@OrderID", info.OrderID))
+				IsCheckRight = DbHelperSQL.Exists("select count(1) from WorkOrderChecker where OrderID=@OrderID and CheckUserID=@CheckUserID", Id("@OrderID", info.OrderID), Id("@CheckUserID", info.CheckUser)),
+				IsCheck = DbHelperSQL.Exists("select count(1) from SL_WorkOrder where OrderID=@OrderID and CheckResult is not null", Id("@OrderID", info.OrderID))
 			};
 		}
 		/// <summary>
@@ -545,21 +546,21 @@ namespace LanveNo.DAL
 		/// </summary>
 		public DataSet GetCheckUserData(Guid OrderID)
 		{
-			return DbHelperSQL.Query("select CheckUserID from WorkOrderChecker where OrderID=@OrderID", G("@OrderID", OrderID));
+			return DbHelperSQL.Query("select CheckUserID from WorkOrderChecker where OrderID=@OrderID", Id("@OrderID", OrderID));
 		}
 		/// <summary>
 		/// 工单的检查人与姓名
 		/// </summary>
 		public DataSet GetCheckDataByOrderID(Guid OrderID)
 		{
-			return DbHelperSQL.Query("select k.OrderID,k.CheckUserID,u.Name as CheckUserName,k.CreateTime from WorkOrderChecker k left join [User] u on u.UserID=k.CheckUserID where k.OrderID=@OrderID", G("@OrderID", OrderID));
+			return DbHelperSQL.Query("select k.OrderID,k.CheckUserID,u.Name as CheckUserName,k.CreateTime from WorkOrderChecker k left join [User] u on u.UserID=k.CheckUserID where k.OrderID=@OrderID", Id("@OrderID", OrderID));
 		}
 		/// <summary>
 		/// 工单已派的处理人与姓名
 		/// </summary>
 		public DataSet GetSmartWorkOrder(Guid OrderID)
 		{
-			return DbHelperSQL.Query("select d.OrderID,d.HandleUserID,u.Name as HandleUserName,d.HandleTime from SL_WorkDetail d left join [User] u on u.UserID=d.HandleUserID where d.OrderID=@OrderID and d.State=1", G("@OrderID", OrderID));
+			return DbHelperSQL.Query("select d.OrderID,d.HandleUserID,u.Name as HandleUserName,d.HandleTime from SL_WorkDetail d left join [User] u on u.UserID=d.HandleUserID where d.OrderID=@OrderID and d.State=1", Id("@OrderID", OrderID));
 		}
 		/// <summary>
 		/// 智能派单的候选人（未停用的用户）与其未完成工单数，工单少的在前
@@ -573,7 +574,7 @@ namespace LanveNo.DAL
 		/// </summary>
 		public DataSet GetSmartUserDataByAreaID(Guid AreaID)
 		{
-			return DbHelperSQL.Query(SmartUserSql + " and u.AreaID=@AreaID order by OrderNum", G("@AreaID", AreaID));
+			return DbHelperSQL.Query(SmartUserSql + " and u.AreaID=@AreaID order by OrderNum", Id("@AreaID", AreaID));
 		}
 		private const string SmartUserSql = "select u.UserID,u.Name as UserName,f.DictionaryName as FirstProfessional,a.DictionaryName as AssistantProfessional,"
 			+ "(select count(1) from SL_WorkDetail d join SL_WorkOrder o on o.OrderID=d.OrderID where d.HandleUserID=u.UserID and d.State=1 and o.State in ('1','2','3')) as OrderNum"
@@ -588,7 +589,7 @@ namespace LanveNo.DAL
 		{
 			return DbHelperSQL.Query("select COALESCE(sum(case when o.State='1' then 1 else 0 end),0) as WaitingNum,COALESCE(sum(case when o.State in ('2','3') then 1 else 0 end),0) as ProcessingNum,"
 				+ "COALESCE(sum(case when o.State in ('4','5') then 1 else 0 end),0) as DoneNum from SL_WorkOrder o join SL_WorkDetail d on d.OrderID=o.OrderID and d.State=1 where d.HandleUserID=@UserID and o.CreateTime>=@CreateTime",
-				G("@UserID", userID), D("@CreateTime", createTime));
+				Id("@UserID", userID), Time("@CreateTime", createTime));
 		}
 		/// <summary>
 		/// 检查人createTime后工单的待复核、已复核数（MyCheckOrderStat）
@@ -597,7 +598,7 @@ namespace LanveNo.DAL
 		{
 			return DbHelperSQL.Query("select COALESCE(sum(case when o.State='4' and o.CheckResult is null then 1 else 0 end),0) as WaitingNum,COALESCE(sum(case when o.CheckResult is not null then 1 else 0 end),0) as DoneNum"
 				+ " from SL_WorkOrder o join WorkOrderChecker k on k.OrderID=o.OrderID where k.CheckUserID=@UserID and o.CreateTime>=@CreateTime",
-				G("@UserID", userID), D("@CreateTime", createTime));
+				Id("@UserID", userID), Time("@CreateTime", createTime));
 		}
 		/// <summary>
 		/// 派给处理人的新待受理工单数（StartTime后派单、未读）
@@ -605,7 +606,7 @@ namespace LanveNo.DAL
 		public int GetNewPendingWorkOrderCount(Guid HandleUserID, DateTime StartTime)
 		{
 			return Convert.ToInt32(DbHelperSQL.GetSingle("select count(1) from SL_WorkOrder o join SL_WorkDetail d on d.OrderID=o.OrderID and d.State=1 where o.State='1' and d.HandleUserID=@HandleUserID and d.IsRead=0 and d.HandleTime>=@StartTime",
-				G("@HandleUserID", HandleUserID), D("@StartTime", StartTime)));
+				Id("@HandleUserID", HandleUserID), Time("@StartTime", StartTime)));
 		}
 		/// <summary>
 		/// 各项目select[0]至select[1]创建的工单数、完成数（State 4、5）
@@ -648,44 +649,44 @@ namespace LanveNo.DAL
 		/// <summary>时间段参数：[0]开始、[1]结束时间</summary>
 		private static SqlParameter[] Period(string[] select)
 		{
-			return new SqlParameter[] { D("@Start", DateTime.Parse(select[0])), D("@End", DateTime.Parse(select[1])) };
+			return new SqlParameter[] { Time("@Start", DateTime.Parse(select[0])), Time("@End", DateTime.Parse(select[1])) };
 		}
 		private DataSet QueryUserOrders(WorkOrderQueryInfo query, string states)
 		{
-			List<SqlParameter> ps = new List<SqlParameter> { G("@HandleUserID", query.HandleUserID) };
+			List<SqlParameter> ps = new List<SqlParameter> { Id("@HandleUserID", query.HandleUserID) };
 			string strSql = UserInfoSql + states;
 			if (query.ProjectID.HasValue)
-				strSql += And(ps, " and m.ProjectMenuID=@ProjectID", G("@ProjectID", query.ProjectID));
+				strSql += And(ps, " and m.ProjectMenuID=@ProjectID", Id("@ProjectID", query.ProjectID));
 			if (query.StartTime.HasValue)
-				strSql += And(ps, " and o.CreateTime>=@StartTime", D("@StartTime", query.StartTime));
+				strSql += And(ps, " and o.CreateTime>=@StartTime", Time("@StartTime", query.StartTime));
 			if (query.EndTime.HasValue)
-				strSql += And(ps, " and o.CreateTime<=@EndTime", D("@EndTime", query.EndTime));
+				strSql += And(ps, " and o.CreateTime<=@EndTime", Time("@EndTime", query.EndTime));
 			return DbHelperSQL.Query(strSql + " order by d.HandleTime desc", ps.ToArray());
 		}
 		/// <summary>工单视图的查询条件</summary>
 		private static string Where(SL_V_WorkOrderSearch info, List<SqlParameter> ps)
 		{
 			string w = " where 1=1";
-			if (info.OrderID != Guid.Empty) w += And(ps, " and o.OrderID=@OrderID", G("@OrderID", info.OrderID));
-			if (!string.IsNullOrEmpty(info.OrderNumber)) w += And(ps, " and o.OrderNumber=@OrderNumber", S("@OrderNumber", info.OrderNumber));
-			if (!string.IsNullOrEmpty(info.OrderName)) w += And(ps, " and o.OrderName like @OrderName", S("@OrderName", "%" + info.OrderName + "%"));
-			if (!string.IsNullOrEmpty(info.OrderTypeID)) w += And(ps, " and o.OrderTypeID=@OrderTypeID", S("@OrderTypeID", info.OrderTypeID));
-			if (!string.IsNullOrEmpty(info.State)) w += And(ps, " and o.State=@State", S("@State", info.State));
-			if (info.SeriousLevelID.HasValue) w += And(ps, " and o.SeriousLevelID=@SeriousLevelID", G("@SeriousLevelID", info.SeriousLevelID));
-			if (info.EmergencyTypeID.HasValue) w += And(ps, " and o.EmergencyTypeID=@EmergencyTypeID", G("@EmergencyTypeID", info.EmergencyTypeID));
-			if (info.FaultTypeID.HasValue) w += And(ps, " and o.FaultTypeID=@FaultTypeID", G("@FaultTypeID", info.FaultTypeID));
-			if (info.MaintainTypeID.HasValue) w += And(ps, " and o.MaintainTypeID=@MaintainTypeID", G("@MaintainTypeID", info.MaintainTypeID));
-			if (info.MaintainLevelID.HasValue) w += And(ps, " and o.MaintainLevelID=@MaintainLevelID", G("@MaintainLevelID", info.MaintainLevelID));
-			if (info.CreateUserID.HasValue) w += And(ps, " and o.CreateUserID=@CreateUserID", G("@CreateUserID", info.CreateUserID));
-			if (!string.IsNullOrEmpty(info.EquipCode)) w += And(ps, " and e.EquipCode=@EquipCode", S("@EquipCode", info.EquipCode));
-			if (!string.IsNullOrEmpty(info.LogicName)) w += And(ps, " and e.LogicName like @LogicName", S("@LogicName", "%" + info.LogicName + "%"));
-			if (info.EquipTypeID.HasValue) w += And(ps, " and e.EquipTypeID=@EquipTypeID", G("@EquipTypeID", info.EquipTypeID));
-			if (info.UseStateID.HasValue) w += And(ps, " and e.UseStateID=@UseStateID", G("@UseStateID", info.UseStateID));
-			if (info.MenuID.HasValue) w += And(ps, " and e.MenuID=@MenuID", G("@MenuID", info.MenuID));
-			if (info.CityID.HasValue) w += And(ps, " and m.CityID=@CityID", G("@CityID", info.CityID));
-			if (info.HandleUser.HasValue) w += And(ps, " and exists (select 1 from SL_WorkDetail a where a.OrderID=o.OrderID and a.State=1 and a.HandleUserID=@HandleUser)", G("@HandleUser", info.HandleUser));
-			if (info.TimeStar != DateTime.MinValue) w += And(ps, " and o.CreateTime>=@TimeStar", D("@TimeStar", info.TimeStar));
-			if (info.TimeEnd != DateTime.MinValue) w += And(ps, " and o.CreateTime<=@TimeEnd", D("@TimeEnd", info.TimeEnd));
+			if (info.OrderID != Guid.Empty) w += And(ps, " and o.OrderID=@OrderID", Id("@OrderID", info.OrderID));
+			if (!string.IsNullOrEmpty(info.OrderNumber)) w += And(ps, " and o.OrderNumber=@OrderNumber", Text("@OrderNumber", info.OrderNumber));
+			if (!string.IsNullOrEmpty(info.OrderName)) w += And(ps, " and o.OrderName like @OrderName", Text("@OrderName", "%" + info.OrderName + "%"));
+			if (!string.IsNullOrEmpty(info.OrderTypeID)) w += And(ps, " and o.OrderTypeID=@OrderTypeID", Text("@OrderTypeID", info.OrderTypeID));
+			if (!string.IsNullOrEmpty(info.State)) w += And(ps, " and o.State=@State", Text("@State", info.State));
+			if (info.SeriousLevelID.HasValue) w += And(ps, " and o.SeriousLevelID=@SeriousLevelID", Id("@SeriousLevelID", info.SeriousLevelID));
+			if (info.EmergencyTypeID.HasValue) w += And(ps, " and o.EmergencyTypeID=@EmergencyTypeID", Id("@EmergencyTypeID", info.EmergencyTypeID));
+			if (info.FaultTypeID.HasValue) w += And(ps, " and o.FaultTypeID=@FaultTypeID", Id("@FaultTypeID", info.FaultTypeID));
+			if (info.MaintainTypeID.HasValue) w += And(ps, " and o.MaintainTypeID=@MaintainTypeID", Id("@MaintainTypeID", info.MaintainTypeID));
+			if (info.MaintainLevelID.HasValue) w += And(ps, " and o.MaintainLevelID=@MaintainLevelID", Id("@MaintainLevelID", info.MaintainLevelID));
+			if (info.CreateUserID.HasValue) w += And(ps, " and o.CreateUserID=@CreateUserID", Id("@CreateUserID", info.CreateUserID));
+			if (!string.IsNullOrEmpty(info.EquipCode)) w += And(ps, " and e.EquipCode=@EquipCode", Text("@EquipCode", info.EquipCode));
+			if (!string.IsNullOrEmpty(info.LogicName)) w += And(ps, " and e.LogicName like @LogicName", Text("@LogicName", "%" + info.LogicName + "%"));
+			if (info.EquipTypeID.HasValue) w += And(ps, " and e.EquipTypeID=@EquipTypeID", Id("@EquipTypeID", info.EquipTypeID));
+			if (info.UseStateID.HasValue) w += And(ps, " and e.UseStateID=@UseStateID", Id("@UseStateID", info.UseStateID));
+			if (info.MenuID.HasValue) w += And(ps, " and e.MenuID=@MenuID", Id("@MenuID", info.MenuID));
+			if (info.CityID.HasValue) w += And(ps, " and m.CityID=@CityID", Id("@CityID", info.CityID));
+			if (info.HandleUser.HasValue) w += And(ps, " and exists (select 1 from SL_WorkDetail a where a.OrderID=o.OrderID and a.State=1 and a.HandleUserID=@HandleUser)", Id("@HandleUser", info.HandleUser));
+			if (info.TimeStar != DateTime.MinValue) w += And(ps, " and o.CreateTime>=@TimeStar", Time("@TimeStar", info.TimeStar));
+			if (info.TimeEnd != DateTime.MinValue) w += And(ps, " and o.CreateTime<=@TimeEnd", Time("@TimeEnd", info.TimeEnd));
 			return w;
 		}
 		private static string And(List<SqlParameter> ps, string condition, SqlParameter p)
@@ -703,43 +704,43 @@ namespace LanveNo.DAL
 		private static bool AddDetail(SL_WorkDetail detail, int state)
 		{
 			return DbHelperSQL.ExecuteSql("insert into SL_WorkDetail(ID,OrderID,State,AllotUserID,HandleUserID,HandleTime,HandleNote,Reason) values (@ID,@OrderID,@State,@AllotUserID,@HandleUserID,@HandleTime,@HandleNote,@Reason)",
-				G("@ID", detail.ID == Guid.Empty ? Guid.NewGuid() : detail.ID), G("@OrderID", detail.OrderID), I("@State", state), G("@AllotUserID", detail.AllotUserID), G("@HandleUserID", detail.HandleUserID),
-				D("@HandleTime", detail.HandleTime ?? DateTime.Now), S("@HandleNote", detail.HandleNote), S("@Reason", detail.Reason)) > 0;
+				Id("@ID", detail.ID == Guid.Empty ? Guid.NewGuid() : detail.ID), Id("@OrderID", detail.OrderID), Number("@State", state), Id("@AllotUserID", detail.AllotUserID), Id("@HandleUserID", detail.HandleUserID),
+				Time("@HandleTime", detail.HandleTime ?? DateTime.Now), Text("@HandleNote", detail.HandleNote), Text("@Reason", detail.Reason)) > 0;
 		}
 		private static bool SetState(Guid OrderID, string state, Guid userID)
 		{
-			return DbHelperSQL.ExecuteSql("update SL_WorkOrder set State=@State,LastUpdateTime=@Now,LastUpdateUserID=@UserID where OrderID=@OrderID", S("@State", state), D("@Now", DateTime.Now), G("@UserID", userID), G("@OrderID", OrderID)) > 0;
+			return DbHelperSQL.ExecuteSql("update SL_WorkOrder set State=@State,LastUpdateTime=@Now,LastUpdateUserID=@UserID where OrderID=@OrderID", Text("@State", state), Time("@Now", DateTime.Now), Id("@UserID", userID), Id("@OrderID", OrderID)) > 0;
 		}
 		/// <summary>增加工单还没有的检查人</summary>
 		private static void AddCheckers(Guid OrderID, List<WorkOrderCheck> checks)
 		{
 			foreach (WorkOrderCheck check in checks ?? new List<WorkOrderCheck>())
-				if (!DbHelperSQL.Exists("select count(1) from WorkOrderChecker where OrderID=@OrderID and CheckUserID=@CheckUserID", G("@OrderID", OrderID), G("@CheckUserID", check.CheckUserID)))
+				if (!DbHelperSQL.Exists("select count(1) from WorkOrderChecker where OrderID=@OrderID and CheckUserID=@CheckUserID", Id("@OrderID", OrderID), Id("@CheckUserID", check.CheckUserID)))
 					AddChecker(new WorkOrderCheck { OrderID = OrderID, CheckUserID = check.CheckUserID });
 		}
 		private static bool AddChecker(WorkOrderCheck check)
 		{
 			return DbHelperSQL.ExecuteSql("insert into WorkOrderChecker(ID,OrderID,CheckUserID,CreateTime) values (@ID,@OrderID,@CheckUserID,@CreateTime)",
-				G("@ID", Guid.NewGuid()), G("@OrderID", check.OrderID), G("@CheckUserID", check.CheckUserID), D("@CreateTime", DateTime.Now)) > 0;
+				Id("@ID", Guid.NewGuid()), Id("@OrderID", check.OrderID), Id("@CheckUserID", check.CheckUserID), Time("@CreateTime", DateTime.Now)) > 0;
 		}
 		private static SqlParameter[] Parameters(SL_WorkOrder model)
 		{
 			return new SqlParameter[] {
-				G("@OrderID", model.OrderID), S("@OrderNumber", model.OrderNumber), S("@OrderName", model.OrderName), S("@OrderTypeID", model.OrderTypeID), S("@State", model.State ?? "0"),
-				G("@LogicEquipID", model.LogicEquipID), G("@ScheduleID", model.ScheduleID), G("@SeriousLevelID", model.SeriousLevelID), G("@EmergencyTypeID", model.EmergencyTypeID),
-				G("@FaultTypeID", model.FaultTypeID), G("@MaintainTypeID", model.MaintainTypeID), G("@MaintainLevelID", model.MaintainLevelID), D("@Repair", model.Repair),
-				S("@Remark", model.Remark), S("@NoRepairPhoto", model.NoRepairPhoto), S("@RepairPhoto", model.RepairPhoto), S("@FaultDesc", model.FaultDesc), S("@RepairDesc", model.RepairDesc),
-				S("@SolutionDesc", model.SolutionDesc), I("@MaterialNum", model.MaterialNum), I("@PlanRepairTime", model.PlanRepairTime), I("@RepairTime", model.RepairTime),
+				Id("@OrderID", model.OrderID), Text("@OrderNumber", model.OrderNumber), Text("@OrderName", model.OrderName), Text("@OrderTypeID", model.OrderTypeID), Text("@State", model.State ?? "0"),
+				Id("@LogicEquipID", model.LogicEquipID), Id("@ScheduleID", model.ScheduleID), Id("@SeriousLevelID", model.SeriousLevelID), Id("@EmergencyTypeID", model.EmergencyTypeID),
+				Id("@FaultTypeID", model.FaultTypeID), Id("@MaintainTypeID", model.MaintainTypeID), Id("@MaintainLevelID", model.MaintainLevelID), Time("@Repair", model.Repair),
+				Text("@Remark", model.Remark), Text("@NoRepairPhoto", model.NoRepairPhoto), Text("@RepairPhoto", model.RepairPhoto), Text("@FaultDesc", model.FaultDesc), Text("@RepairDesc", model.RepairDesc),
+				Text("@SolutionDesc", model.SolutionDesc), Number("@MaterialNum", model.MaterialNum), Number("@PlanRepairTime", model.PlanRepairTime), Number("@RepairTime", model.RepairTime),
 				new SqlParameter("@IsRepair", SqlDbType.Bit, 1) { Value = model.IsRepair }, new SqlParameter("@IsCheck", SqlDbType.Bit, 1) { Value = model.IsCheck },
-				S("@Acceptance", model.Acceptance), I("@CheckResult", model.CheckResult), I("@VisitType", model.VisitType), S("@Visitor", model.Visitor), D("@VisitorTime", model.VisitorTime),
-				I("@VisitResult", model.VisitResult), S("@VisitRemark", model.VisitRemark), D("@CreateTime", model.CreateTime), G("@CreateUserID", model.CreateUserID),
-				D("@LastUpdateTime", model.LastUpdateTime), G("@LastUpdateUserID", model.LastUpdateUserID), I("@OrderSourceType", model.OrderSourceType), G("@AlarmLogID", model.AlarmLogID)
+				Text("@Acceptance", model.Acceptance), Number("@CheckResult", model.CheckResult), Number("@VisitType", model.VisitType), Text("@Visitor", model.Visitor), Time("@VisitorTime", model.VisitorTime),
+				Number("@VisitResult", model.VisitResult), Text("@VisitRemark", model.VisitRemark), Time("@CreateTime", model.CreateTime), Id("@CreateUserID", model.CreateUserID),
+				Time("@LastUpdateTime", model.LastUpdateTime), Id("@LastUpdateUserID", model.LastUpdateUserID), Number("@OrderSourceType", model.OrderSourceType), Id("@AlarmLogID", model.AlarmLogID)
 			};
 		}
-		private static SqlParameter G(string name, Guid? value) { return new SqlParameter(name, SqlDbType.UniqueIdentifier, 16) { Value = value }; }
-		private static SqlParameter S(string name, string value) { return new SqlParameter(name, SqlDbType.NVarChar, 1000) { Value = value }; }
-		private static SqlParameter I(string name, int? value) { return new SqlParameter(name, SqlDbType.Int, 4) { Value = value }; }
-		private static SqlParameter D(string name, DateTime? value) { return new SqlParameter(name, SqlDbType.DateTime, 8) { Value = value }; }
+		private static SqlParameter Id(string name, Guid? value) { return new SqlParameter(name, SqlDbType.UniqueIdentifier, 16) { Value = value }; }
+		private static SqlParameter Text(string name, string value) { return new SqlParameter(name, SqlDbType.NVarChar, 1000) { Value = value }; }
+		private static SqlParameter Number(string name, int? value) { return new SqlParameter(name, SqlDbType.Int, 4) { Value = value }; }
+		private static SqlParameter Time(string name, DateTime? value) { return new SqlParameter(name, SqlDbType.DateTime, 8) { Value = value }; }
 		private static Guid? ToGuid(object value) { return value == null || value.ToString() == "" ? (Guid?)null : new Guid(value.ToString()); }
 		private static string ToText(object value) { return value == null || value == DBNull.Value ? null : value.ToString(); }
 		private static int? ToInt(object value) { return value == null || value.ToString() == "" ? (int?)null : int.Parse(value.ToString()); }

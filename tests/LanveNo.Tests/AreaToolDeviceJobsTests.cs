@@ -86,13 +86,15 @@ namespace LanveNo.Tests
             Remove(link, first);
         }
 
-        [Fact] // AT-J6: [查看] a device fills the signal grid; [删除] counts its signals first
+        [Fact] // AT-J6: [查看] a device fills the signal grid; [删除] counts its signals, then deletes them with the device
         public void ViewingADeviceListsItsSignals()
         {
             var (link, device, signal) = AddDevice();
             Assert.Equal(signal.Id, signals.GetListByEquipment(device.Id).Tables[0].Rows.Cast<DataRow>().Single()["Id"]);
             Assert.Equal(1, signals.GetCountByEquipment(device.Id));
-            Remove(link, device);
+            Assert.True(devices.Delete(device.Id));
+            Assert.Null(signals.GetModel(device.Id, signal.Id));
+            links.Delete(link.Id);
         }
 
         [Fact] // AT-J7: the signal grid's row Tag (Id) opens, saves and deletes the signal; [添加] counts all signals
@@ -110,19 +112,6 @@ namespace LanveNo.Tests
             Assert.False(signals.Delete("s1", device.Id));
             Assert.True(signals.Delete(tag, device.Id));
             Assert.Null(signals.GetModel(device.Id, tag));
-            Remove(link, device);
-        }
-
-        [Fact] // AT-J8: deleting a device type counts the devices that use its plug-in name
-        public void EquipmentTypeIsDeletedAfterCountingItsDevices()
-        {
-            string dll = "LanveNo.Test'" + NewId();
-            var types = new BLL.EquipmentType();
-            types.Add(new EquipmentType { Dll = dll, Name = "type", Template = "<EquipmentTemplate />" });
-            var (link, device, _) = AddDevice(dll);
-            Assert.Single(devices.GetList("Dll='" + dll.Replace("'", "''") + "'").Tables[0].Rows);
-            Assert.True(types.Delete(dll));
-            Assert.Null(types.GetModel(dll));
             Remove(link, device);
         }
 

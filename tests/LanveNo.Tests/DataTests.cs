@@ -56,8 +56,7 @@ namespace LanveNo.Tests
             Assert.Single(links.GetModelList("Id='" + link.Id + "'"));
             Assert.Single(devices.GetModelList(" ID IN('" + device.Id + "') "));
 
-            Assert.True(signals.Delete(no));
-            Assert.True(devices.Delete(device.Id));
+            // deleting the link takes its device and the device's signal
             Assert.True(links.Delete(link.Id));
             Assert.Null(links.GetModel(link.Id));
             Assert.Null(devices.GetModel(device.Id));

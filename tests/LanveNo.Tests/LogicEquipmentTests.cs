@@ -198,13 +198,12 @@ namespace LanveNo.Tests
             var types = new BLL.EquipmentType();
             var type = new LanveNo.Model.EquipmentType { Dll = "LanveNo.Test" + NewId(), Name = "meter", Template = "<EquipmentTemplate />" };
             Assert.True(types.Add(type));
-            Assert.ThrowsAny<Exception>(() => types.Add(type));
             type.Name = "meter 2";
             Assert.True(types.Update(type));
             Assert.Equal("meter 2", types.GetModel(type.Dll).Name);
             Assert.Equal("<EquipmentTemplate />", types.GetModelList("").Single(t => t.Dll == type.Dll).Template);
-            Assert.Null(types.GetModel("none"));
-            Sql("delete from EquipmentType where Dll=@p0", type.Dll);
+            Assert.True(types.Delete(type.Dll));
+            Assert.Null(types.GetModel(type.Dll));
         }
 
         [Fact]

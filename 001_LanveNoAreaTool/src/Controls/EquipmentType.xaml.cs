@@ -42,12 +42,8 @@ namespace LanveNo.AreaTool.Controls
 
         private void btnDelete_Click(object sender, RoutedEventArgs e)
         {
-            string dll = (string)(sender as Button).Tag;
-            // Devices keep their Dll name; the count only warns about them.
-            int count = new BLL.Equipment().GetList("Dll='" + dll.Replace("'", "''") + "'").Tables[0].Rows.Count;
-            string msg = string.Format("有{0}个设备使用该设备类型。确定删除？", count);
-            if (MessageBox.Show(Application.Current.MainWindow, msg, "询问", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes
-                && new BLL.EquipmentType().Delete(dll))
+            if (MessageBox.Show(Application.Current.MainWindow, "确定要删除吗？", "询问", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes
+                && new BLL.EquipmentType().Delete((string)(sender as Button).Tag))
                 RefreshData();
         }
 
