@@ -81,6 +81,7 @@ namespace LanveNo.AutoUpdate
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "自动更新";
             this.Load += new System.EventHandler(this.UpdateForm_Load);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.UpdateForm_FormClosing);
             this.ResumeLayout(false);
             this.PerformLayout();
         }

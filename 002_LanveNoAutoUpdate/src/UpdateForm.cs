@@ -15,8 +15,10 @@ namespace LanveNo.AutoUpdate
     /// </summary>
     public partial class UpdateForm : Form
     {
+        private UpdateConfig local;
         private UpdateConfig config;
         private string package;
+        private bool finished;
 
         public UpdateForm()
         {
@@ -40,15 +42,30 @@ namespace LanveNo.AutoUpdate
         {
             Text = AppTitle;
             Result = CheckState.csError;
-            UpdateConfig local = UpdateConfig.LoadConfig(ConfigFile);
+            local = UpdateConfig.LoadConfig(ConfigFile);
             if (local == null)
             {
                 Finish(CheckState.csConfigError, "更新配置文件错误：" + ConfigFile);
                 return;
             }
-            string appVersion = AssemblyName.GetAssemblyName(AppFile).Version.ToString();
+            string appVersion;
+            try
+            {
+                appVersion = AssemblyName.GetAssemblyName(AppFile).Version.ToString();
+            }
+            catch (Exception ex)
+            {
+                Finish(CheckState.csConfigError, "应用程序文件错误：" + AppFile + "（" + ex.Message + "）");
+                return;
+            }
             string configUrl = local.UpdateUrl.TrimEnd('/') + "/" + Path.GetFileName(ConfigFile);
-            switch (UpdateManager.CheckUpdate(appVersion, configUrl, ConfigFile, out config))
+            // 服务器上的配置先下载到临时文件，检查成功才替换本地配置
+            string downloaded = Path.GetTempFileName();
+            CheckState state = UpdateManager.CheckUpdate(appVersion, configUrl, downloaded, out config);
+            if (state == CheckState.csOk || state == CheckState.csUpdate)
+                File.Copy(downloaded, ConfigFile, true);
+            File.Delete(downloaded);
+            switch (state)
             {
                 case CheckState.csOk:
                     Finish(CheckState.csOk, "已是最新版本：" + appVersion);
@@ -104,16 +121,24 @@ namespace LanveNo.AutoUpdate
                 note = "（服务" + ServiceName + "未能控制：" + ex.Message + "）";
             }
             string folder = Path.GetDirectoryName(Path.GetFullPath(AppFile));
-            using (ZipArchive archive = ZipFile.OpenRead(zip))
+            string error = null;
+            try
             {
-                foreach (ZipArchiveEntry entry in archive.Entries)
+                using (ZipArchive archive = ZipFile.OpenRead(zip))
                 {
-                    string target = Path.Combine(folder, entry.FullName);
-                    if (entry.FullName.EndsWith("/"))
-                        continue;
-                    Directory.CreateDirectory(Path.GetDirectoryName(target));
-                    entry.ExtractToFile(target, true);
+                    foreach (ZipArchiveEntry entry in archive.Entries)
+                    {
+                        string target = Path.Combine(folder, entry.FullName);
+                        if (entry.FullName.EndsWith("/"))
+                            continue;
+                        Directory.CreateDirectory(Path.GetDirectoryName(target));
+                        entry.ExtractToFile(target, true);
+                    }
                 }
+            }
+            catch (Exception ex)
+            {
+                error = ex.Message;
             }
             File.Delete(zip);
             try
@@ -123,21 +148,37 @@ namespace LanveNo.AutoUpdate
             catch (Exception)
             {
             }
+            if (error != null)
+            {
+                Finish(CheckState.csDownError, "更新包无法解压：" + error);
+                return;
+            }
             Process.Start(AppFile);
             progressBar.Value = 100;
             Finish(CheckState.csOk, "更新完成：" + config.PackVersion + note);
         }
 
         /// <summary>
-        /// 报告结果；静默模式下随即关闭
+        /// 报告结果；静默模式（服务器配置，未取得时用本地配置）下随即关闭
         /// </summary>
         private void Finish(CheckState result, string message)
         {
             Result = result;
+            finished = true;
             lblStatus.Text = message;
             btnClose.Enabled = true;
-            if (config != null && config.SilentMode)
+            UpdateConfig mode = config ?? local;
+            if (mode != null && mode.SilentMode)
                 BeginInvoke(new Action(Close));
+        }
+
+        /// <summary>
+        /// 强制模式下更新结束前不能关闭
+        /// </summary>
+        private void UpdateForm_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            if (!finished && config != null && config.EnForceMode)
+                e.Cancel = true;
         }
 
         private void btnClose_Click(object sender, EventArgs e)

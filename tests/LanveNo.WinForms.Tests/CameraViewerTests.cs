@@ -23,18 +23,13 @@ namespace LanveNo.WinForms.Tests
         public CameraViewerTests()
         {
             var shown = new ManualResetEvent(false);
-            Form_main created = null;
-            var ui = new Thread(() =>
+            form = UiThread.Show(() =>
             {
-                created = new Form_main();
+                var created = new Form_main();
                 created.Shown += (s, e) => shown.Set();
-                Application.Run(created);
+                return created;
             });
-            ui.SetApartmentState(ApartmentState.STA);
-            ui.IsBackground = true;
-            ui.Start();
             Assert.True(shown.WaitOne(20000));
-            form = created;
         }
 
         public void Dispose()

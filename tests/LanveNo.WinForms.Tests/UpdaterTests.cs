@@ -28,6 +28,22 @@ namespace LanveNo.WinForms.Tests
             return file;
         }
 
+        /// <summary>Runs the updater for an application copied into app; returns once the window has closed.</summary>
+        private UpdateForm Run(string localConfig, string app)
+        {
+            string appFile = Path.Combine(app, "App.exe");
+            File.Copy(typeof(UpdateForm).Assembly.Location, appFile, true);
+            var closed = new ManualResetEvent(false);
+            UpdateForm form = UiThread.Show(() =>
+            {
+                var created = new UpdateForm { AppTitle = "测试更新", ConfigFile = localConfig, AppFile = appFile, ServiceName = "LanveNoAreaService" };
+                created.FormClosed += (s, e) => closed.Set();
+                return created;
+            });
+            Assert.True(closed.WaitOne(60000));
+            return form;
+        }
+
         [Fact]
         public void CheckUpdateTellsOlderFromCurrentAndBrokenFromMissing()
         {
@@ -47,8 +63,6 @@ namespace LanveNo.WinForms.Tests
         public void UpdateFormPutsThePackagesFilesInPlace()
         {
             string server = Folder("server"), app = Folder("app");
-            string appFile = Path.Combine(app, "App.exe");
-            File.Copy(typeof(UpdateForm).Assembly.Location, appFile);
             File.WriteAllText(Path.Combine(app, "data.txt"), "old");
             string serverUrl = new Uri(server).AbsoluteUri;
             Config(server, serverUrl, "9.0.0.0", true);
@@ -61,20 +75,39 @@ namespace LanveNo.WinForms.Tests
             }
             string localConfig = Config(Folder("local"), serverUrl, "1.0.0.0", false);
 
-            UpdateForm form = null;
-            var ui = new Thread(() =>
-            {
-                form = new UpdateForm { AppTitle = "测试更新", ConfigFile = localConfig, AppFile = appFile, ServiceName = "LanveNoAreaService" };
-                Application.Run(form);
-            });
-            ui.SetApartmentState(ApartmentState.STA);
-            ui.Start();
-            Assert.True(ui.Join(60000));
+            UpdateForm form = Run(localConfig, app);
 
             Assert.Equal(CheckState.csOk, form.Result);
             Assert.Equal("new", File.ReadAllText(Path.Combine(app, "data.txt")));
             Assert.Equal("<map/>", File.ReadAllText(Path.Combine(app, "maps", "一层.xml")));
             Assert.Equal("9.0.0.0", UpdateConfig.LoadConfig(localConfig).PackVersion);
+        }
+
+        [Fact]
+        public void UnreachableServerKeepsTheLocalConfigurationAndSilentModeCloses()
+        {
+            // nothing listens on port 1 of this machine
+            string localConfig = Config(Folder("local"), "http://127.0.0.1:1/update/", "1.0.0.0", true);
+            UpdateForm form = Run(localConfig, Folder("app"));
+            Assert.Equal(CheckState.csDownError, form.Result);
+            Assert.Equal("http://127.0.0.1:1/update/", UpdateConfig.LoadConfig(localConfig).UpdateUrl);
+        }
+
+        [Fact]
+        public void DamagedPackageEndsInTheDownloadErrorAndIsRemoved()
+        {
+            string server = Folder("server"), app = Folder("app");
+            File.WriteAllText(Path.Combine(app, "data.txt"), "old");
+            string serverUrl = new Uri(server).AbsoluteUri;
+            Config(server, serverUrl, "9.0.0.0", true);
+            File.WriteAllText(Path.Combine(server, "9.0.0.0.zip"), "not a zip");
+            string[] before = Directory.GetFiles(Path.GetTempPath(), "AutoUpdate-*.zip");
+
+            UpdateForm form = Run(Config(Folder("local"), serverUrl, "1.0.0.0", false), app);
+
+            Assert.Equal(CheckState.csDownError, form.Result);
+            Assert.Equal("old", File.ReadAllText(Path.Combine(app, "data.txt")));
+            Assert.Equal(before, Directory.GetFiles(Path.GetTempPath(), "AutoUpdate-*.zip"));
         }
     }
 }
