@@ -534,8 +534,9 @@ namespace LanveNo.AreaTool
 
         #region 构造Tree控件----点集合
         /// <summary>
-        /// Tables of the four-argument InitSignalTree, read again on every call, so links, devices
-        /// and signals added since show, and a tree without signals gets none.
+        /// Caches shared by every call to the four-argument InitSignalTree. They are filled on
+        /// first use and never cleared, so later database changes do not show until the process
+        /// restarts.
         /// </summary>
         private static DataTable CommResourceTable = null;
         private static DataTable EquipmentTable = null;
@@ -551,7 +552,6 @@ namespace LanveNo.AreaTool
         {
             tvSignal.Items.Clear();  //清空项
             tvSignal.BeginInit();
-            CommResourceTable = EquipmentTable = SignalTable = null;
             //通讯资源
             if (CommResourceTable == null)
             {
@@ -574,7 +574,7 @@ namespace LanveNo.AreaTool
                 DataSet ds = signalBll.GetSignalBasicInfo();
                 SignalTable = ds.Tables[0];
             }
-            // A new DataView on each call, so RowFilter does not change the table's
+            // A new DataView on each call, so RowFilter does not change the cached table's
             // DefaultView. That also means the Name sort set on DefaultView does not apply here.
             DataView dv = new DataView(CommResourceTable);
             if (!string.IsNullOrWhiteSpace(proName))
@@ -616,7 +616,7 @@ namespace LanveNo.AreaTool
 
                     tvi2.DataContext = node2;
 
-                    if (SignalTable != null)
+                    if (IsSignal && SignalTable != null)
                     {
                         DataRow[] drsignal = SignalTable.Select(string.Format("EquipmentId='{0}'", d["id"].ToString()), "Name");
                         foreach (DataRow ds in drsignal)

@@ -3,6 +3,7 @@ using System.Globalization;
 
 namespace LanveNo.Protocol
 {
+    [Serializable]
     public class CustomException : Exception
     {
         /// <summary>

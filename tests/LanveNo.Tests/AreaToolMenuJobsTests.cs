@@ -20,25 +20,15 @@ namespace LanveNo.Tests
         private readonly string module = "Test_" + Guid.NewGuid().ToString("N");
         private readonly BLL.ModuleMenu menus = new BLL.ModuleMenu();
 
-        private static string NewId() => Guid.NewGuid().ToString();
-
-        private static void Sql(string sql, params object[] values) => DBUtility.DbHelperSQL.ExecuteSql(sql, values.Select((v, i) => new System.Data.SqlClient.SqlParameter("@p" + i, v)).ToArray());
-
-        /// <summary>Link, device and signal "s1" (value 42 kW): their ids.</summary>
-        private static string[] AddSignal()
+        /// <summary>Link, device and signal "s1" (value 42 kW).</summary>
+        private static (Equipment device, Signal signal) AddSignal(Config config)
         {
-            var ids = new[] { NewId(), NewId(), NewId() };
-            new BLL.CommResource().Add(new CommResource { Id = ids[0], Name = "link " + ids[0], Enable = true });
-            new BLL.Equipment().Add(new Equipment { Id = ids[1], CommResourceId = ids[0], Name = "meter", Enable = true });
-            new BLL.Signal().Add(new Signal { Id = ids[2], EquipmentId = ids[1], Name = "s1", Value = "42", Unit = "kW", Enable = true });
-            return ids;
-        }
-
-        private static void DeleteSignal(string[] ids)
-        {
-            new BLL.Signal().Delete(ids[2], ids[1]);
-            new BLL.Equipment().Delete(ids[1]);
-            new BLL.CommResource().Delete(ids[0]);
+            var device = config.Device(config.Link(new CommResource()), "", "1");
+            var signal = config.Signal(device, "1", false);
+            signal.Value = "42";
+            signal.Unit = "kW";
+            new BLL.Signal().Update(signal);
+            return (device, signal);
         }
 
         private static string ReportFile(string name, [CallerFilePath] string here = "")
@@ -50,9 +40,9 @@ namespace LanveNo.Tests
         public void LogicDeviceIsFoundUnderItsMenuWithTheGroupAndTypePicked()
         {
             Guid menu = new Guid(menus.Add(new ModuleMenu { MenuName = "area", MenuParentID = "", ModuleName = module }));
-            string group = NewId(), type = NewId();
-            Sql("insert into AlarmGroup(No,Name) values (@p0,@p1)", group, "g");
-            Sql("insert into CustomDictionary(DictionaryID,DictionaryName,Pid) values (@p0,@p1,@p2)", type, "pump", "B88BC270-A902-4500-8C87-8C75F7645F20");
+            string group = Config.NewId(), type = Config.NewId();
+            Config.Sql("insert into AlarmGroup(No,Name) values (@p0,@p1)", group, "g");
+            Config.Sql("insert into CustomDictionary(DictionaryID,DictionaryName,Pid) values (@p0,@p1,@p2)", type, "pump", "B88BC270-A902-4500-8C87-8C75F7645F20");
             // the values the editor's boxes give (ValueMember No and DictionaryID)
             object groupNo = new BLL.AlarmGroup().GetAllList().Tables[0].Select("No='" + group + "'").Single()["No"];
             object typeID = new BLL.CustomDictionary().GetList("pid='B88BC270-A902-4500-8C87-8C75F7645F20'").Tables[0].Select("DictionaryID='" + type + "'").Single()["DictionaryID"];
@@ -69,31 +59,15 @@ namespace LanveNo.Tests
 
             Assert.True(new BLL.LogicEquipment().Delete(device.LogicEquipID));
             Assert.True(menus.Delete(menu));
-            Sql("delete from AlarmGroup where No=@p0", group);
-            Sql("delete from CustomDictionary where DictionaryID=@p0", type);
-        }
-
-        [Fact]
-        public void LinkageListShowsTheTypePickedAndDeletes()
-        {
-            var linkages = new BLL.Linkage();
-            int no = linkages.Add(new LanveNo.Model.Linkage { LinkageName = "timer", LinkageType = int.Parse("2"), Script = "function main()\n\nend", CreateDate = DateTime.Today });
-            DataRow row = linkages.GetList("").Tables[0].Select("No=" + no).Single();
-            Assert.Equal("2", row["LinkageType"].ToString());
-            string[] ids = AddSignal();
-            Assert.Contains(new BLL.CommResource().GetModelList(string.Empty), c => c.Id == ids[0]);
-
-            new BLL.LinkageId().DeleteByLinkageNo(no);
-            Assert.True(linkages.Delete(no));
-            Assert.Null(linkages.GetModel(no));
-            DeleteSignal(ids);
+            Config.Sql("delete from AlarmGroup where No=@p0", group);
+            Config.Sql("delete from CustomDictionary where DictionaryID=@p0", type);
         }
 
         [Fact]
         public void PageSavedAgainReplacesItsResourceFile()
         {
             var page = new LanveNo.Model.ResourceFile { ResourceID = Guid.NewGuid(), ResourceName = "p", ResourceType = 2, ResourceContent = new byte[] { 1 }, IsZip = true };
-            var menu = new ModuleMenu { MenuName = "p", MenuParentID = "", ModuleName = module, ProjectCode = "P" + NewId() };
+            var menu = new ModuleMenu { MenuName = "p", MenuParentID = "", ModuleName = module, ProjectCode = "P" + Config.NewId() };
             string id = menus.SaveModuleMenuAndResoures(menu, page, null);
             page.ResourceContent = new byte[] { 2 };
             Assert.Equal(id, menus.SaveModuleMenuAndResoures(menu, page, null));
@@ -110,14 +84,16 @@ namespace LanveNo.Tests
         [Fact]
         public void SignalBindingDialogsShowDeviceAndSignalNames()
         {
-            string[] ids = AddSignal();
-            var signals = new BLL.Signal();
-            DataRow node = signals.GetSignalBasicInfo().Tables[0].Select("Id='" + ids[2] + "'").Single();
-            Assert.Equal("meter", node["EquipmentName"]);
-            Assert.True((bool)node["Enable"]);
-            DataRow bound = signals.GetSignalDatEx(node["EquipmentId"].ToString(), node["Id"].ToString()).Tables[0].Rows[0];
-            Assert.Equal("meter->s1", bound["EquipmentName"] + "->" + bound["SignalName"]);
-            DeleteSignal(ids);
+            using (var config = new Config())
+            {
+                var (_, signal) = AddSignal(config);
+                var signals = new BLL.Signal();
+                DataRow node = signals.GetSignalBasicInfo().Tables[0].Select("Id='" + signal.Id + "'").Single();
+                Assert.Equal("device", node["EquipmentName"]);
+                Assert.True((bool)node["Enable"]);
+                DataRow bound = signals.GetSignalDatEx(node["EquipmentId"].ToString(), node["Id"].ToString()).Tables[0].Rows[0];
+                Assert.Equal("device->s1", bound["EquipmentName"] + "->" + bound["SignalName"]);
+            }
 
             Guid menu = new Guid(menus.Add(new ModuleMenu { MenuName = "parent", MenuParentID = "", ModuleName = module }));
             Assert.Equal("parent", menus.GetList(string.Format("MenuID in ({0})", "'" + menu + "'")).Tables[0].Rows[0]["MenuName"]);
@@ -127,33 +103,26 @@ namespace LanveNo.Tests
         [Fact]
         public void ShippedReportQueriesRunWithTheEditorsParameters()
         {
-            string[] ids = AddSignal();
-            var device = new LanveNo.Model.LogicEquipment { LogicEquipID = Guid.NewGuid(), LogicName = "meter" };
-            new BLL.LogicEquipment().Add(device, new List<LogicSignal> { new LogicSignal { EquipmentId = ids[1], SignalId = ids[2], CommResourceId = "" }, new LogicSignal { EquipmentId = "", SignalId = "", CommResourceId = ids[0] } });
-            var reports = new BLL.Report();
-            DateTime monday = DateTime.Today.AddDays(-6);
+            using (var config = new Config())
+            {
+                var (meter, signal) = AddSignal(config);
+                var device = new LanveNo.Model.LogicEquipment { LogicEquipID = Guid.NewGuid(), LogicName = "meter" };
+                new BLL.LogicEquipment().Add(device, new List<LogicSignal> { new LogicSignal { EquipmentId = meter.Id, SignalId = signal.Id, CommResourceId = "" }, new LogicSignal { EquipmentId = "", SignalId = "", CommResourceId = meter.CommResourceId } });
+                var reports = new BLL.Report();
+                DateTime monday = DateTime.Today.AddDays(-6);
 
-            // ReportEdit.CreateElectric for CompanyCode 1
-            var electric = new Hashtable { { "LogicEquipID", device.LogicEquipID.ToString() }, { "startdate", monday }, { "enddate", DateTime.Today.AddSeconds(-1) }, { "starttime", 9 }, { "middleTime", 15 }, { "endtime", 20 } };
-            DataRow row = reports.GetReqortData(ReportFile("电力运行报表.cfg"), electric).Tables[0].Rows.Cast<DataRow>().Single();
-            Assert.Equal("s1 42 kW", row["SignalName"] + " " + row["Value"] + " " + row["Unit"]);
-            // ReportEdit.Create: the equipment ids of the device's detail rows
-            string equipmentIds = string.Join(",", new BLL.LogicEquipment().GetDetailData(device.LogicEquipID.ToString().ToUpper()).Tables[0].Rows.Cast<DataRow>().Select(r => r["EquipmentId"].ToString()).Distinct());
-            var pump = new Hashtable { { "EquipmentIds", equipmentIds }, { "starttime", monday }, { "endtime", DateTime.Today } };
-            Assert.Equal("meter", reports.GetReqortData(ReportFile("水泵运行报表xh.cfg"), pump).Tables[0].Rows.Cast<DataRow>().Single()["EquipmentName"]);
-            Assert.Contains("Name=\"StartDate\"", ReportFile("电力运行报表.repx"));
+                // ReportEdit.CreateElectric for CompanyCode 1
+                var electric = new Hashtable { { "LogicEquipID", device.LogicEquipID.ToString() }, { "startdate", monday }, { "enddate", DateTime.Today.AddSeconds(-1) }, { "starttime", 9 }, { "middleTime", 15 }, { "endtime", 20 } };
+                DataRow row = reports.GetReqortData(ReportFile("电力运行报表.cfg"), electric).Tables[0].Rows.Cast<DataRow>().Single();
+                Assert.Equal("s1 42 kW", row["SignalName"] + " " + row["Value"] + " " + row["Unit"]);
+                // ReportEdit.Create: the equipment ids of the device's detail rows
+                string equipmentIds = string.Join(",", new BLL.LogicEquipment().GetDetailData(device.LogicEquipID.ToString().ToUpper()).Tables[0].Rows.Cast<DataRow>().Select(r => r["EquipmentId"].ToString()).Distinct());
+                var pump = new Hashtable { { "EquipmentIds", equipmentIds }, { "starttime", monday }, { "endtime", DateTime.Today } };
+                Assert.Equal("device", reports.GetReqortData(ReportFile("水泵运行报表xh.cfg"), pump).Tables[0].Rows.Cast<DataRow>().Single()["EquipmentName"]);
+                Assert.Contains("Name=\"StartDate\"", ReportFile("电力运行报表.repx"));
 
-            new BLL.LogicEquipment().Delete(device.LogicEquipID);
-            DeleteSignal(ids);
-        }
-
-        [Fact]
-        public void ModuleListShowsModulesOfEveryType()
-        {
-            var modules = new BLL.Module();
-            modules.Add(new LanveNo.Model.Module { ModuleName = module, ModuleType = 3, Enabled = true }, new[] { new ModuleLang { ModuleName = module, Language = "zh-CN", ModuleCaption = "配置" } });
-            Assert.Equal("配置", modules.GetModuleData("zh-CN", string.Empty).Tables[0].Select("ModuleName='" + module + "'").Single()["ModuleCaption"]);
-            Assert.True(modules.Delete(module));
+                new BLL.LogicEquipment().Delete(device.LogicEquipID);
+            }
         }
     }
 }

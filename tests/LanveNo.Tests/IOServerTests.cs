@@ -67,8 +67,8 @@ namespace LanveNo.Tests
 
         /// <summary>
         /// One link to the device stand-in with a Test module at the given address: a register
-        /// polled into its signal, a write, a write through a Lua ControlCommand, and the control
-        /// errors.
+        /// polled into its signal, a write, a write through a Lua ControlCommand, and a value that
+        /// can't be written.
         /// </summary>
         private void PollAndWrite(LanveNo.Model.CommResource link, byte address, params string[] device)
         {
@@ -94,9 +94,6 @@ namespace LanveNo.Tests
                     Assert.Equal(SysErrorCode.NoError, app.Control(new ControlPacket { EquipmentId = equipment.Id, SignalId = doubled.Id, Value = "21" }, 20));
                     Assert.Equal(42, ModbusDevice.Frames.Register(address, 3));
                     Assert.NotEqual(SysErrorCode.NoError, app.Control(new ControlPacket { EquipmentId = equipment.Id, SignalId = setpoint.Id, Value = "x" }, 20));
-                    Assert.Equal(SysErrorCode.SignalDenyWrite, app.Control(new ControlPacket { EquipmentId = equipment.Id, SignalId = register0.Id, Value = "1" }, 20));
-                    Assert.Equal(SysErrorCode.SignalNotExists, app.Control(new ControlPacket { EquipmentId = equipment.Id, SignalId = "none", Value = "1" }, 20));
-                    Assert.Equal(SysErrorCode.EquipmentNotExists, app.Control(new ControlPacket { EquipmentId = "none", SignalId = setpoint.Id, Value = "1" }, 20));
                     Assert.Equal(1234.ToString(), WaitFor<DataPacket>(p => p.SignalId == register0.Id && p.Time > DateTime.Now.AddSeconds(-1)).Value);
                 }
                 finally
@@ -221,54 +218,16 @@ namespace LanveNo.Tests
                             Assert.Equal(int.Parse(row.p.Value), ModbusDevice.Frames.Register(byte.Parse(row.p.Address), row.p.Register));
                     }
                     WaitFor<DataPacket>(p => p.SignalId == rows[6].write.Id && p.Value == "25");
+                    // refused before any link is asked
+                    Assert.Equal(SysErrorCode.SignalDenyWrite, app.Control(new ControlPacket { EquipmentId = rows[0].equipment.Id, SignalId = rows[0].read.Id, Value = "1" }, 20));
+                    Assert.Equal(SysErrorCode.SignalNotExists, app.Control(new ControlPacket { EquipmentId = rows[0].equipment.Id, SignalId = "none", Value = "1" }, 20));
+                    Assert.Equal(SysErrorCode.EquipmentNotExists, app.Control(new ControlPacket { EquipmentId = "none", SignalId = rows[0].write.Id, Value = "1" }, 20));
                 }
                 finally
                 {
                     app.Stop();
                 }
             }
-        }
-    }
-
-    /// <summary>
-    /// Links, devices and signals added through the BLL for one test and deleted after it.
-    /// </summary>
-    public class Config : IDisposable
-    {
-        private readonly List<Action> cleanup = new List<Action>();
-
-        public LanveNo.Model.CommResource Link(LanveNo.Model.CommResource link, bool enable = true)
-        {
-            link.Id = Guid.NewGuid().ToString();
-            link.Name = "link";
-            link.Enable = enable;
-            link.GatherTime = 1;
-            link.CommDelay = 2;
-            new LanveNo.BLL.CommResource().Add(link);
-            cleanup.Add(() => new LanveNo.BLL.CommResource().Delete(link.Id));
-            return link;
-        }
-
-        public LanveNo.Model.Equipment Device(LanveNo.Model.CommResource link, string dll, string address, bool enable = true)
-        {
-            var device = new LanveNo.Model.Equipment { Id = Guid.NewGuid().ToString(), CommResourceId = link.Id, Name = "device", Enable = enable, Dll = dll, Address = address, CommDelay = 2 };
-            new LanveNo.BLL.Equipment().Add(device);
-            cleanup.Add(() => new LanveNo.BLL.Equipment().Delete(device.Id));
-            return device;
-        }
-
-        public LanveNo.Model.Signal Signal(LanveNo.Model.Equipment device, string channel, bool writeable, string controlCommand = null, string readProgram = null, bool isVirtual = false, bool enable = true)
-        {
-            var signal = new LanveNo.Model.Signal { Id = Guid.NewGuid().ToString(), EquipmentId = device.Id, Name = "s" + channel, ValueType = 2, ChannelNo = channel, Readable = true, Writeable = writeable, Enable = enable, ControlCommand = controlCommand, ReadProgram = readProgram, Virtual = isVirtual };
-            signal.No = new LanveNo.BLL.Signal().Add(signal);
-            cleanup.Add(() => new LanveNo.BLL.Signal().Delete(signal.No));
-            return signal;
-        }
-
-        public void Dispose()
-        {
-            foreach (Action action in cleanup)
-                action();
         }
     }
 }

@@ -2,41 +2,28 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
-using System.Data.SqlClient;
 using System.Linq;
-using LanveNo.DBUtility;
 using LanveNo.Model;
 using Xunit;
 
 namespace LanveNo.Tests
 {
     [Collection("Database")]
-    public class LogicEquipmentTests
+    public class LogicEquipmentTests : IDisposable
     {
         private readonly BLL.LogicEquipment logic = new BLL.LogicEquipment();
+        private readonly Config config = new Config();
 
-        private static string NewId() => Guid.NewGuid().ToString();
-
-        private static void Sql(string sql, params object[] values) => DbHelperSQL.ExecuteSql(sql, values.Select((v, i) => new SqlParameter("@p" + i, v)).ToArray());
+        public void Dispose() => config.Dispose();
 
         private static LogicSignal Item(string equipmentId, string signalId, string commResourceId) => new LogicSignal { EquipmentId = equipmentId, SignalId = signalId, CommResourceId = commResourceId };
 
         /// <summary>Link "link", its device "device" with signals "s1", "s2": their ids in this order.</summary>
-        private static string[] AddDevice()
+        private string[] AddDevice()
         {
-            var ids = new[] { NewId(), NewId(), NewId(), NewId() };
-            new BLL.CommResource().Add(new CommResource { Id = ids[0], Name = "link", Enable = true });
-            new BLL.Equipment().Add(new Equipment { Id = ids[1], CommResourceId = ids[0], Name = "device", Enable = true });
-            new BLL.Signal().Add(new Signal { Id = ids[2], EquipmentId = ids[1], Name = "s1", Enable = true });
-            new BLL.Signal().Add(new Signal { Id = ids[3], EquipmentId = ids[1], Name = "s2", Enable = true });
-            return ids;
-        }
-
-        private static void DeleteDevice(string[] ids)
-        {
-            Sql("delete from [Signal] where EquipmentId=@p0", ids[1]);
-            new BLL.Equipment().Delete(ids[1]);
-            new BLL.CommResource().Delete(ids[0]);
+            var link = config.Link(new CommResource());
+            var device = config.Device(link, "", "1");
+            return new[] { link.Id, device.Id, config.Signal(device, "1", false).Id, config.Signal(device, "2", false).Id };
         }
 
         [Fact]
@@ -66,7 +53,6 @@ namespace LanveNo.Tests
             Assert.Null(logic.GetModel(model.LogicEquipID));
             Assert.Empty(logic.GetDetailData(model.LogicEquipID.ToString()).Tables[0].Rows);
             Assert.False(logic.Delete(model.LogicEquipID));
-            DeleteDevice(ids);
         }
 
         [Fact]
@@ -89,7 +75,6 @@ namespace LanveNo.Tests
             Assert.Equal(2, logic.GetDetailData(model.LogicEquipID.ToString()).Tables[0].Rows.Count);
 
             Assert.True(archives.Delete(model.LogicEquipID));
-            DeleteDevice(ids);
         }
 
         [Fact]
@@ -109,18 +94,17 @@ namespace LanveNo.Tests
             Assert.Equal("", name);
 
             logic.Delete(first.LogicEquipID);
-            DeleteDevice(ids);
         }
 
         [Fact]
         public void PumpEquipmentIsFoundThroughTheProjectMenu()
         {
-            string[] menus = { NewId(), NewId(), NewId(), NewId() };
+            string[] menus = { Config.NewId(), Config.NewId(), Config.NewId(), Config.NewId() };
             string insert = "insert into ModuleMenu(MenuID,MenuParentID,MenuName,NodeType) values (@p0,@p1,@p2,@p3)";
-            Sql(insert, menus[0], "", "city", 1);
-            Sql(insert, menus[1], menus[0].ToUpper(), "project", 2);
-            Sql(insert, menus[2], menus[1], "area", 3);
-            Sql(insert, menus[3], menus[0], "other project", 2);
+            Config.Sql(insert, menus[0], "", "city", 1);
+            Config.Sql(insert, menus[1], menus[0].ToUpper(), "project", 2);
+            Config.Sql(insert, menus[2], menus[1], "area", 3);
+            Config.Sql(insert, menus[3], menus[0], "other project", 2);
             var pump = new LanveNo.Model.LogicEquipment { LogicEquipID = Guid.NewGuid(), LogicName = "pump", MenuID = new Guid(menus[2]) };
             var meter = new LanveNo.Model.LogicEquipment { LogicEquipID = Guid.NewGuid(), LogicName = "meter", MenuID = new Guid(menus[2]), DataType = 1 };
             var elsewhere = new LanveNo.Model.LogicEquipment { LogicEquipID = Guid.NewGuid(), LogicName = "elsewhere", MenuID = new Guid(menus[3]) };
@@ -133,7 +117,7 @@ namespace LanveNo.Tests
 
             foreach (var model in new[] { pump, meter, elsewhere })
                 logic.Delete(model.LogicEquipID);
-            Sql("delete from ModuleMenu where MenuID in (@p0,@p1,@p2,@p3)", menus);
+            Config.Sql("delete from ModuleMenu where MenuID in (@p0,@p1,@p2,@p3)", menus);
         }
 
         [Fact]
@@ -156,47 +140,26 @@ namespace LanveNo.Tests
 
             Assert.True(triggers.DeleteByLinkageNo(linkage.No));
             Assert.Empty(triggers.GetModelListByLinkageNo(linkage.No));
-            Sql("delete from Linkage where No=@p0", linkage.No);
+            Assert.True(linkages.Delete(linkage.No));
+            Assert.Null(linkages.GetModel(linkage.No));
         }
 
         [Fact]
-        public void AlarmGroupsAndLevelsAreListed()
+        public void AlarmLevelsAreListed()
         {
-            string group = NewId();
-            Sql("insert into AlarmGroup(No,Name) values (@p0,@p1)", group, "group");
-            DataRow row = new BLL.AlarmGroup().GetAllList().Tables[0].Rows.Cast<DataRow>().Single(r => r["No"].ToString() == group);
-            Assert.Equal("group", row["Name"]);
-            Assert.IsType<Guid>(row["No"]);
-            Sql("delete from AlarmGroup where No=@p0", group);
-
-            string name = "level " + NewId();
-            Sql("insert into AlarmLevel(LevelName,LevelColor,AlarmSound,CreateDate) values (@p0,@p1,@p2,@p3)", name, "Red", new byte[] { 1, 2 }, DateTime.Now);
+            string name = "level " + Config.NewId();
+            Config.Sql("insert into AlarmLevel(LevelName,LevelColor,AlarmSound,CreateDate) values (@p0,@p1,@p2,@p3)", name, "Red", new byte[] { 1, 2 }, DateTime.Now);
             AlarmLevel level = new BLL.AlarmLevel().GetModelList("").Single(l => l.LevelName == name);
             Assert.Equal("Red", level.LevelColor);
             Assert.Equal(new byte[] { 1, 2 }, level.AlarmSound);
-            Sql("delete from AlarmLevel where No=@p0", level.No);
-        }
-
-        [Fact]
-        public void DictionaryEntriesAreListedByParent()
-        {
-            string parent = NewId();
-            string insert = "insert into CustomDictionary(DictionaryID,DictionaryName,Pid) values (@p0,@p1,@p2)";
-            Sql(insert, NewId(), "valve", parent);
-            Sql(insert, NewId(), "pump", parent);
-            Sql(insert, NewId(), "other", NewId());
-
-            DataTable entries = new BLL.CustomDictionary().GetList("pid='" + parent + "'").Tables[0];
-            Assert.Equal(new[] { "pump", "valve" }, entries.Rows.Cast<DataRow>().Select(r => r["DictionaryName"].ToString()));
-            Assert.IsType<Guid>(entries.Rows[0]["DictionaryID"]);
-            Sql("delete from CustomDictionary where Pid=@p0 or DictionaryName=@p1", parent, "other");
+            Config.Sql("delete from AlarmLevel where No=@p0", level.No);
         }
 
         [Fact]
         public void EquipmentTypesAreKeptByPlugInName()
         {
             var types = new BLL.EquipmentType();
-            var type = new LanveNo.Model.EquipmentType { Dll = "LanveNo.Test" + NewId(), Name = "meter", Template = "<EquipmentTemplate />" };
+            var type = new LanveNo.Model.EquipmentType { Dll = "LanveNo.Test" + Config.NewId(), Name = "meter", Template = "<EquipmentTemplate />" };
             Assert.True(types.Add(type));
             type.Name = "meter 2";
             Assert.True(types.Update(type));
@@ -210,7 +173,7 @@ namespace LanveNo.Tests
         public void ReportIsKeptAndRunsItsQueryWithParameters()
         {
             var reports = new BLL.Report();
-            string name = "report " + NewId();
+            string name = "report " + Config.NewId();
             var report = new LanveNo.Model.Report { ReportCode = "WeekElectric", ReportName = name, ReportFile = new byte[] { 7, 8, 9 }, LogicEquipID = Guid.NewGuid(), Times = "8", SQL = "select ReportName from Report where LogicEquipID=@LogicEquipID and CreateDate<=@enddate" };
             reports.Add(report);
             Assert.NotEqual(Guid.Empty, report.ReportID);

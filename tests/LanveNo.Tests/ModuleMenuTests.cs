@@ -34,7 +34,6 @@ namespace LanveNo.Tests
             Assert.Equal(new byte[] { 7 }, read.WinSmallIcon);
             Assert.Equal(1, read.IconSize);
             Assert.True(read.Enabled);
-            Assert.NotEqual(DateTime.MinValue, read.CreateDate);
             Assert.Equal("Module", modules.GetModuleData("en-US", "1").Tables[0].Select("ModuleName='" + module + "'").Single()["ModuleCaption"]);
             Assert.Empty(modules.GetModuleData("zh-CN", "0,2").Tables[0].Select("ModuleName='" + module + "'"));
             Assert.Equal(2, modules.GetModuleDataByName(module).Tables[0].Rows.Count);

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using LanveNo.DBUtility;
 using LanveNo.Model;
 using Xunit;
 
@@ -17,8 +16,6 @@ namespace LanveNo.Tests
 
         private static string Key() => Guid.NewGuid().ToString("N").Substring(0, 12);
         private static IEnumerable<DataRow> Rows(DataSet ds) => ds.Tables[0].Rows.Cast<DataRow>();
-        private static void Sql(string sql, params object[] values) =>
-            DbHelperSQL.ExecuteSql(sql, values.Select((v, i) => new System.Data.SqlClient.SqlParameter("@p" + i, v)).ToArray());
 
         [Fact]
         public void UsersAreKept()
@@ -113,7 +110,7 @@ namespace LanveNo.Tests
         private static string Configure(string format, string values, string logSql, string sqlParamter)
         {
             string method = "Test" + Key();
-            Sql("insert into [SysLogConfig](MethodName,OperType,LogFormat,ParamterValues,LogSql,SQLParamter) values (@p0,5,@p1,@p2,@p3,@p4)", method, format, values, logSql, sqlParamter);
+            Config.Sql("insert into [SysLogConfig](MethodName,OperType,LogFormat,ParamterValues,LogSql,SQLParamter) values (@p0,5,@p1,@p2,@p3,@p4)", method, format, values, logSql, sqlParamter);
             return method;
         }
 
@@ -143,7 +140,7 @@ namespace LanveNo.Tests
             Assert.Contains("the number of different", error);
             logs.Delete(log.No);
             groups.Delete(group.GroupID);
-            Sql("delete from [SysLogConfig] where MethodName in (@p0,@p1)", method, unmatched);
+            Config.Sql("delete from [SysLogConfig] where MethodName in (@p0,@p1)", method, unmatched);
         }
 
         [Fact]
@@ -210,7 +207,7 @@ namespace LanveNo.Tests
             var schedules = new BLL.MaintainSchedule();
             string key = Key();
             Guid type = Guid.NewGuid(), oil = Guid.NewGuid(), belt = Guid.NewGuid();
-            Sql("insert into [CustomDictionary](DictionaryID,DictionaryName,Pid) values (@p0,'oil',@p2),(@p1,'belt',@p2)", oil, belt, type);
+            Config.Sql("insert into [CustomDictionary](DictionaryID,DictionaryName,Pid) values (@p0,'oil',@p2),(@p1,'belt',@p2)", oil, belt, type);
             var plan = new Model.MaintainSchedule { ScheduleName = "p" + key, IsValid = true, MaintainTypeID = type, BeginTime = DateTime.Today, EndTime = DateTime.Today.AddDays(2) };
             var save = new MaintainSaveData { Maintain = plan };
             save.Project.Add(new MaintainProjectCheck { ContentTypeID = oil, IsCheck = true });
@@ -231,7 +228,7 @@ namespace LanveNo.Tests
             Assert.All(schedules.GetMaintainProjectModel(plan.ScheduleID), p => Assert.True(p.IsCheck));
             Assert.True(schedules.DeleteList(string.Join(",", schedules.GetModelList("ScheduleName like '%" + key + "'").Select(s => "'" + s.ScheduleID + "'"))));
             Assert.Empty(schedules.GetMaintainProjectModel(plan.ScheduleID));
-            Sql("delete from [CustomDictionary] where Pid=@p0", type);
+            Config.Sql("delete from [CustomDictionary] where Pid=@p0", type);
         }
     }
 }

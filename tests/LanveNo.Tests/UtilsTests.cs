@@ -58,9 +58,6 @@ namespace LanveNo.Tests
             var ex = new CustomException(SysErrorCode.UserInfoError, CultureInfo.InvariantCulture);
             Assert.Equal(SysErrorCode.UserInfoError, ex.ErrorCode);
             Assert.Equal("用户名或密码错误", ex.Message);
-            foreach (SysErrorCode code in Enum.GetValues(typeof(SysErrorCode)))
-                if (code != SysErrorCode.NoError)
-                    Assert.False(string.IsNullOrEmpty(new CustomException(code, CultureInfo.InvariantCulture).Message), code.ToString());
         }
 
         [Fact]

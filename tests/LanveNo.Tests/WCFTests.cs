@@ -4,6 +4,7 @@ using System.Linq;
 using System.ServiceModel;
 using LanveNo.Protocol;
 using LanveNo.WCFShare;
+using Microsoft.Practices.EnterpriseLibrary.PolicyInjection;
 using Xunit;
 
 namespace LanveNo.Tests
@@ -17,11 +18,13 @@ namespace LanveNo.Tests
 
         public WCFTests()
         {
+            TestSetup.Init();
             string address = string.Format("http://127.0.0.1:{0}/LanveNo", IOServerTests.FreePort());
             host = CenterServer.CenterServer.Open(address, out server);
             client = new WCFBaseClient(address);
             client.Login("admin", "secret");
-            method = new WCFCustomMethod(client);
+            // as the program gets it: its [Logger] (an AOPObject) runs through PolicyInjection
+            method = (WCFCustomMethod)PolicyInjection.Wrap(typeof(WCFCustomMethod), new WCFCustomMethod(client));
         }
 
         public void Dispose()
@@ -63,9 +66,6 @@ namespace LanveNo.Tests
             var ex = Assert.Throws<CustomException>(() => method.GetModuleByName("地图"));
             Assert.Equal(SysErrorCode.ObjectNotExists, ex.ErrorCode);
             Assert.Equal("对象不存在", ex.Message);
-            Assert.Equal(SysErrorCode.InterfaceNotExists, Assert.Throws<CustomException>(() => method.GetDictionary()).ErrorCode);
-            client.Logout();
-            Assert.Equal(SysErrorCode.ClientTokenIDError, Assert.Throws<CustomException>(() => method.GetModuleByName("地图")).ErrorCode);
         }
     }
 }

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Data.SqlClient;
 using System.Linq;
-using LanveNo.DBUtility;
 using LanveNo.Model;
 using Xunit;
 
@@ -24,25 +22,22 @@ namespace LanveNo.Tests
         public WorkOrderTests()
         {
             bll.WorkOrderDataChanged += changed.Add;
-            Exec("insert into ModuleMenu(MenuID,MenuName,ProjectMenuID,ProjectUserID) values (@p0,'project',@p0,@p1)", project, allot);
-            Exec("insert into ModuleMenu(MenuID,MenuName,ProjectMenuID) values (@p0,'pump room',@p1)", menu, project);
-            Exec("insert into LogicEquipment(LogicEquipID,LogicName,MenuID,InstallSite) values (@p0,'pump 1',@p1,'B1')", device, menu);
-            Exec("insert into CustomDictionary(DictionaryID,DictionaryName) values (@p0,'leak')", fault);
+            Config.Sql("insert into ModuleMenu(MenuID,MenuName,ProjectMenuID,ProjectUserID) values (@p0,'project',@p0,@p1)", project, allot);
+            Config.Sql("insert into ModuleMenu(MenuID,MenuName,ProjectMenuID) values (@p0,'pump room',@p1)", menu, project);
+            Config.Sql("insert into LogicEquipment(LogicEquipID,LogicName,MenuID,InstallSite) values (@p0,'pump 1',@p1,'B1')", device, menu);
+            Config.Sql("insert into CustomDictionary(DictionaryID,DictionaryName) values (@p0,'leak')", fault);
             foreach (var user in new[] { creator, allot, handler, checker })
-                Exec("insert into [User](UserID,Name,IsStop) values (@p0,@p1,0)", user, user == handler ? "handler" : "user");
+                Config.Sql("insert into [User](UserID,Name,IsStop) values (@p0,@p1,0)", user, user == handler ? "handler" : "user");
         }
 
         public void Dispose()
         {
             bll.DeleteByLogicID(device);
-            Exec("delete from ModuleMenu where MenuID in (@p0,@p1)", project, menu);
-            Exec("delete from LogicEquipment where LogicEquipID=@p0", device);
-            Exec("delete from CustomDictionary where DictionaryID=@p0", fault);
-            Exec("delete from [User] where UserID in (@p0,@p1,@p2,@p3)", creator, allot, handler, checker);
+            Config.Sql("delete from ModuleMenu where MenuID in (@p0,@p1)", project, menu);
+            Config.Sql("delete from LogicEquipment where LogicEquipID=@p0", device);
+            Config.Sql("delete from CustomDictionary where DictionaryID=@p0", fault);
+            Config.Sql("delete from [User] where UserID in (@p0,@p1,@p2,@p3)", creator, allot, handler, checker);
         }
-
-        private static void Exec(string sql, params object[] values) =>
-            DbHelperSQL.ExecuteSql(sql, values.Select((v, i) => new SqlParameter("@p" + i, v)).ToArray());
 
         private Guid NewOrder(Guid? logic = null) =>
             bll.Add(new SL_WorkOrder { OrderName = "leak", OrderTypeID = "1", LogicEquipID = logic ?? device, FaultTypeID = fault, CreateUserID = creator, PlanRepairTime = 60, RepairTime = 30 });
@@ -163,7 +158,7 @@ namespace LanveNo.Tests
         {
             Guid open = Distributed(), done = Distributed();
             Step(done, 4, handler);
-            Exec("insert into WorkOrderEvaluation(EvaluationID,OrderID,UserID,Score) values (@p0,@p1,@p2,8)", Guid.NewGuid(), done, creator);
+            Config.Sql("insert into WorkOrderEvaluation(EvaluationID,OrderID,UserID,Score) values (@p0,@p1,@p2,8)", Guid.NewGuid(), done, creator);
             var search = new SL_V_WorkOrderSearch { CreateUserID = creator };
             string[] period = { since.ToString("yyyy-MM-dd HH:mm:ss"), DateTime.Now.AddMinutes(1).ToString("yyyy-MM-dd HH:mm:ss") };
 

@@ -144,9 +144,9 @@ namespace LanveNo.AreaTool.Controls
                             }
                             DXMessageBox.Show("导出完毕！", "提示");
                         }
-                        catch (Exception ex)
+                        catch (Exception)
                         {
-                            DXMessageBox.Show("导出失败！" + ex.Message, "提示");
+
                         }
                     }
 

@@ -41,7 +41,7 @@ namespace LanveNo.AreaTool.Windows
             // Deserialize returns null for a missing or unreadable template; that aborts before
             // anything is saved, so no half-added device is left behind.
             EquipmentTemplate template = EquipmentTemplateHelper.Deserialize(type.Template);
-            if (template == null || template.Equipment == null || template.Signals == null)
+            if (template == null)
             {
                 MessageBox.Show("设备类型对应的模版有误，添加失败！");
                 return;

@@ -252,10 +252,14 @@ namespace LanveNo.AreaTool.Windows
             //使backCanvas能够进行缩放和平移
             SetHandler(backCanvas);
 
+            // Fit scale that is not capped at 1, so small maps are enlarged. A 2000x1000 canvas in
+            // an 800x600 viewer gives min(0.6, 0.4) = 0.4.
+            double heightScale = backCxt.ActualHeight / backCanvas.Height;
+            double widthScale = backCxt.ActualWidth / backCanvas.Width;
+
             //根据Canvas的大小和用户定义的数据调整图片的大小
             Size size = new Size(backCanvas.Width, backCanvas.Height);
-            // Capped at 1, so small maps are not enlarged. A 2000x1000 canvas in an 800x600 viewer
-            // gives min(597/1000, 797/2000, 1) = 0.3985.
+            // For the same example: min(597/1000, 797/2000, 1) = 0.3985.
             double reSize = Math.Max(0.001, Math.Min(Math.Min((backCxt.ActualHeight - 3) / size.Height, ((backCxt.ActualWidth - 3) / size.Width)), 1.0)); //计算要缩放的大小，最大为1
             Size maxSize = new Size(size.Width * reSize, size.Height * reSize);
 
@@ -269,8 +273,8 @@ namespace LanveNo.AreaTool.Windows
             double xx = (backCxt.ActualWidth - maxSize.Width) / 2;
             double yy = (backCxt.ActualHeight - maxSize.Height) / 2;
 
-            //以矩阵来改变图片中心位置（与居中所用的同一比例）
-            MatrixChange(xx, yy, reSize);
+            //以矩阵来改变图片中心位置
+            MatrixChange(xx, yy, Math.Min(heightScale, widthScale));
         }
 
         #endregion

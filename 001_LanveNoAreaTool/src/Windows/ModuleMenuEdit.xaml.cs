@@ -251,6 +251,15 @@ namespace LanveNo.AreaTool.Windows
             return Guid.TryParse(menuID, out id) ? new BLL.ModuleMenu().GetModel(id) : null;
         }
 
+        /// <summary>"/rootId/.../menuID/", read upwards through MenuParentID.</summary>
+        private static string MenuPath(string menuID)
+        {
+            string path = "/";
+            for (Model.ModuleMenu menu = ParentMenu(menuID); menu != null; menu = ParentMenu(menu.MenuParentID))
+                path = "/" + menu.MenuID + path;
+            return path;
+        }
+
         private static string MenuName(string menuID)
         {
             Model.ModuleMenu menu = ParentMenu(menuID);
@@ -343,6 +352,13 @@ namespace LanveNo.AreaTool.Windows
             dlg.MenuIDs = MenuParentID;
             if (dlg.ShowDialog() == true)
             {
+                // The drag-move's check (Controls/ModuleMenu): a parent whose path starts with this
+                // menu's path is the menu itself or one below it, and would cut it off the tree.
+                if (MenuModel != null && MenuModel.MenuID != Guid.Empty && MenuPath(dlg.MenuIDs).StartsWith(MenuPath(MenuModel.MenuID.ToString())))
+                {
+                    MessageBox.Show(Window.GetWindow(this), "不能移到自身或其下级节点下！", "提示", MessageBoxButton.OK, MessageBoxImage.Information);
+                    return;
+                }
                 MenuParentID = dlg.MenuIDs;
                 txtParent.Text = MenuName(MenuParentID);
                 m_Changed = true;

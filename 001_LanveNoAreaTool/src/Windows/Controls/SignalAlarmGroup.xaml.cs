@@ -71,7 +71,7 @@ namespace LanveNo.AreaTool.Windows.Controls
                 {
                     Guid index;
                     // Entries that do not parse, such as the empty piece from "" or a trailing
-                    // ';', are skipped. Repeated numbers collapse in the HashSet.
+                    // ';', are skipped. Repeated ids collapse in the HashSet.
                     if (!Guid.TryParse(n, out index))
                         continue;
 
