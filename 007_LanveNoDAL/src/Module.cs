@@ -93,13 +93,7 @@ namespace LanveNo.DAL
 		/// </summary>
 		public DataSet GetList(int Top, string strWhere, string filedOrder)
 		{
-			string strSql = "select " + Fields + " from (select ROW_NUMBER() OVER (order by " + filedOrder + ") as RowNumber, T.* from [Module] T";
-			if (strWhere.Trim() != "")
-				strSql += " where " + strWhere;
-			strSql += ") TT";
-			if (Top > 0)
-				strSql += " where TT.RowNumber <= @Top";
-			return DbHelperSQL.Query(strSql + " order by TT.RowNumber", new SqlParameter("@Top", SqlDbType.Int, 4) { Value = Top });
+			return TableQuery.Top("[Module]", Fields, Top, strWhere, filedOrder);
 		}
 		/// <summary>
 		/// 某类型的模块

@@ -104,13 +104,7 @@ namespace LanveNo.DAL
 		/// </summary>
 		public DataSet GetList(int Top, string strWhere, string filedOrder)
 		{
-			string strSql = "select " + ListColumns + " from (select ROW_NUMBER() OVER (order by " + filedOrder + ") as RowNumber, T.* from [ModuleMenu] T";
-			if (strWhere.Trim() != "")
-				strSql += " where " + strWhere;
-			strSql += ") TT";
-			if (Top > 0)
-				strSql += " where TT.RowNumber <= @Top";
-			return DbHelperSQL.Query(strSql + " order by TT.RowNumber", new SqlParameter("@Top", SqlDbType.Int, 4) { Value = Top });
+			return TableQuery.Top("[ModuleMenu]", ListColumns, Top, strWhere, filedOrder);
 		}
 		/// <summary>
 		/// 几个模块（按模块名称）的菜单
@@ -129,21 +123,14 @@ namespace LanveNo.DAL
 		/// </summary>
 		public int GetRecordCount(string strWhere)
 		{
-			string strSql = "select count(1) from [ModuleMenu]";
-			if (strWhere.Trim() != "")
-				strSql += " where " + strWhere;
-			return Convert.ToInt32(DbHelperSQL.GetSingle(strSql));
+			return TableQuery.Count("[ModuleMenu]", strWhere);
 		}
 		/// <summary>
 		/// 分页获取数据列表
 		/// </summary>
 		public DataSet GetListByPage(string strWhere, string orderby, int startIndex, int endIndex)
 		{
-			string strSql = "select * from (select ROW_NUMBER() OVER (order by T." + (orderby.Trim() != "" ? orderby : "MenuID desc") + ") as Row, T.* from [ModuleMenu] T";
-			if (strWhere.Trim() != "")
-				strSql += " where " + strWhere;
-			return DbHelperSQL.Query(strSql + ") TT where TT.Row between @Start and @End",
-				new SqlParameter("@Start", SqlDbType.Int, 4) { Value = startIndex }, new SqlParameter("@End", SqlDbType.Int, 4) { Value = endIndex });
+			return TableQuery.Page("[ModuleMenu]", "MenuID desc", strWhere, orderby, startIndex, endIndex);
 		}
 		/// <summary>
 		/// 保存菜单及其页面、缩略图资源文件（为null的不动）；MenuID为空或不存在时新增，返回MenuID

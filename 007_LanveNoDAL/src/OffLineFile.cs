@@ -72,34 +72,21 @@ namespace LanveNo.DAL
 		/// </summary>
 		public DataSet GetList(int Top, string strWhere, string filedOrder)
 		{
-			string strSql = "select FileID,MenuID,FileType,FilePath,FileSize,Version,CreateTime,LastUpdateTime from (select ROW_NUMBER() OVER (order by " + filedOrder + ") as RowNumber, T.* from [OffLineFile] T";
-			if (strWhere.Trim() != "")
-				strSql += " where " + strWhere;
-			strSql += ") TT";
-			if (Top > 0)
-				strSql += " where TT.RowNumber <= @Top";
-			return DbHelperSQL.Query(strSql + " order by TT.RowNumber", new SqlParameter("@Top", SqlDbType.Int, 4) { Value = Top });
+			return TableQuery.Top("[OffLineFile]", "FileID,MenuID,FileType,FilePath,FileSize,Version,CreateTime,LastUpdateTime", Top, strWhere, filedOrder);
 		}
 		/// <summary>
 		/// 获取记录总数
 		/// </summary>
 		public int GetRecordCount(string strWhere)
 		{
-			string strSql = "select count(1) from [OffLineFile]";
-			if (strWhere.Trim() != "")
-				strSql += " where " + strWhere;
-			return Convert.ToInt32(DbHelperSQL.GetSingle(strSql));
+			return TableQuery.Count("[OffLineFile]", strWhere);
 		}
 		/// <summary>
 		/// 分页获取数据列表
 		/// </summary>
 		public DataSet GetListByPage(string strWhere, string orderby, int startIndex, int endIndex)
 		{
-			string strSql = "select * from (select ROW_NUMBER() OVER (order by T." + (orderby.Trim() != "" ? orderby : "FileID desc") + ") as Row, T.* from [OffLineFile] T";
-			if (strWhere.Trim() != "")
-				strSql += " where " + strWhere;
-			return DbHelperSQL.Query(strSql + ") TT where TT.Row between @Start and @End",
-				new SqlParameter("@Start", SqlDbType.Int, 4) { Value = startIndex }, new SqlParameter("@End", SqlDbType.Int, 4) { Value = endIndex });
+			return TableQuery.Page("[OffLineFile]", "FileID desc", strWhere, orderby, startIndex, endIndex);
 		}
 		/// <summary>
 		/// 某类型的离线包（OfflinePackage的列；城市即文件的MenuID）
