@@ -80,8 +80,9 @@ namespace LanveNo.AreaTool
         /// </summary>
         public void SplashScreenWrapperDo(bool show)
         {
-            // Throws NullReferenceException if no handler has subscribed to ConfiginfoChangedEx.
-            ConfiginfoChangedEx(show, new EventArgs());
+            // Does nothing if no handler has subscribed to ConfiginfoChangedEx.
+            Action<object, EventArgs> handler = ConfiginfoChangedEx;
+            if (handler != null) handler(show, new EventArgs());
         }
 
         #endregion
