@@ -144,9 +144,9 @@ namespace LanveNo.AreaTool.Controls
                             }
                             DXMessageBox.Show("导出完毕！", "提示");
                         }
-                        catch (Exception)
+                        catch (Exception ex)
                         {
-
+                            DXMessageBox.Show("导出失败：" + ex.Message, "提示");
                         }
                     }
 
@@ -334,8 +334,8 @@ namespace LanveNo.AreaTool.Controls
             System.Windows.Controls.Button btn = (System.Windows.Controls.Button)sender;
             m_EquipmentId = (string)btn.Tag;
 
-            RefreshSignal();
             UpdateSignalState();
+            RefreshSignal();
         }
 
 
