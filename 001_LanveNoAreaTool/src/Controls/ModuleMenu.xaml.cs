@@ -188,10 +188,10 @@ namespace LanveNo.AreaTool.Controls
                     UIEdit.Save();
                     if(!IsSaveed)
                         e.Handled = true;
-                    else 
+                    else if (e.Source is TreeViewItem)
                         (e.Source as TreeViewItem).IsSelected = true;
                 }
-                else
+                else if (e.Source is TreeViewItem)
                     (e.Source as TreeViewItem).IsSelected = true;
                 
             }
