@@ -216,6 +216,11 @@ namespace LanveNo.AreaTool.Windows
             Canvas parentCanvas = rootCanvas;
             if (Cuting == 1)
             {
+                if (rubberBand == null)
+                {
+                    parentCanvas.ReleaseMouseCapture();
+                    return;
+                }
                 // Recomputed at release because the zoom may have changed since load. Moving to
                 // state 2 makes later drags stop resizing this rectangle.
                 Cutdesigner.ThumbSize = 12 / CurrentSacle;
@@ -434,8 +439,8 @@ namespace LanveNo.AreaTool.Windows
                     {
                         UIElement temp = UIElementHelper.CopyElement(item);
                         backCanvas.Children.Add(temp);
-                        Canvas.SetTop(temp, start.Y * -1);
-                        Canvas.SetLeft(temp, start.X * -1);
+                        Canvas.SetTop(temp, (double.IsNaN(Canvas.GetTop(item)) ? 0 : Canvas.GetTop(item)) - start.Y);
+                        Canvas.SetLeft(temp, (double.IsNaN(Canvas.GetLeft(item)) ? 0 : Canvas.GetLeft(item)) - start.X);
                     }
                 }
 
