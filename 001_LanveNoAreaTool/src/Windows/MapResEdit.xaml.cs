@@ -34,7 +34,16 @@ namespace LanveNo.AreaTool.Windows
                 if (string.IsNullOrWhiteSpace(txtMax.Text))
                     model.MaximalZoom = null;
                 else
-                    model.MaximalZoom = decimal.Parse(txtMax.Text); ;
+                {
+                    decimal maxZoom;
+                    if (!decimal.TryParse(txtMax.Text, out maxZoom))
+                    {
+                        MessageBox.Show(this, "最大缩放比例格式不正确！", "提示", MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                        txtMax.Focus();
+                        return;
+                    }
+                    model.MaximalZoom = maxZoom;
+                }
                 // An empty box gives null, which compares false here and is saved as "no limit".
                 if (model.MaximalZoom > 20)
                 {
