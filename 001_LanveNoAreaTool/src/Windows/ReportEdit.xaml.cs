@@ -466,13 +466,17 @@ namespace LanveNo.AreaTool.Windows
                     designForm.DesignMdiController.ActiveDesignPanel.FileName = reportExt;
                 }
                 designForm.ShowDialog();
-                // Unlike CreateElectric, this assumes the active design panel still exists after
-                // the designer closes.
-                string newRepx = designForm.DesignMdiController.ActiveDesignPanel.FileName;
-                if (newRepx == string.Empty)
+                // As in CreateElectric, the file name is read only if the active design panel
+                // still exists after the designer closes.
+                string newRepx = string.Empty;
+                if (designForm.DesignMdiController.ActiveDesignPanel != null)
                 {
-                    DialogResult = false;
-                    return;
+                    newRepx = designForm.DesignMdiController.ActiveDesignPanel.FileName;
+                    if (newRepx == string.Empty)
+                    {
+                        DialogResult = false;
+                        return;
+                    }
                 }
 
                 if (newRepx.StartsWith("~"))
