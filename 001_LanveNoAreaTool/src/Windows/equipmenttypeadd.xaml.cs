@@ -87,8 +87,8 @@ namespace LanveNo.AreaTool.Windows
 
         /// <summary>
         /// Lists every type in the top level of the "Dll" folder under the application base
-        /// directory that implements IDll. Any failure, such as a missing folder or a DLL that
-        /// fails to load, is swallowed and leaves the list partly or fully empty.
+        /// directory that implements IDll. A DLL that fails to load or to list its types is
+        /// skipped; any other failure, such as a missing folder, leaves the list empty.
         /// </summary>
         private void LoadDll()
         {
@@ -98,8 +98,17 @@ namespace LanveNo.AreaTool.Windows
                 string[] files = Directory.GetFiles(path, "*.dll", SearchOption.TopDirectoryOnly);
                 foreach (string dll in files)
                 {
-                    Assembly assembly = Assembly.LoadFile(dll);
-                    Type[] types = assembly.GetTypes();
+                    Assembly assembly;
+                    Type[] types;
+                    try
+                    {
+                        assembly = Assembly.LoadFile(dll);
+                        types = assembly.GetTypes();
+                    }
+                    catch
+                    {
+                        continue;
+                    }
                     foreach (Type type in types)
                     {
                         // GetInterface looks up the interface by full name. Comparing the result
