@@ -1,7 +1,7 @@
 namespace LanveNo.AutoUpdate
 {
     using System;
-    using System.Text;
+    using System.Collections.Generic;
     using System.Configuration.Install;
     using System.IO;
     using System.ServiceProcess;
@@ -16,16 +16,17 @@ namespace LanveNo.AutoUpdate
         {
             try
             {
-                StringBuilder exeArg = new StringBuilder();
+                List<string> exeArg = new List<string>();
                 if (args != null)
                 {
                     foreach (string arg in args)
                     {
-                        exeArg.Append(" " + arg);
+                        exeArg.Add(arg);
                     }
                 }
 
-                ManagedInstallerClass.InstallHelper(new string[] { _exePath + exeArg.ToString() });
+                exeArg.Add(_exePath);
+                ManagedInstallerClass.InstallHelper(exeArg.ToArray());
             }
             catch (Exception ex)
             {
