@@ -75,13 +75,11 @@ namespace LanveNo.AOP.AsyncUI
         /// </summary>
         public void HideLoading()
         {
-            if (LoadingView == null)
-                return;
-
             // The view is hidden before Binding so data is bound only after the wait display
             // closes.
-            LoadingView.HideLoading();
-            // Binding is skipped when LoadingView is null, so subclasses without a view never get
+            if (LoadingView != null)
+                LoadingView.HideLoading();
+            // Binding also runs when LoadingView is null, so subclasses without a view still get
             // this callback here.
             Binding();
         }
