@@ -17,6 +17,7 @@ namespace LanveNo.AOP.AsyncUI
         ILoadingDialog loadingForm;
         BackgroundWorker worker;
         IMethodReturn methodReturn;
+        private bool servesOneCall;
        
         /// <summary>
         /// 构造函数
@@ -40,6 +41,15 @@ namespace LanveNo.AOP.AsyncUI
             if (getNext == null)
             {
                 throw new ArgumentNullException("getNext");
+            }
+
+            if (!servesOneCall)
+            {
+                // Each call gets its own handler so worker, dialog and result stay with that call.
+                WorkThreadHandler call = new WorkThreadHandler(reportProgress);
+                call.servesOneCall = true;
+                call.Order = Order;
+                return call.Invoke(input, getNext);
             }
 
             worker = new BackgroundWorker();
