@@ -54,8 +54,7 @@ namespace LanveNo.AOP
             {
                 Attribute item = (Attribute)attributes[i];
                 // Methods marked IgnorePerformanceAttribute still get start, end and error logging
-                // but are not timed. Their returned exception is rethrown as it is, without taking
-                // the inner exception.
+                // but are not timed. Their returned exception is rethrown as it is, as below.
                 if (item as IgnorePerformanceAttribute != null)
                 {
                     try
@@ -90,13 +89,8 @@ namespace LanveNo.AOP
                 watch.Start();
                 value = getNext()(input, getNext);
 
-                // When the returned exception has an inner exception, the inner one is thrown,
-                // logged and passed to the caller instead of the outer one.
-                if (value.Exception != null && value.Exception.InnerException != null)
-                {
-                    throw value.Exception.InnerException;
-                }
-
+                // A returned exception is thrown, logged and passed to the caller as it is, also
+                // when it has an inner exception.
                 if (value.Exception != null)
                 {
                     throw value.Exception;
