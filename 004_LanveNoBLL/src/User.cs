@@ -166,10 +166,8 @@ namespace LanveNo.BLL
         /// <returns>是否添加成功</returns>
         public bool AddUser(LanveNo.Model.User userInfo)
         {
-            // The result of dal.Add is discarded, so this always reports true unless the call
-            // throws.
-            dal.Add(userInfo);
-            return true;
+            // The result of dal.Add is passed on to the caller.
+            return dal.Add(userInfo);
         }
 
         /// <summary>
