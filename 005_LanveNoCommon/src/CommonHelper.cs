@@ -96,7 +96,10 @@ namespace LanveNo.Common
                 {
                     // Values go through ToString in the current culture, and DBNull becomes an
                     // empty field.
-                    data += dt.Rows[i][j].ToString();
+                    string cell = dt.Rows[i][j].ToString();
+                    if (cell.IndexOfAny(new char[] { ',', '"', '\r', '\n' }) >= 0)
+                        cell = "\"" + cell.Replace("\"", "\"\"") + "\"";
+                    data += cell;
                     if (j < dt.Columns.Count - 1)
                     {
                         data += ",";
