@@ -73,17 +73,18 @@ namespace LanveNo.Common
             GZipStream stream = null;
             try
             {
-                // OpenOrCreate opens an existing file without truncating it and writes from its
+                // Create truncates an existing file or creates a new one, and writes from its
                 // start.
-                output = new FileStream(destFile, FileMode.OpenOrCreate, FileAccess.Write);
+                output = new FileStream(destFile, FileMode.Create, FileAccess.Write);
                 // leaveOpen is true so the GZip stream and the file stream can be closed
                 // separately in finally.
                 stream = new GZipStream(output, CompressionMode.Compress, true);
                 // The whole input is read into one array sized by Length, so the stream must
                 // report Length and its data must fit in memory.
                 array = new byte[iStream.Length];
-                int count = iStream.Read(array, 0, array.Length);
-                if (count > 0) stream.Write(array, 0, array.Length);
+                int count = 0, read;
+                while (count < array.Length && (read = iStream.Read(array, count, array.Length - count)) > 0) count += read;
+                if (count > 0) stream.Write(array, 0, count);
             }
             catch (Exception err)
             {
@@ -120,7 +121,7 @@ namespace LanveNo.Common
             try
             {
                 input = new FileStream(scrFile, FileMode.Open, FileAccess.Read, FileShare.Read);
-                output = new FileStream(destFile, FileMode.OpenOrCreate, FileAccess.Write);
+                output = new FileStream(destFile, FileMode.Create, FileAccess.Write);
                 stream = new GZipStream(output, CompressionMode.Compress, true);
                 array = new byte[input.Length];
                 int count = input.Read(array, 0, array.Length);
@@ -165,7 +166,7 @@ namespace LanveNo.Common
             try
             {
                 input = new FileStream(scrFile, FileMode.Open, FileAccess.Read, FileShare.Read);
-                output = new FileStream(destFile, FileMode.OpenOrCreate, FileAccess.Write);
+                output = new FileStream(destFile, FileMode.Create, FileAccess.Write);
                 // Here the GZip stream wraps the input without leaveOpen, so closing it also
                 // closes the input. The second Close on input in finally has no further effect.
                 stream = new GZipStream(input, CompressionMode.Decompress);
@@ -213,13 +214,14 @@ namespace LanveNo.Common
             DeflateStream stream = null;
             try
             {
-                output = new FileStream(destFile, FileMode.OpenOrCreate, FileAccess.Write);
+                output = new FileStream(destFile, FileMode.Create, FileAccess.Write);
                 // Same layout as the GZip version, but with a raw Deflate stream that has no
                 // header or checksum.
                 stream = new DeflateStream(output, CompressionMode.Compress, true);
                 array = new byte[iStream.Length];
-                int count = iStream.Read(array, 0, array.Length);
-                if (count > 0) stream.Write(array, 0, array.Length);
+                int count = 0, read;
+                while (count < array.Length && (read = iStream.Read(array, count, array.Length - count)) > 0) count += read;
+                if (count > 0) stream.Write(array, 0, count);
             }
             catch (Exception err)
             {
@@ -255,7 +257,7 @@ namespace LanveNo.Common
             try
             {
                 input = new FileStream(scrFile, FileMode.Open, FileAccess.Read, FileShare.Read);
-                output = new FileStream(destFile, FileMode.OpenOrCreate, FileAccess.Write);
+                output = new FileStream(destFile, FileMode.Create, FileAccess.Write);
                 stream = new DeflateStream(output, CompressionMode.Compress, true);
                 array = new byte[input.Length];
                 int count = input.Read(array, 0, array.Length);
@@ -298,7 +300,7 @@ namespace LanveNo.Common
             try
             {
                 input = new FileStream(scrFile, FileMode.Open, FileAccess.Read, FileShare.Read);
-                output = new FileStream(destFile, FileMode.OpenOrCreate, FileAccess.Write);
+                output = new FileStream(destFile, FileMode.Create, FileAccess.Write);
                 // Expects raw Deflate data such as ZipCompressFile writes. A GZip file is not
                 // accepted here.
                 stream = new DeflateStream(input, CompressionMode.Decompress);
