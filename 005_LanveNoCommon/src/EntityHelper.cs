@@ -28,9 +28,9 @@ namespace LanveNo.Common
                 // Properties without a matching column keep the value the constructor gave them.
                 if (!dr.Table.Columns.Contains(property.Name))
                     continue;
-                // Exclusion is a substring test on the whole string. A list containing "UserName"
-                // therefore also excludes a property named "Name".
-                if (!(string.IsNullOrWhiteSpace(excludefields) || !excludefields.Contains(property.Name)))
+                // Exclusion matches whole names from the comma-separated list, so a list
+                // containing "UserName" does not exclude a property named "Name".
+                if (!string.IsNullOrWhiteSpace(excludefields) && Array.Exists(excludefields.Split(','), f => f.Trim() == property.Name))
                     continue;
                 // The column value is assigned as is, without conversion, so its type must be
                 // assignable to the property type or SetValue throws. DBNull becomes null, which
