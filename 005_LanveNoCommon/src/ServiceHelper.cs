@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Configuration.Install;
 using System.IO;
 using System.ServiceProcess;
@@ -33,17 +34,18 @@ namespace LanveNo.Common
         {
             try
             {
-                StringBuilder builder = new StringBuilder();
+                List<string> builder = new List<string>();
                 if (args != null)
                 {
                     foreach (var arg in args)
                     {
-                        // Each option is added after the path with a leading space, so the
-                        // installer receives a single string holding the path and all options.
-                        builder.Append(" " + arg);
+                        // Each option is passed as its own argument ahead of the path, so the
+                        // installer applies the options to the assembly that follows them.
+                        builder.Add(arg);
                     }
                 }
-                ManagedInstallerClass.InstallHelper(new string[] { _exePath + builder.ToString() });
+                builder.Add(_exePath);
+                ManagedInstallerClass.InstallHelper(builder.ToArray());
             }
             catch (Exception exp)
             {
