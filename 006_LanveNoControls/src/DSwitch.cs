@@ -64,10 +64,9 @@ namespace LanveNo.Controls
             if (OnRotateSpeed == 0 && OffRotateSpeed == 0)
                 return;
             m_RotateTrasform = new RotateTransform();
-            // The pivot is half of Width and Height, so the spin is centred only when both are set
-            // explicitly.
-            m_RotateTrasform.CenterX = Width / 2;
-            m_RotateTrasform.CenterY = Height / 2;
+            // The pivot is the middle of the rendered size, so the spin is centred whether or not
+            // Width and Height are set explicitly.
+            RenderTransformOrigin = new Point(0.5, 0.5);
             m_RotateTrasform.Angle = 0;
             RenderTransform = m_RotateTrasform;
             m_Timer.Start();
