@@ -139,8 +139,16 @@ return false;
 public bool DeleteList (string Nolist) {
 System.Text.StringBuilder strSql = new System.Text.StringBuilder ();
 strSql.Append ("delete from AlarmGroup ");
-strSql.Append (" where No in (" + Nolist + ")  ");
-int rows = LanveNo.DBUtility.DbHelperSQL.ExecuteSql (strSql.ToString ());
+string[] ids = Nolist.Split (',');
+string[] names = new string[ids.Length];
+System.Data.SqlClient.SqlParameter[] parameters = new System.Data.SqlClient.SqlParameter[ids.Length];
+for (int i = 0; i < ids.Length; i++) {
+names[i] = "@No" + i;
+parameters[i] = new System.Data.SqlClient.SqlParameter (names[i], System.Data.SqlDbType.UniqueIdentifier, 16);
+parameters[i].Value = new System.Guid (ids[i].Trim ().Trim ('\''));
+}
+strSql.Append (" where No in (" + string.Join (",", names) + ")  ");
+int rows = LanveNo.DBUtility.DbHelperSQL.ExecuteSql (strSql.ToString (), parameters);
 if (rows > 0) {
 return true;
 } else {
@@ -286,20 +294,20 @@ strSql.Append (";select @@IDENTITY");
 System.Data.SqlClient.SqlParameter[] parameters = {
 new System.Data.SqlClient.SqlParameter ("@Name", System.Data.SqlDbType.NVarChar, 50),
 new System.Data.SqlClient.SqlParameter ("@SendTime", System.Data.SqlDbType.NVarChar, 50),
-new System.Data.SqlClient.SqlParameter ("@Code1_1", System.Data.SqlDbType.Int, 4),
-new System.Data.SqlClient.SqlParameter ("@Code1_2", System.Data.SqlDbType.Bit, 1),
-new System.Data.SqlClient.SqlParameter ("@Code1_3", System.Data.SqlDbType.Int, 4),
-new System.Data.SqlClient.SqlParameter ("@Code1_3_1", System.Data.SqlDbType.Int, 4),
-new System.Data.SqlClient.SqlParameter ("@Code1_4", System.Data.SqlDbType.Int, 4),
-new System.Data.SqlClient.SqlParameter ("@Code1_4_1", System.Data.SqlDbType.Int, 4),
-new System.Data.SqlClient.SqlParameter ("@Code2_1", System.Data.SqlDbType.Int, 4),
-new System.Data.SqlClient.SqlParameter ("@Code2_2", System.Data.SqlDbType.Bit, 1),
-new System.Data.SqlClient.SqlParameter ("@Code2_3", System.Data.SqlDbType.Int, 4),
-new System.Data.SqlClient.SqlParameter ("@Code2_3_1", System.Data.SqlDbType.Int, 4),
-new System.Data.SqlClient.SqlParameter ("@Code3_1", System.Data.SqlDbType.Bit, 1),
-new System.Data.SqlClient.SqlParameter ("@Code3_2", System.Data.SqlDbType.Int, 4),
-new System.Data.SqlClient.SqlParameter ("@Code3_2_1", System.Data.SqlDbType.Int, 4),
-new System.Data.SqlClient.SqlParameter ("@No", System.Data.SqlDbType.Int, 4)};
+new System.Data.SqlClient.SqlParameter ("@Code1_1", System.Data.SqlDbType.NVarChar, 50),
+new System.Data.SqlClient.SqlParameter ("@Code1_2", System.Data.SqlDbType.Int, 4),
+new System.Data.SqlClient.SqlParameter ("@Code1_3", System.Data.SqlDbType.NVarChar, 50),
+new System.Data.SqlClient.SqlParameter ("@Code1_3_1", System.Data.SqlDbType.NVarChar, 50),
+new System.Data.SqlClient.SqlParameter ("@Code1_4", System.Data.SqlDbType.NVarChar, 50),
+new System.Data.SqlClient.SqlParameter ("@Code1_4_1", System.Data.SqlDbType.NVarChar, 50),
+new System.Data.SqlClient.SqlParameter ("@Code2_1", System.Data.SqlDbType.NVarChar, 50),
+new System.Data.SqlClient.SqlParameter ("@Code2_2", System.Data.SqlDbType.Int, 4),
+new System.Data.SqlClient.SqlParameter ("@Code2_3", System.Data.SqlDbType.NVarChar, 50),
+new System.Data.SqlClient.SqlParameter ("@Code2_3_1", System.Data.SqlDbType.NVarChar, 50),
+new System.Data.SqlClient.SqlParameter ("@Code3_1", System.Data.SqlDbType.Int, 4),
+new System.Data.SqlClient.SqlParameter ("@Code3_2", System.Data.SqlDbType.NVarChar, 50),
+new System.Data.SqlClient.SqlParameter ("@Code3_2_1", System.Data.SqlDbType.NVarChar, 50),
+new System.Data.SqlClient.SqlParameter ("@No", System.Data.SqlDbType.UniqueIdentifier, 16)};
 parameters[0].Value = model.Name;
 parameters[1].Value = model.SendTime;
 parameters[2].Value = model.Code1_1;
