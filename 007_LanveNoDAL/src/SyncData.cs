@@ -111,7 +111,7 @@ namespace LanveNo.DAL
 								dt = ds.Tables["insert"];
 								cmd.CommandText = string.Format("select top 0 {0} into {1} from [{2}] s;", updatefields, BulkTempTableName, tableName);//创建插入临时表
 								cmd.ExecuteNonQuery();
-								using (var bulkcopy = new SqlBulkCopy(conn, SqlBulkCopyOptions.Default, tx))
+								using (var bulkcopy = new SqlBulkCopy(conn, SqlBulkCopyOptions.KeepIdentity, tx))
 								{
 									bulkcopy.DestinationTableName = BulkTempTableName;
 									bulkcopy.BulkCopyTimeout = 36000;
@@ -150,7 +150,7 @@ namespace LanveNo.DAL
 								dt = ds.Tables["update"];
 								cmd.CommandText = string.Format("select top 0 {0} into {1} from [{2}] s;", updatefields, BulkTempTableName, tableName);//创建插入临时表
 								cmd.ExecuteNonQuery();
-								using (var bulkcopy = new SqlBulkCopy(conn, SqlBulkCopyOptions.Default, tx))
+								using (var bulkcopy = new SqlBulkCopy(conn, SqlBulkCopyOptions.KeepIdentity, tx))
 								{
 									bulkcopy.DestinationTableName = BulkTempTableName;
 									bulkcopy.BulkCopyTimeout = 36000;
