@@ -1,5 +1,6 @@
 using System;
 using System.Text;
+using System.Globalization;
 using LanveNo.DllBase;
 
 namespace LanveNo.Dll8I20
@@ -52,7 +53,9 @@ namespace LanveNo.Dll8I20
 
             // The byte count field is two hex characters and must equal quantity * size.
             strFlag = strData.Substring(5, 2);
-            if (Convert.ToInt32(strFlag, 16) != quantity * size)
+            int count;
+            if (!int.TryParse(strFlag, NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out count) ||
+                count != quantity * size)
                 return false;
 
             // The LRC sits right after the data characters, and it is computed over the characters
