@@ -1,5 +1,6 @@
 using System;
 using System.Text;
+using System.Globalization;
 using LanveNo.DllBase;
 
 namespace LanveNo.DllElectric
@@ -44,7 +45,9 @@ namespace LanveNo.DllElectric
             check_code = strbuf.Substring(5, 2);
             // The byte-count field must equal quantity times size; with quantity 20 and size 3 it
             // must read "3C".
-            if (Convert.ToInt32(check_code, 16) != quantity * size) return false;
+            int count;
+            if (!int.TryParse(check_code, NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out count) ||
+                count != quantity * size) return false;
 
             // 检查数据校验和
             check_code = strbuf.Substring(7 + quantity * 2 * size, 2);
