@@ -456,8 +456,8 @@ namespace LanveNo.IOServerDll
         }
 
         /// <summary>
-        /// Only one branch runs per callback: inserts take precedence, so updates or deletes
-        /// reported together with inserts are not applied in that call.
+        /// Each non-empty id list is applied in turn, so inserts, updates and deletes reported
+        /// together are all applied in that call.
         /// </summary>
         private void m_SignalMonitor_TableDataChanged(object sender, string insertIds, string updateIds, string deleteIds)
         {
@@ -476,11 +476,11 @@ namespace LanveNo.IOServerDll
                     {
                         Repository.Instance.AddSingals(insertIds);
                     }
-                    else if (!string.IsNullOrEmpty(updateIds))
+                    if (!string.IsNullOrEmpty(updateIds))
                     {
                         Repository.Instance.UpdateSingals(updateIds);
                     }
-                    else if (!string.IsNullOrEmpty(deleteIds))
+                    if (!string.IsNullOrEmpty(deleteIds))
                     {
                         Repository.Instance.DestroySignalByIDs(deleteIds);
                     }
@@ -506,13 +506,16 @@ namespace LanveNo.IOServerDll
                     SysLogger.Warn("Equipment表监测到变化");
                     if (!string.IsNullOrEmpty(insertIds))
                     {
-                        Repository.Instance.AddEquipment(insertIds);
-                        Equipment equipment = Repository.Instance.GetEquipment(insertIds);
-                        // insertIds is used here as a single equipment id; a comma-separated list
-                        // would not match any equipment.
-                        m_PollHandlers[equipment.CommResourceId].AddDLL(insertIds);
+                        // insertIds may be a comma-separated list, so each equipment id is handled
+                        // separately.
+                        foreach (string eqId in insertIds.Split(','))
+                        {
+                            Repository.Instance.AddEquipment(eqId);
+                            Equipment equipment = Repository.Instance.GetEquipment(eqId);
+                            m_PollHandlers[equipment.CommResourceId].AddDLL(eqId);
+                        }
                     }
-                    else if (!string.IsNullOrEmpty(updateIds))
+                    if (!string.IsNullOrEmpty(updateIds))
                     {
                         Repository.Instance.UpdateEquipments(updateIds);
                         string[] eqIds = updateIds.Split(',');
@@ -532,7 +535,7 @@ namespace LanveNo.IOServerDll
                             }
                         }
                     }
-                    else if (!string.IsNullOrEmpty(deleteIds))
+                    if (!string.IsNullOrEmpty(deleteIds))
                     {
                         Repository.Instance.DestroyEquipmentsByID(deleteIds);
                     }
@@ -546,7 +549,7 @@ namespace LanveNo.IOServerDll
         }
 
         /// <summary>
-        /// Handles one link id per call. An update stops the existing handler and restarts it only
+        /// Handles each updated link id in turn. An update stops the existing handler and restarts it only
         /// if the link is enabled and acquisition-side; otherwise link status false and empty
         /// signal values are pushed for every device on it.
         /// </summary>
@@ -563,62 +566,74 @@ namespace LanveNo.IOServerDll
                     SysLogger.Warn("CommResource表监测到变化");
                     if (!string.IsNullOrEmpty(insertIds))
                     {
-                        Repository.Instance.AddCommResourceToListByID(insertIds);
-                        LanveNo.BLL.CommResource commResourcebll = new LanveNo.BLL.CommResource();
-                        CommResource comreModel = commResourcebll.GetModel(insertIds);
-                        StartGatherHandler(comreModel);
-                    }
-                    else if (!string.IsNullOrEmpty(updateIds))
-                    {
-                        LanveNo.BLL.CommResource commResourcebll = new LanveNo.BLL.CommResource();
-                        CommResource comreModel = commResourcebll.GetModel(updateIds);
-                        Repository.Instance.UpdateCommResources(comreModel);
-                        if (m_PollHandlers.ContainsKey(comreModel.Id))
+                        foreach (string insertId in insertIds.Split(','))
                         {
-                            // The handler is stopped after its resource is swapped, so the restart
-                            // below runs with the new settings.
-                            m_PollHandlers[updateIds].m_CommResource = comreModel;
-                            StopPollHandler(comreModel.Id);
-                        }
-                        else
-                        {
-                            // A link with no handler yet, for example one enabled after startup,
-                            // gets one created here but started only if the check below passes.
-                            var pollHandler = GetPollHandlerByCommResource(comreModel);
-                            m_PollHandlers.Add(comreModel.Id, pollHandler);
-                        }
-                        if (comreModel.Enable && !comreModel.IsProject && !comreModel.IsSyncData)
-                        {
-                            m_PollHandlers[updateIds].Start();
-                        }
-                        else
-                        {
-                            m_PollHandlers[updateIds].SendCommResourcePacket(comreModel.Id, false, false,false);
-                            IEnumerable<string> eqIds = Repository.Instance.GetEquipmentIds(updateIds);
-                            foreach (var eqId in eqIds)
+                            Repository.Instance.AddCommResourceToListByID(insertId);
+                            LanveNo.BLL.CommResource commResourcebll = new LanveNo.BLL.CommResource();
+                            CommResource comreModel = commResourcebll.GetModel(insertId);
+                            if (comreModel.Enable)
                             {
-                                var model = Repository.Instance.GetEquipment(eqId);
-                                var signalIds = Repository.Instance.GetSignalIds(model.Id);
-                                foreach (var id in signalIds)
+                                StartGatherHandler(comreModel);
+                            }
+                        }
+                    }
+                    if (!string.IsNullOrEmpty(updateIds))
+                    {
+                        foreach (string updateId in updateIds.Split(','))
+                        {
+                            LanveNo.BLL.CommResource commResourcebll = new LanveNo.BLL.CommResource();
+                            CommResource comreModel = commResourcebll.GetModel(updateId);
+                            Repository.Instance.UpdateCommResources(comreModel);
+                            if (m_PollHandlers.ContainsKey(comreModel.Id))
+                            {
+                                // The handler is stopped after its resource is swapped, so the restart
+                                // below runs with the new settings.
+                                m_PollHandlers[updateId].m_CommResource = comreModel;
+                                StopPollHandler(comreModel.Id);
+                            }
+                            else
+                            {
+                                // A link with no handler yet, for example one enabled after startup,
+                                // gets one created here but started only if the check below passes.
+                                var pollHandler = GetPollHandlerByCommResource(comreModel);
+                                m_PollHandlers.Add(comreModel.Id, pollHandler);
+                            }
+                            if (comreModel.Enable && !comreModel.IsProject && !comreModel.IsSyncData)
+                            {
+                                m_PollHandlers[updateId].Start();
+                            }
+                            else
+                            {
+                                m_PollHandlers[updateId].SendCommResourcePacket(comreModel.Id, false, false,false);
+                                IEnumerable<string> eqIds = Repository.Instance.GetEquipmentIds(updateId);
+                                foreach (var eqId in eqIds)
                                 {
-                                    m_PollHandlers[updateIds].SendDataPacket(model.Id, id, "", "");
+                                    var model = Repository.Instance.GetEquipment(eqId);
+                                    var signalIds = Repository.Instance.GetSignalIds(model.Id);
+                                    foreach (var id in signalIds)
+                                    {
+                                        m_PollHandlers[updateId].SendDataPacket(model.Id, id, "", "");
+                                    }
                                 }
                             }
                         }
                     }
-                    else if (!string.IsNullOrEmpty(deleteIds))
+                    if (!string.IsNullOrEmpty(deleteIds))
                     {
-                        // The loop breaks right after Remove, because continuing to enumerate a
-                        // dictionary after changing it throws.
-                        foreach (PollHandler pollHandler in m_PollHandlers.Values)
+                        foreach (string deleteId in deleteIds.Split(','))
                         {
-                            if(pollHandler.m_CommResource.Id==deleteIds){
-                                StopPollHandler(deleteIds);
-                                m_PollHandlers.Remove(pollHandler.m_CommResource.Id);
-                                break;
+                            // The loop breaks right after Remove, because continuing to enumerate a
+                            // dictionary after changing it throws.
+                            foreach (PollHandler pollHandler in m_PollHandlers.Values)
+                            {
+                                if(pollHandler.m_CommResource.Id==deleteId){
+                                    StopPollHandler(deleteId);
+                                    m_PollHandlers.Remove(pollHandler.m_CommResource.Id);
+                                    break;
+                                }
                             }
+                            Repository.Instance.DestroyCommResourcesByID(deleteId);
                         }
-                        Repository.Instance.DestroyCommResourcesByID(deleteIds);
                     }
                     SysLogger.Warn("CommResource表监测变化重启成功");
                 }
