@@ -540,10 +540,11 @@ namespace LanveNo.IOServerDll.IO
                         decimalValue = signal.MaxLimit.Value;
                     if (signal.MinLimit.HasValue && decimalValue < signal.MinLimit.Value)
                         decimalValue = signal.MinLimit.Value;
-                    // Without a Sensitivity the clamped number is not written back, so value keeps
-                    // the unclamped text.
+                    // Without a Sensitivity the clamped number is written back without rounding.
                     if (signal.Sensitivity.HasValue)
                         value = Round(decimalValue, signal.Sensitivity.Value);
+                    else
+                        value = decimalValue.ToString();
                     
                 }
             }
