@@ -206,6 +206,8 @@ namespace LanveNo.IOServerDll
                             m_Signals2[Signal.EquipmentId].Remove(item.Name);
                             m_Signals2[Signal.EquipmentId].Add(Signal.Name, Signal);
                         }
+                        else
+                            m_Signals2[Signal.EquipmentId][Signal.Name] = Signal;
                     }
                 }
                 if (!string.IsNullOrEmpty(Signal.InitialValue))
@@ -300,8 +302,25 @@ namespace LanveNo.IOServerDll
             List<Model.Equipment> IOEquipments = bIOEquipment.GetModelList(" ID IN('" + updateIds.Replace("'", "''").Replace(",", "','") + "') ");
             foreach (Model.Equipment IOEquipment in IOEquipments)
             {
-                // Replaces the equipment object but not its channel membership; a changed
-                // CommResourceId is not reflected in the channel lists.
+                // Replaces the equipment object; a changed CommResourceId moves it between the
+                // channel lists.
+                Model.Equipment oldEquipment;
+                if (m_Equipments.TryGetValue(IOEquipment.Id, out oldEquipment) && oldEquipment.CommResourceId != IOEquipment.CommResourceId)
+                {
+                    List<string> equipmentIds;
+                    if (m_CommResourceId_EquipmentIds.TryGetValue(oldEquipment.CommResourceId, out equipmentIds))
+                    {
+                        equipmentIds.Remove(IOEquipment.Id);
+                        if (equipmentIds.Count == 0)
+                            m_CommResourceId_EquipmentIds.Remove(oldEquipment.CommResourceId);
+                    }
+                    if (!m_CommResourceId_EquipmentIds.TryGetValue(IOEquipment.CommResourceId, out equipmentIds))
+                    {
+                        equipmentIds = new List<string>();
+                        m_CommResourceId_EquipmentIds.Add(IOEquipment.CommResourceId, equipmentIds);
+                    }
+                    equipmentIds.Add(IOEquipment.Id);
+                }
                 m_Equipments[IOEquipment.Id] = IOEquipment;
             }
         }
