@@ -50,9 +50,10 @@ namespace LanveNo.Linkage
 
                 // Running the chunk defines its globals, including main, in the shared state,
                 // where they stay for later scripts.
+                lua[MethodName] = null;
                 lua.DoString(script);
-                // If this chunk defines no main, a main left from an earlier chunk is still found
-                // and called.
+                // A main left from an earlier chunk is cleared first, so only this chunk's main is
+                // found and called.
                 LuaFunction lfun = lua.GetFunction(MethodName);
                 // With no main at all, nothing is called and the result is null.
                 if (lfun != null)
@@ -74,6 +75,8 @@ namespace LanveNo.Linkage
             {
                 object[] rtObj = null;
 
+                lua[MethodName] = null;
+                lua.RegisterFunction(path, target, function);
                 lua.DoString(script);
                 LuaFunction lfun = lua.GetFunction(MethodName);
                 if (lfun != null)
