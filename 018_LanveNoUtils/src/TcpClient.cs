@@ -206,7 +206,14 @@ namespace LanveNo.Utils
 
                 // The subclass handles the joined bytes; RevPoolBuffer is changed here only by a
                 // subclass.
-                ResolveReceiveData(buffer);
+                try
+                {
+                    ResolveReceiveData(buffer);
+                }
+                catch (Exception ex)
+                {
+                    SysLogger.Error(String.Format("ResolveReceiveData host:{0} port:{1} error:{2}", HostName, Port, ex.ToString()));
+                }
 
                 // Re-armed only after ResolveReceiveData returns, so receive callbacks never
                 // overlap for one socket.
@@ -227,8 +234,9 @@ namespace LanveNo.Utils
                 else
                 {
                     // Any other socket error leaves the callback with no BeginReceive, so
-                    // receiving stops for this connection.
-                    throw ex;
+                    // the connection is closed and reported.
+                    SysLogger.Error(String.Format("ReceiveData host:{0} port:{1} error:{2}", HostName, Port, ex.ToString()));
+                    DisConnect();
                 }
             }
             catch (Exception ex)
