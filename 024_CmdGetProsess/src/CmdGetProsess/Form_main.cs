@@ -118,7 +118,14 @@ namespace CmdGetProsess
                        PlayInfoTemp      = Temp.Split(' ');
                        if (PlayInfoTemp.Length != 5)
                             return;
-                       
+                       short port, channel;
+                       if (!Int16.TryParse(PlayInfoTemp[1], out port) || !Int16.TryParse(PlayInfoTemp[4], out channel))
+                            return;
+                       for (int i = 0; i <= m_PreViewIndex; i++)
+                       {
+                            if (PreViewHandle[i].CameraIP == PlayInfoTemp[0] && PreViewHandle[i].m_GetChannel == channel)
+                                 return;
+                       }
 
                        //播放窗口索引值加1
                         m_PreViewIndex ++;
