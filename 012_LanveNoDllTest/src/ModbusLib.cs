@@ -1,5 +1,6 @@
 using System;
 using System.Text;
+using System.Globalization;
 using LanveNo.DllBase;
 
 namespace LanveNo.DllTest
@@ -37,7 +38,9 @@ namespace LanveNo.DllTest
             str = dataStr.Substring(5, 2);
             // The byte-count field counts raw bytes, not hex characters, so 10 registers of size 2
             // must read 20 (hex "14").
-            if (Convert.ToInt32(str, 16) != quantity * size) return false;
+            int count;
+            if (!int.TryParse(str, NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out count) ||
+                count != quantity * size) return false;
 
             // The LRC sits right after the data hex; with 10 registers of size 2 it starts at
             // character 7 + 40 = 47.

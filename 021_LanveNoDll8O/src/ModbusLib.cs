@@ -1,5 +1,6 @@
 using System;
 using System.Text;
+using System.Globalization;
 using LanveNo.DllBase;
 
 namespace LanveNo.Dll8O
@@ -42,7 +43,9 @@ namespace LanveNo.Dll8O
             value = s.Substring(5, 2);
             // The byte count is parsed from two hex characters, so it can only match quantity*size
             // values up to 255.
-            if (Convert.ToInt32(value, 16) != quantity * size)
+            int count;
+            if (!int.TryParse(value, NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out count) ||
+                count != quantity * size)
             {
                 return false;
             }

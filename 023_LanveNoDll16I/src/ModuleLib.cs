@@ -1,6 +1,7 @@
 using LanveNo.DllBase;
 using System.Text;
 using System;
+using System.Globalization;
 
 namespace LanveNo.Dll16I
 {
@@ -25,7 +26,9 @@ namespace LanveNo.Dll16I
             sEnd = strData.Substring(5, 2);
             // The length field is hex text for the byte count; for quantity 17 and size 2 it must
             // read "22" (34).
-            if (Convert.ToInt32(sEnd, 16) != quantity * size) return false;
+            int count;
+            if (!int.TryParse(sEnd, NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out count) ||
+                count != quantity * size) return false;
             //CRC
             sEnd = strData.Substring(7 + quantity * 2 * size, 2);
             // The LRC is taken over the hex text from index 2 up to the LRC position, and must
