@@ -48,7 +48,8 @@ namespace LanveNo.DAL
 		/// </summary>
 		public bool DeleteList(string DocIDlist)
 		{
-			return DbHelperSQL.ExecuteSql("delete from [EquipmentDocLog] where DocID in (" + DocIDlist + ")") > 0;
+			SqlParameter[] ps;
+			return DbHelperSQL.ExecuteSql("delete from [EquipmentDocLog] where " + TableQuery.In("DocID", DocIDlist, out ps), ps) > 0;
 		}
 		/// <summary>
 		/// 得到一个对象实体

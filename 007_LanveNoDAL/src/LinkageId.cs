@@ -65,7 +65,8 @@ namespace LanveNo.DAL
 		/// </summary>
 		public bool DeleteList(string Nolist)
 		{
-			return DbHelperSQL.ExecuteSql("delete from LinkageId where No in (" + Nolist + ")") > 0;
+			SqlParameter[] ps;
+			return DbHelperSQL.ExecuteSql("delete from LinkageId where " + TableQuery.In("No", Nolist, out ps), ps) > 0;
 		}
 		/// <summary>
 		/// 删除全部数据

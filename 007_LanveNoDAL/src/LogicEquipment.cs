@@ -56,9 +56,11 @@ namespace LanveNo.DAL
 		/// </summary>
 		public bool DeleteList(string LogicEquipIDlist)
 		{
-			DbHelperSQL.ExecuteSql("delete from LogicSignal where LogicEquipID in (" + LogicEquipIDlist + ")");
-			DbHelperSQL.ExecuteSql("delete from SL_LogicEquipParamter where LogicEquipID in (" + LogicEquipIDlist + ")");
-			return DbHelperSQL.ExecuteSql("delete from LogicEquipment where LogicEquipID in (" + LogicEquipIDlist + ")") > 0;
+			SqlParameter[] ps;
+			string where = TableQuery.In("LogicEquipID", LogicEquipIDlist, out ps);
+			DbHelperSQL.ExecuteSql("delete from LogicSignal where " + where, ps);
+			DbHelperSQL.ExecuteSql("delete from SL_LogicEquipParamter where " + where, ps);
+			return DbHelperSQL.ExecuteSql("delete from LogicEquipment where " + where, ps) > 0;
 		}
 		/// <summary>
 		/// 得到一个对象实体

@@ -52,8 +52,10 @@ namespace LanveNo.DAL
 		/// </summary>
 		public bool DeleteList(string ScheduleIDlist)
 		{
-			DbHelperSQL.ExecuteSql("delete from [MaintainProject] where ScheduleID in (" + ScheduleIDlist + ")");
-			return DbHelperSQL.ExecuteSql("delete from [MaintainSchedule] where ScheduleID in (" + ScheduleIDlist + ")") > 0;
+			SqlParameter[] ps;
+			string where = TableQuery.In("ScheduleID", ScheduleIDlist, out ps);
+			DbHelperSQL.ExecuteSql("delete from [MaintainProject] where " + where, ps);
+			return DbHelperSQL.ExecuteSql("delete from [MaintainSchedule] where " + where, ps) > 0;
 		}
 		/// <summary>
 		/// 得到一个对象实体

@@ -72,7 +72,8 @@ namespace LanveNo.DAL
 		/// </summary>
 		public bool DeleteList(string MenuIDlist)
 		{
-			return DbHelperSQL.ExecuteSql("delete from [ModuleMenu] where MenuID in (" + MenuIDlist + ")") > 0;
+			SqlParameter[] ps;
+			return DbHelperSQL.ExecuteSql("delete from [ModuleMenu] where " + TableQuery.In("MenuID", MenuIDlist, out ps), ps) > 0;
 		}
 		/// <summary>
 		/// 得到一个对象实体

@@ -47,7 +47,8 @@ namespace LanveNo.DAL
 		/// </summary>
 		public bool DeleteList(string FileIDlist)
 		{
-			return DbHelperSQL.ExecuteSql("delete from [OffLineFile] where FileID in (" + FileIDlist + ")") > 0;
+			SqlParameter[] ps;
+			return DbHelperSQL.ExecuteSql("delete from [OffLineFile] where " + TableQuery.In("FileID", FileIDlist, out ps), ps) > 0;
 		}
 		/// <summary>
 		/// 得到一个对象实体

@@ -47,7 +47,8 @@ namespace LanveNo.DAL
 		/// </summary>
 		public bool DeleteList(string IDlist)
 		{
-			return DbHelperSQL.ExecuteSql("delete from SL_LogicEquipParamter where ID in (" + IDlist + ")") > 0;
+			SqlParameter[] ps;
+			return DbHelperSQL.ExecuteSql("delete from SL_LogicEquipParamter where " + TableQuery.In("ID", IDlist, out ps), ps) > 0;
 		}
 		/// <summary>
 		/// 得到一个对象实体

@@ -98,9 +98,10 @@ namespace LanveNo.DAL
 		public bool DeleteList(string Nolist)
 		{
 			StringBuilder strSql = new StringBuilder();
+			SqlParameter[] ps;
 			strSql.Append("delete from [Signal] ");
-			strSql.Append(" where No in (" + Nolist + ")  ");
-			return DbHelperSQL.ExecuteSql(strSql.ToString()) > 0;
+			strSql.Append(" where " + TableQuery.In("No", Nolist, out ps) + "  ");
+			return DbHelperSQL.ExecuteSql(strSql.ToString(), ps) > 0;
 		}
 		public LanveNo.Model.Signal GetModel(int No)
 		{

@@ -48,7 +48,8 @@ namespace LanveNo.DAL
 		/// </summary>
 		public bool DeleteList(string IDlist)
 		{
-			return DbHelperSQL.ExecuteSql("delete from [SmsSendLog] where ID in (" + IDlist + ")") > 0;
+			SqlParameter[] ps;
+			return DbHelperSQL.ExecuteSql("delete from [SmsSendLog] where " + TableQuery.In("ID", IDlist, out ps), ps) > 0;
 		}
 		/// <summary>
 		/// 得到一个对象实体

@@ -49,7 +49,8 @@ namespace LanveNo.DAL
 		/// </summary>
 		public bool DeleteList(string Nolist)
 		{
-			return DbHelperSQL.ExecuteSql("delete from [SysLog] where No in (" + Nolist + ")") > 0;
+			SqlParameter[] ps;
+			return DbHelperSQL.ExecuteSql("delete from [SysLog] where " + TableQuery.In("No", Nolist, out ps), ps) > 0;
 		}
 		/// <summary>
 		/// 清空数据表

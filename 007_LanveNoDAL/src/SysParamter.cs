@@ -24,7 +24,8 @@ namespace LanveNo.DAL
 		/// </summary>
 		public bool DeleteList(string ParamterCodelist)
 		{
-			return DbHelperSQL.ExecuteSql("delete from [SysParamter] where ParamterCode in (" + ParamterCodelist + ")") > 0;
+			SqlParameter[] ps;
+			return DbHelperSQL.ExecuteSql("delete from [SysParamter] where " + TableQuery.In("ParamterCode", ParamterCodelist, out ps), ps) > 0;
 		}
 		/// <summary>
 		/// 删除全部数据

@@ -43,5 +43,19 @@ namespace LanveNo.DAL
 			return DbHelperSQL.Query(strSql + ") TT where TT." + rowColumn + " between @Start and @End",
 				new SqlParameter("@Start", SqlDbType.Int, 4) { Value = startIndex }, new SqlParameter("@End", SqlDbType.Int, 4) { Value = endIndex });
 		}
+		/// <summary>
+		/// "column in (@In0,@In1…)"：逗号分隔的ID列表（ID可带单引号，如 'id1','id2'）每项一个参数
+		/// </summary>
+		public static string In(string column, string list, out SqlParameter[] parameters)
+		{
+			string[] ids = list.Split(',');
+			parameters = new SqlParameter[ids.Length];
+			for (int i = 0; i < ids.Length; i++)
+			{
+				parameters[i] = new SqlParameter("@In" + i, SqlDbType.NVarChar, 100) { Value = ids[i].Trim().Trim('\'') };
+				ids[i] = "@In" + i;
+			}
+			return column + " in (" + string.Join(",", ids) + ")";
+		}
 	}
 }

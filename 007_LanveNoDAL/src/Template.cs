@@ -56,7 +56,8 @@ namespace LanveNo.DAL
 		/// </summary>
 		public bool DeleteList(string TemplateIDlist)
 		{
-			return DbHelperSQL.ExecuteSql("delete from [Template] where TemplateID in (" + TemplateIDlist + ")") > 0;
+			SqlParameter[] ps;
+			return DbHelperSQL.ExecuteSql("delete from [Template] where " + TableQuery.In("TemplateID", TemplateIDlist, out ps), ps) > 0;
 		}
 		/// <summary>
 		/// 得到一个对象实体

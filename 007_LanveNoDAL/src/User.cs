@@ -105,7 +105,8 @@ namespace LanveNo.DAL
 		/// </summary>
 		public bool DeleteList(string UserIDlist)
 		{
-			return DbHelperSQL.ExecuteSql("delete from [User] where UserID in (" + UserIDlist + ")") > 0;
+			SqlParameter[] ps;
+			return DbHelperSQL.ExecuteSql("delete from [User] where " + TableQuery.In("UserID", UserIDlist, out ps), ps) > 0;
 		}
 		/// <summary>
 		/// 删除全部数据

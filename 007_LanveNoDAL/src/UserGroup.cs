@@ -77,7 +77,8 @@ namespace LanveNo.DAL
 		/// </summary>
 		public bool DeleteList(string GroupIDlist)
 		{
-			return DbHelperSQL.ExecuteSql("delete from [UserGroup] where GroupID in (" + GroupIDlist + ")") > 0;
+			SqlParameter[] ps;
+			return DbHelperSQL.ExecuteSql("delete from [UserGroup] where " + TableQuery.In("GroupID", GroupIDlist, out ps), ps) > 0;
 		}
 		/// <summary>
 		/// 得到一个对象实体

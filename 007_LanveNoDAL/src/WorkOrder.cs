@@ -68,7 +68,8 @@ namespace LanveNo.DAL
 		/// </summary>
 		public bool DeleteList(string OrderIDlist)
 		{
-			return DeleteOrders("OrderID in (" + OrderIDlist + ")");
+			SqlParameter[] ps;
+			return DeleteOrders(TableQuery.In("OrderID", OrderIDlist, out ps), ps);
 		}
 		/// <summary>
 		/// 删除逻辑设备的全部工单
