@@ -17,7 +17,7 @@ namespace LanveNo.Tests
         [IgnorePerformance]
         public void SlowUntimed(int delay) { Thread.Sleep(delay); }
 
-        public void Fail() { throw new InvalidOperationException("probe failed"); }
+        public void Fail() { throw new InvalidOperationException("probe failed", new TimeoutException("inner")); }
     }
 
     [Authorization]

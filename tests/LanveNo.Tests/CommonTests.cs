@@ -51,6 +51,8 @@ namespace LanveNo.Tests
             string source = Path.Combine(folder, "log.txt");
             File.WriteAllText(source, string.Concat(Enumerable.Repeat("line\n", 200)));
             CompressionHelper.GZipCompressFile(source, source + ".gz");
+            // an older, longer file of that name is replaced, not overwritten in part
+            File.WriteAllText(source + ".1", new string('x', 5000));
             CompressionHelper.GZipDecompressFile(source + ".gz", source + ".1");
             CompressionHelper.ZipCompressFile(source, source + ".z");
             CompressionHelper.ZipDecompressFile(source + ".z", source + ".2");
@@ -68,6 +70,7 @@ namespace LanveNo.Tests
             table.Columns.Add("CommDelay", typeof(int));
             table.Rows.Add("e1", "电表", 5);
             table.Rows.Add("e2", null, 7);
+            table.Rows.Add("e3", "A,B", 9);
             var set = new DataSet("data");
             set.Tables.Add(table);
 
@@ -76,13 +79,16 @@ namespace LanveNo.Tests
             Assert.Equal(5, device.CommDelay);
             Assert.Equal("e1", EntityHelper.GetMemberValue(device, "id", true));
             Assert.Null(EntityHelper.DataRowToEntity<LanveNo.Model.Equipment>(table.Rows[1]).Name);
+            device = EntityHelper.DataRowToEntity<LanveNo.Model.Equipment>(table.Rows[0], "TypeName,CommDelay");
+            Assert.Equal("电表", device.Name);
+            Assert.Equal(0, device.CommDelay);
 
             DataSet back = CommonHelper.BytesToDataSet(CommonHelper.DataSetToBytes(set));
             Assert.Equal(7, back.Tables["Equipment"].Rows[1]["CommDelay"]);
 
             string csv = Path.Combine(NewFolder(), "equipment.csv");
             CommonHelper.SaveCSV(table, csv);
-            Assert.Equal(new[] { "Id,Name,CommDelay", "e1,电表,5", "e2,,7" }, File.ReadAllLines(csv, Encoding.Default));
+            Assert.Equal(new[] { "Id,Name,CommDelay", "e1,电表,5", "e2,,7", "e3,\"A,B\",9" }, File.ReadAllLines(csv, Encoding.Default));
         }
     }
 }

@@ -106,12 +106,16 @@ namespace LanveNo.Tests
             int port = StartDevice();
             ModbusDevice.Frames.SetRegister(35, 0, 250);
             ModbusDevice.Frames.SetRegister(35, 1, 7);
+            ModbusDevice.Frames.SetRegister(35, 2, 120);
             using (var config = new Config())
             {
                 var link = config.Link(new LanveNo.Model.CommResource { Protocal = 20, TcpServerIp = "127.0.0.1", TcpServerPort = port });
                 var device = config.Device(link, "LanveNo.DllTest.ModuleModbusTest", "35");
                 var scaled = config.Signal(device, "0", false, null, "value = tostring(value / 10)");
                 var raw = config.Signal(device, "1", false);
+                var limited = config.Signal(device, "2", false);
+                limited.MaxLimit = 100;
+                new LanveNo.BLL.Signal().Update(limited);
                 var sum = config.Signal(device, null, false, null,
                     string.Format("value = tostring(getsignalvalue('s1') + getsignalvalue2('{0}', '{1}'))", device.Id, scaled.Id), true);
                 App app = StartApp();
@@ -120,6 +124,8 @@ namespace LanveNo.Tests
                     DataPacket packet = WaitFor<DataPacket>(p => p.SignalId == scaled.Id && p.Value == "25");
                     Assert.Equal("250", packet.OriginalValue);
                     WaitFor<DataPacket>(p => p.SignalId == raw.Id && p.Value == "7");
+                    // clamped to MaxLimit also without a Sensitivity
+                    WaitFor<DataPacket>(p => p.SignalId == limited.Id && decimal.Parse(p.Value) == 100);
                     WaitFor<DataPacket>(p => p.SignalId == sum.Id && p.Value == "32");
                 }
                 finally

@@ -14,6 +14,9 @@ namespace LanveNo.Tests
             {
                 Assert.Equal("", checker.ExecuteScript("function main() if getsignalvalue('E', 'S') == '0' and not isalarm('E', 'S') then setsignalvalue('E', 'S', '1') end end"));
                 Assert.Contains("expected", checker.ExecuteScript("function main( x = end"));
+                // a script without main does not run the main of the one before
+                Assert.Contains("first", checker.ExecuteScript("function main() error('first') end"));
+                Assert.Equal("", checker.ExecuteScript("x = 1"));
             }
         }
 

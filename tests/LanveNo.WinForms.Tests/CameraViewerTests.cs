@@ -93,11 +93,18 @@ namespace LanveNo.WinForms.Tests
         }
 
         [Fact]
-        public void AMessageThatIsNotFiveFieldsIsIgnored()
+        public void AMessageThatIsNotFiveFieldsOrNotNumberedOrARepeatIsIgnored()
         {
             Send("127.0.0.1 8000 admin");
             Send("127.0.0.1 8000 admin 12345 1 extra");
+            Send("127.0.0.1 port admin 12345 1");
             Assert.False(Panes()[0].m_VideoPlay);
+
+            Send("127.0.0.1 8000 admin 12345 1");
+            Send("127.0.0.1 8000 admin 12345 1");
+            var panes = Panes();
+            Assert.True(panes[0].m_VideoPlay);
+            Assert.False(Visible(panes[1].m_GetHandle));
         }
     }
 }
