@@ -93,7 +93,7 @@ CREATE TABLE AlarmGroup (
   CreateTime DATETIME DEFAULT CURRENT_TIMESTAMP
 );
 
--- B9: modules, menus, resource files and templates (DAL.Module, ModuleLang, ModuleMenu, ResourceFile, Template).
+-- Modules, menus, resource files and templates (DAL.Module, ModuleLang, ModuleMenu, ResourceFile, Template).
 
 CREATE TABLE Module (
   ModuleName VARCHAR(100) NOT NULL PRIMARY KEY,
@@ -265,7 +265,7 @@ CREATE TABLE Report (
   Times VARCHAR(200)
 );
 
--- B11: users and groups (with the role and project-area tables their queries join), system log and its
+-- Users and groups (with the role and project-area tables their queries join), system log and its
 -- log-format configuration, SMS log, offline files, equipment document logs, maintenance schedules.
 
 CREATE TABLE UserGroup (
