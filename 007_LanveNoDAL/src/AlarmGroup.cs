@@ -139,15 +139,8 @@ return false;
 public bool DeleteList (string Nolist) {
 System.Text.StringBuilder strSql = new System.Text.StringBuilder ();
 strSql.Append ("delete from AlarmGroup ");
-string[] ids = Nolist.Split (',');
-string[] names = new string[ids.Length];
-System.Data.SqlClient.SqlParameter[] parameters = new System.Data.SqlClient.SqlParameter[ids.Length];
-for (int i = 0; i < ids.Length; i++) {
-names[i] = "@No" + i;
-parameters[i] = new System.Data.SqlClient.SqlParameter (names[i], System.Data.SqlDbType.UniqueIdentifier, 16);
-parameters[i].Value = new System.Guid (ids[i].Trim ().Trim ('\''));
-}
-strSql.Append (" where No in (" + string.Join (",", names) + ")  ");
+System.Data.SqlClient.SqlParameter[] parameters;
+strSql.Append (" where " + TableQuery.In ("No", Nolist, out parameters) + "  ");
 int rows = LanveNo.DBUtility.DbHelperSQL.ExecuteSql (strSql.ToString (), parameters);
 if (rows > 0) {
 return true;
