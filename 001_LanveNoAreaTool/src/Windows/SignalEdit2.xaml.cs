@@ -409,7 +409,7 @@ namespace LanveNo.AreaTool.Windows
                 
             }
             //保存发送方式
-            var list = (System.Collections.Generic.List<object>)cmbSendType.EditValue;
+            var list = (System.Collections.IEnumerable)cmbSendType.EditValue;
             StringBuilder result = new StringBuilder();
 
             foreach (var item in list)
