@@ -216,8 +216,8 @@ namespace LanveNo.Controls
                         if (pro != null)
                         {
                             ICommand command = pro.GetValue(dc, null) as ICommand;
-                            // The command gets the display signal as its parameter.
-                            command.Execute(Signal);
+                            // The command gets the control signal as its parameter.
+                            command.Execute(ControlSignal);
                         }
                     }
                 }
