@@ -93,7 +93,7 @@ namespace LanveNo.Protocol
         /// <summary>
         /// 角色名称已存在
         /// </summary>
-        RoleNameExist = 10016,
+        RoleNameExist = 10010,
 
         /// <summary>
         /// 报警等级已存在

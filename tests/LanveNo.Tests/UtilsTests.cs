@@ -58,6 +58,7 @@ namespace LanveNo.Tests
             var ex = new CustomException(SysErrorCode.UserInfoError, CultureInfo.InvariantCulture);
             Assert.Equal(SysErrorCode.UserInfoError, ex.ErrorCode);
             Assert.Equal("用户名或密码错误", ex.Message);
+            Assert.Equal("角色名称已存在", new CustomException(SysErrorCode.RoleNameExist, CultureInfo.InvariantCulture).Message);
         }
 
         [Fact]
