@@ -75,8 +75,8 @@ namespace LanveNo.AreaTool
                     TreeViewItem tviModule = new TreeViewItem();
                     tviModule.Header = node.TreeNodeText;
                     tviModule.DataContext = node;
-                    // An empty parent ID means BuildMenu starts with the menus that have
-                    // MenuParentID = ''.
+                    // An empty parent ID means BuildMenu starts with the menus whose
+                    // MenuParentID is empty or null.
                     BuildMenu(tviModule, menuds.Tables[0], string.Empty, drmodule["ModuleName"].ToString(), ExcludeMenuID,dtEquipment,dtSignal);
                     tv.Items.Add(tviModule); //最后将模块的菜单集合添加到树菜单中(武备模块的树数据已经完成赋值)
                 }
@@ -189,9 +189,9 @@ namespace LanveNo.AreaTool
                 }
             }
            
-            // This match is literal equality, unlike the ISNULL form used for roots, so menus with
-            // a null MenuParentID never turn up as children here.
-            DataRow[] drM1 = moduletable.Select(string.Format("ModuleName ='{0}' and MenuParentID='{1}'", ModuleName, MenuParentID), "MenuName ASC");
+            // A null MenuParentID counts as empty, as for the roots of a single module, so root
+            // menus stored with a null parent are found when MenuParentID is empty.
+            DataRow[] drM1 = moduletable.Select(string.Format("ModuleName ='{0}' and ISNULL(MenuParentID,'')='{1}'", ModuleName, MenuParentID), "MenuName ASC");
             foreach (DataRow drM1row in drM1)
             {//菜单添加到tvm 中
                 string menuID = drM1row["MenuID"].ToString();
@@ -317,7 +317,7 @@ namespace LanveNo.AreaTool
                     tviModule.DataContext = node;
 
                     // BuildLogicMenu does not filter by module name. Every module root therefore
-                    // gets the same menus, all those whose MenuParentID is ''.
+                    // gets the same menus, all those whose MenuParentID is empty or null.
                     BuildLogicMenu(tviModule, menuds.Tables[0], string.Empty,dtEquipment,dtSignal);
                     tv.Items.Add(tviModule);
 
@@ -399,7 +399,7 @@ namespace LanveNo.AreaTool
                 }
             }
             //根据模块菜单父ID构建逻辑设备菜单根节点(非线系)
-            DataRow[] dr1 = moduletable.Select(string.Format("MenuParentID='{0}'", MenuParentID), "MenuName ASC");
+            DataRow[] dr1 = moduletable.Select(string.Format("ISNULL(MenuParentID,'')='{0}'", MenuParentID), "MenuName ASC");
             foreach (DataRow dr1row in dr1)    
             {//菜单添加到tvm 中
                 string menuID = dr1row["MenuID"].ToString();
