@@ -24,8 +24,7 @@ namespace LanveNo.IOServerDll.IO
         private int m_PollTime;
 
         /// <summary>
-        /// Never assigned in this class, so GetSignalValue looks up signals with whatever value it
-        /// holds.
+        /// The device that Gather last took up; GetSignalValue looks up signals by name in it.
         /// </summary>
         private string m_EquipmentId;
 
@@ -190,6 +189,7 @@ namespace LanveNo.IOServerDll.IO
 
         protected override void Gather(IDll dll, Equipment equipment)
         {
+            m_EquipmentId = equipment.Id;
             // A control packet that is waiting aborts gathering so the command gets the link
             // first. Skipped requests are not marked as failed.
             ControlPacketEx omsTrainNo = GetControlPacketEx();
