@@ -283,7 +283,6 @@ strSql.Append ("insert into AlarmGroup(");
 strSql.Append ("No,Name,SendTime,Code1_1,Code1_2,Code1_3,Code1_3_1,Code1_4,Code1_4_1,Code2_1,Code2_2,Code2_3,Code2_3_1,Code3_1,Code3_2,Code3_2_1)");
 strSql.Append (" values (");
 strSql.Append ("@No,@Name,@SendTime,@Code1_1,@Code1_2,@Code1_3,@Code1_3_1,@Code1_4,@Code1_4_1,@Code2_1,@Code2_2,@Code2_3,@Code2_3_1,@Code3_1,@Code3_2,@Code3_2_1)");
-strSql.Append (";select @@IDENTITY");
 System.Data.SqlClient.SqlParameter[] parameters = {
 new System.Data.SqlClient.SqlParameter ("@Name", System.Data.SqlDbType.NVarChar, 50),
 new System.Data.SqlClient.SqlParameter ("@SendTime", System.Data.SqlDbType.NVarChar, 50),
@@ -317,12 +316,7 @@ parameters[12].Value = model.Code3_1;
 parameters[13].Value = model.Code3_2;
 parameters[14].Value = model.Code3_2_1;
 parameters[15].Value = model.No;
-object obj = LanveNo.DBUtility.DbHelperSQL.GetSingle (strSql.ToString (), parameters);
-if (obj == null) {
-return 0;
-} else {
-return System.Convert.ToInt32 (obj);
-}
+return LanveNo.DBUtility.DbHelperSQL.ExecuteSql (strSql.ToString (), parameters);
 }
 public System.Data.DataSet GetDataByID (string id) {
 System.Text.StringBuilder strSql = new System.Text.StringBuilder ();

@@ -41,7 +41,7 @@ namespace LanveNo.Tests
         {
             Guid menu = new Guid(menus.Add(new ModuleMenu { MenuName = "area", MenuParentID = "", ModuleName = module }));
             string group = Config.NewId(), type = Config.NewId();
-            Config.Sql("insert into AlarmGroup(No,Name) values (@p0,@p1)", group, "g");
+            Assert.Equal(1, new DAL.AlarmGroup().AddEx(new AlarmGroup { No = new Guid(group), Name = "g" }));
             Config.Sql("insert into CustomDictionary(DictionaryID,DictionaryName,Pid) values (@p0,@p1,@p2)", type, "pump", "B88BC270-A902-4500-8C87-8C75F7645F20");
             // the values the editor's boxes give (ValueMember No and DictionaryID)
             object groupNo = new BLL.AlarmGroup().GetAllList().Tables[0].Select("No='" + group + "'").Single()["No"];
